@@ -1,0 +1,70 @@
+namespace VELLATEC.MR771
+{
+    class SrtInstruction : VELLATEC.VELLATECMr731.BlockInstruction
+    {
+        public SrtInstruction(string sName, VELLATEC.VELLATECMr731.SchematicSystem schem)
+            : base(sName, schem)
+        {
+            _blockSize = 5;
+        }
+
+        public override string GenerateAsm(VELLATEC.HelperClasses.MemManager mm)
+        {
+            string asmStr;
+
+            asmStr = "CODE 0x" + _memObject.Addr.ToString("X4") + ": Srt(";
+
+            if (outputs[1]._option != "direct")
+            {
+                asmStr += "!";
+            }
+            asmStr += outputs[1]._name + ":0x" + GetAddress(mm, outputs[1]).ToString("X4");
+
+            for (int ii = 1; ii <= inputs.Count; ++ii)
+            {
+                 asmStr += ",";
+            
+                 if (inputs[ii]._option != "direct")
+                 {
+                     asmStr += "!";
+                 }
+                 asmStr += inputs[ii]._name + ":0x" + GetAddress(mm, inputs[ii]).ToString("X4");
+            }
+            asmStr += ");\n";
+            return asmStr;
+        }
+
+        public override ushort[] GenerateBin(VELLATEC.HelperClasses.MemManager mm)
+        {
+            ushort[] bcode = new ushort[_blockSize];
+            // Same opcode as the reset block, but the high byte is 1.
+            bcode[0] = 0x010B;
+
+            //откуда
+            bcode[1] = GetAddress(mm, outputs[1]);
+            if (outputs[1]._option != "direct")
+            {
+                bcode[1] |= 0x8000;
+            }
+
+            //к чему
+            bcode[2] = GetAddress(mm, inputs[2]);
+            if (inputs[2]._option != "direct")
+            {
+                bcode[2] |= 0x8000;
+            }
+
+            //что
+            bcode[3] = GetAddress(mm, inputs[1]);
+            if (inputs[1]._option != "direct")
+            {
+                bcode[3] |= 0x8000;
+            }
+            //комментарий
+            bcode[4] = 0;
+
+            return bcode;
+        }
+
+    }
+}

@@ -1,0 +1,58 @@
+using System.Xml.Serialization;
+using SYREDOR.Devices;
+using SYREDOR.Devices.Structures;
+using SYREDOR.Devices.Structures.Attributes;
+using SYREDOR.Forms.ValidatingClasses;
+using SYREDOR.Forms.ValidatingClasses.New.GroupOfSetpoints;
+using SYREDOR.MRUNIVERSAL;
+using SYREDOR.MRUNIVERSAL.Configuration.Structures.Defenses.Current;
+using SYREDOR.MRUNIVERSAL.Configuration.Structures.Defenses.Frequency;
+using SYREDOR.MRUNIVERSAL.Configuration.Structures.Defenses.Powers;
+using SYREDOR.MRUNIVERSAL.Configuration.Structures.Defenses.Voltage;
+using SYREDOR.MRUNIVERSAL.Configuration.Structures.Differentional;
+using SYREDOR.MRUNIVERSAL.Configuration.Structures.Defenses.External;
+using SYREDOR.MRUNIVERSAL.Configuration.Structures.Defenses.OMP;
+using SYREDOR.MRUNIVERSAL.GraphSchemeEditor.Structures;
+
+
+namespace SYREDOR.MRUNIVERSAL.Configuration.Structures
+{
+    /// <summary>
+    /// Holds the six setpoint groups as one block; the Layout count fixes the binary layout at six
+    /// elements.
+    /// </summary>
+    public class AllGroupSetpointStructOBRd114 : StructBase, ISetpointContainer<GroupSetpointOBRd114>
+    {
+        private const int GROUP_COUNT = 6;
+        [Layout(0, Count = GROUP_COUNT)] private GroupSetpointOBRd114[] _groupSetpoints;
+
+
+        [XmlElement(ElementName = "AllGroups")]
+        public GroupSetpointOBRd114[] Setpoints
+        {
+            get
+            {
+                // The getter hands out clones, so editing the returned groups never changes this
+                // structure until they are assigned back.
+                GroupSetpointOBRd114[] result = new GroupSetpointOBRd114[GROUP_COUNT];
+
+                for (int i = 0; i < GROUP_COUNT; i++)
+                {
+                    result[i] = _groupSetpoints[i].Clone<GroupSetpointOBRd114>();
+                }
+
+                return result;
+            }
+
+            // The value must hold at least six groups or this throws. Elements are stored as
+            // given, not cloned, so the caller still shares them.
+            set
+            {
+                for (int i = 0; i < GROUP_COUNT; i++)
+                {
+                    _groupSetpoints[i] = value[i];
+                }
+            }
+        }
+    }
+}

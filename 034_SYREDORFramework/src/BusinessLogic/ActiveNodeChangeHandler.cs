@@ -1,0 +1,7 @@
+namespace SYREDOR.Framework.BusinessLogic
+{
+    /// <summary>
+    /// обработчик смены активного узла
+    /// </summary>
+    public delegate void ActiveNodeChangedHandler(ActiveNodeChangedEventArgs e);
+}
