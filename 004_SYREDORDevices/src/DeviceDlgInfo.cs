@@ -65,7 +65,7 @@ namespace SYREDOR.Devices
             this.DeviceNumber = 0;
             this.PortNumber = 0;
             this.IsOkPressed = false;
-            this.ModbusType = ModbusType.Rtu;
+            this.ModbusType = ModbusType.ModbusRtu;
             this.Ip = string.Empty;
             this.TcpPort = 502;
             this.ReceiveTimeout = 3000;

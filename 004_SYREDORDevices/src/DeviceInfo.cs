@@ -199,12 +199,10 @@ namespace SYREDOR.Devices
 
         private string GetArcSensorPlant()
         {
-            // Replace returns a new string and its result is not assigned, so Plant is not changed
-            // by this line.
-            if (Plant.Contains("(ОЗ)")) Plant.Replace("(ОЗ)", "");
-            // The substring length here is measured from 'R' to the end, not from 'D' to 'R'. The
-            // digits read therefore only match the D count when both tails have the same length.
-            int index = int.Parse(this.Plant.Substring(this.Plant.IndexOf('D') + 1, this.Plant.Length - this.Plant.IndexOf('R') - 1));
+            // Drops the "(O3)" tag that GetArcSensorPsevdoPlant adds, then reads the D count between
+            // 'D' and 'R'.
+            if (Plant.Contains("(O3)")) Plant = Plant.Replace("(O3)", "");
+            int index = int.Parse(this.Plant.Substring(this.Plant.IndexOf('D') + 1, this.Plant.IndexOf('R') - this.Plant.IndexOf('D') - 1));
 
             var psevdo = this.Plant.Substring(0, this.Plant.IndexOf('D'));
             var r = this.Plant.Substring(this.Plant.IndexOf('R'), this.Plant.Length - this.Plant.IndexOf('R'));

@@ -401,8 +401,7 @@ namespace SYREDOR.Devices
 
         public static Type[] GetFormTypes(Type deviceType)
         {
-            // Throws KeyNotFoundException for a device type that was not the last device found in
-            // its DLL during ParseTypes.
+            // Throws KeyNotFoundException for a device type that ParseTypes did not find.
             return _formTypeHash[deviceType].ToArray();
         }
 
@@ -478,15 +477,13 @@ namespace SYREDOR.Devices
                 {
                     Type[] asmTypes = asm.GetTypes();
                     List<Type> formsList = new List<Type>(asmTypes.Length);
-                    Type devType = null;
+                    List<Type> devTypes = new List<Type>();
                     foreach (Type curType in asmTypes)
                     {
                         if (IsCorrectDeviceType(curType))
                         {
                             DeviceTypes.Add(curType);
-                            // Only the last device type in a DLL is kept, and all forms from that
-                            // DLL are mapped to it.
-                            devType = curType;
+                            devTypes.Add(curType);
                         }
                         if (IsCorrectFormType(curType))
                         {
@@ -498,9 +495,11 @@ namespace SYREDOR.Devices
                             NodeTypes.Add(curType);
                         }
                     }
-                    if (devType != null)
+                    // Each form goes to the device whose namespace holds it most closely, or to the
+                    // last device of the DLL when no device namespace holds it.
+                    foreach (Type devType in devTypes)
                     {
-                        _formTypeHash.Add(devType, formsList);
+                        _formTypeHash.Add(devType, formsList.FindAll(f => (devTypes.Where(d => (f.Namespace + ".").StartsWith(d.Namespace + ".")).OrderBy(d => d.Namespace.Length).LastOrDefault() ?? devTypes.Last()) == devType));
                     }
 
                 }

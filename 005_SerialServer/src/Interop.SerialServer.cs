@@ -143,7 +143,7 @@ namespace SerialServer
     [System.Runtime.InteropServices.GuidAttribute("99B57D37-B4FA-40AE-8CB0-A93C99D89292")]
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.None)]
-    public class CServerClass : IServer, CServer, _IServerEvents_Event, IManager
+    public partial class CServerClass : IServer, CServer, _IServerEvents_Event, IManager
     {
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
         [System.Runtime.InteropServices.DispIdAttribute(1)]

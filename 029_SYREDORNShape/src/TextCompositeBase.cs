@@ -8,7 +8,7 @@ namespace SYREDOR.NShape
     /// <summary>
     /// Composite text field with one analog input, two discrete inputs, two bases and a sign flag.
     /// </summary>
-    public class TextCompositeBase : TextBase, IDiscretsInputProp
+    public class TextCompositeBase : TextBase, IDiscretsInputProp, IIdentityNumber
     {
         public TextCompositeBase(ShapeType shapeType, Template template)
             : base(shapeType, template)

@@ -20,7 +20,7 @@ namespace SYREDOR.MBServer
 
         public static bool LogIsEmpty => _buffer.Count == 0;
 
-        public static void GetQuery(byte[] array, string queryName, object device, string action, bool isAnswer)
+        public static void GetQuery(byte[] array, string queryName, object device, string action, bool isAnswer = false)
         {
             try
             {
@@ -69,6 +69,11 @@ namespace SYREDOR.MBServer
             {
                 MessageBox.Show("Невозможно записать лог", "Ошибка записи", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
+        }
+
+        public static void AddMessageToLog(string message)
+        {
+            _buffer.Add(message);
         }
 
         public static void ErrorQuery(Exception error)

@@ -55,8 +55,8 @@ namespace SYREDOR.MBServer
 		[Browsable(false)]
 		public bool IsActive
 		{
-			// True when the worker is unstarted, sleeping or waiting, or flagged as background.
-			get { return !((this.exchange.ThreadState != System.Threading.ThreadState.Unstarted) && (this.exchange.ThreadState != System.Threading.ThreadState.WaitSleepJoin)) ||(this.exchange.ThreadState==System.Threading.ThreadState.Background); }
+			// True when there is no worker yet, or it is unstarted, sleeping or waiting, or flagged as background.
+			get { return this.exchange == null || !((this.exchange.ThreadState != System.Threading.ThreadState.Unstarted) && (this.exchange.ThreadState != System.Threading.ThreadState.WaitSleepJoin)) ||(this.exchange.ThreadState==System.Threading.ThreadState.Background); }
 		}
 		[DisplayName("Все обмены")]
 		[XmlIgnore, Category("Общие")]

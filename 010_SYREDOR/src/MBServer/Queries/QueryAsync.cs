@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using Unicon.Common.Connection.Queries;
 
 namespace SYREDOR.MBServer.Queries
 {

@@ -1,0 +1,297 @@
+using System;
+using System.Collections.Generic;
+using SYREDOR.Devices.StructHelperClasses;
+using SYREDOR.Devices.Structures;
+using SYREDOR.MBServer;
+using Unicon.Common.Connection;
+using Unicon.Common.Connection.Queries;
+
+namespace SYREDOR.Devices.MemoryEntityClasses
+{
+    /// <summary>
+    /// Структура T, привязанная к адресу устройства: читается и пишется слотами через Modbus устройства.
+    /// События ReadOk/ReadFail/WriteOk/WriteFail приходят на каждый слот, All... - после последнего слота.
+    /// </summary>
+    public class MemoryEntity<T> where T : StructBase, new()
+    {
+        private readonly string _name;
+
+        private readonly Device _device;
+
+        private readonly int _slotLen;
+
+        private ushort _startAddress;
+
+        private Modbus _mb;
+
+        private bool _readFailed;
+
+        private bool _writeFailed;
+
+        private Func<T, bool> _stopCondition;
+
+        public MemoryEntity(string name, Device device, ushort start, int slotLen = 64)
+        {
+            this._name = name;
+            this._device = device;
+            this._slotLen = slotLen;
+            this.Value = new T();
+            this.StartAddress = start;
+        }
+
+        public event Handler ReadOk;
+
+        public event Handler ReadFail;
+
+        public event Handler WriteOk;
+
+        public event Handler WriteFail;
+
+        public event Handler AllReadOk;
+
+        public event Handler AllReadFail;
+
+        public event Handler AllWriteOk;
+
+        public event Handler AllWriteFail;
+
+        public T Value { get; set; }
+
+        /// <summary>
+        /// Слова всех слотов подряд, как прочитаны последними
+        /// </summary>
+        public ushort[] Values { get; set; }
+
+        public List<Device.slot> Slots { get; set; }
+
+        public string DeviceVersion => this._device.DeviceVersion;
+
+        /// <summary>
+        /// Начальный адрес; при смене слоты строятся заново по размеру структуры.
+        /// </summary>
+        public ushort StartAddress
+        {
+            get { return this._startAddress; }
+            set
+            {
+                this._startAddress = value;
+                StructInfo info = this.Value.GetStructInfo(this._slotLen);
+                this.Values = new ushort[info.FullSize];
+                this.Slots = new List<Device.slot>();
+                if (info.FullSize == 0)
+                {
+                    return;
+                }
+
+                object slots = this.Value.GetSlots(value, info.SlotsArray, this._slotLen);
+                if (slots is Device.slot[] array)
+                {
+                    this.Slots.AddRange(array);
+                }
+                else
+                {
+                    this.Slots.Add((Device.slot)slots);
+                }
+            }
+        }
+
+        public void LoadStruct()
+        {
+            this.Load((s, name) => this._device.LoadSlot(this._device.DeviceNumber, s, name, this));
+        }
+
+        public void LoadStruct(TimeSpan span)
+        {
+            this.Load((s, name) => this._device.LoadSlot(this._device.DeviceNumber, s, name, this, span));
+        }
+
+        public void LoadStructCycle(TimeSpan span = default(TimeSpan))
+        {
+            this.Load((s, name) => this._device.LoadSlotCycle(this._device.DeviceNumber, s, name, span, 10, this));
+        }
+
+        /// <summary>
+        /// Читает структуру циклически, пока после чтения не выполнится условие stop.
+        /// </summary>
+        public void LoadStructCycleWhile(Func<T, bool> stop)
+        {
+            this._stopCondition = stop;
+            this.LoadStructCycle();
+        }
+
+        public void SaveStruct(TimeSpan span = default(TimeSpan))
+        {
+            this.Save((s, name) => this._device.SaveSlot(this._device.DeviceNumber, s, name, this, span));
+        }
+
+        public void SaveStruct6()
+        {
+            this.Save((s, name) => this._device.SaveSlot6(this._device.DeviceNumber, s, name, this));
+        }
+
+        public void SaveStruct5()
+        {
+            this.Save((s, name) => this._device.SaveSlot5(this._device.DeviceNumber, s, name, this));
+        }
+
+        public void RemoveStructQueries()
+        {
+            this._stopCondition = null;
+            for (int i = 0; i < this.Slots.Count; i++)
+            {
+                this._device.MB?.RemoveQuery(this.QueryName(i, false));
+                this._device.MB?.RemoveQuery(this.QueryName(i, true));
+            }
+            this._readFailed = false;
+            this._writeFailed = false;
+        }
+
+        private void Load(Action<Device.slot, string> load)
+        {
+            this.Subscribe();
+            for (int i = 0; i < this.Slots.Count; i++)
+            {
+                load(this.Slots[i], this.QueryName(i, false));
+            }
+        }
+
+        private void Save(Action<Device.slot, string> save)
+        {
+            this.Subscribe();
+            ushort[] values = this.Value.GetValues();
+            int offset = 0;
+            foreach (Device.slot s in this.Slots)
+            {
+                Array.Copy(values, Math.Min(offset, values.Length), s.Value, 0, Math.Max(0, Math.Min(s.Value.Length, values.Length - offset)));
+                offset += s.Value.Length;
+            }
+
+            for (int i = 0; i < this.Slots.Count; i++)
+            {
+                save(this.Slots[i], this.QueryName(i, true));
+            }
+        }
+
+        /// <summary>
+        /// Подписывается на обмен текущего Modbus устройства (он может смениться после создания).
+        /// </summary>
+        private void Subscribe()
+        {
+            Modbus mb = this._device.MB;
+            if (mb == this._mb)
+            {
+                return;
+            }
+
+            if (this._mb != null)
+            {
+                this._mb.CompleteExchange -= this.OnCompleteExchange;
+            }
+            this._mb = mb;
+            if (mb != null)
+            {
+                mb.CompleteExchange += this.OnCompleteExchange;
+            }
+        }
+
+        private void OnCompleteExchange(object sender, Query query)
+        {
+            if (query.deviceObj != this)
+            {
+                return;
+            }
+
+            for (int i = 0; i < this.Slots.Count; i++)
+            {
+                if (query.name == this.QueryName(i, false))
+                {
+                    this.OnRead(query, i);
+                    return;
+                }
+                else if (query.name == this.QueryName(i, true))
+                {
+                    this.OnWrite(query, i);
+                    return;
+                }
+            }
+        }
+
+        private string QueryName(int index, bool write)
+        {
+            return this._name + " [" + index + "]" + (write ? " запись" : string.Empty);
+        }
+
+        private void OnRead(Query query, int index)
+        {
+            if (query.fail == 0)
+            {
+                this.Slots[index].Value = Common.TOWORDS(query.readBuffer, true);
+                this.Slots[index].Loaded = true;
+                this.ReadOk?.Invoke(this);
+            }
+            else
+            {
+                this._readFailed = true;
+                this.ReadFail?.Invoke(this);
+            }
+
+            // Запросы слотов выполняются по порядку, поэтому последний слот завершает чтение.
+            if (index != this.Slots.Count - 1)
+            {
+                return;
+            }
+
+            if (this._readFailed)
+            {
+                this._readFailed = false;
+                this.AllReadFail?.Invoke(this);
+                return;
+            }
+
+            int size = 0;
+            this.Slots.ForEach(s => size += s.Value.Length);
+            ushort[] values = this.Values != null && this.Values.Length == size ? this.Values : new ushort[size];
+            int offset = 0;
+            foreach (Device.slot s in this.Slots)
+            {
+                Array.Copy(s.Value, 0, values, offset, s.Value.Length);
+                offset += s.Value.Length;
+            }
+            this.Values = values;
+            this.Value.InitStruct(Common.TOBYTES(values, false));
+            this.AllReadOk?.Invoke(this);
+            if (this._stopCondition != null && this._stopCondition(this.Value))
+            {
+                this.RemoveStructQueries();
+            }
+        }
+
+        private void OnWrite(Query query, int index)
+        {
+            if (query.fail == 0)
+            {
+                this.WriteOk?.Invoke(this);
+            }
+            else
+            {
+                this._writeFailed = true;
+                this.WriteFail?.Invoke(this);
+            }
+
+            if (index != this.Slots.Count - 1)
+            {
+                return;
+            }
+
+            if (this._writeFailed)
+            {
+                this._writeFailed = false;
+                this.AllWriteFail?.Invoke(this);
+            }
+            else
+            {
+                this.AllWriteOk?.Invoke(this);
+            }
+        }
+    }
+}
