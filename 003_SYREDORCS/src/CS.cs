@@ -193,7 +193,7 @@ namespace SYREDOR.CS
             // ones.
             int count = 64; if (this.MB.BaudeRate == 19200) count = 8;
             this._diagnosticIndicators = new MemoryEntity<DiagnosticIndicators>("Диагностика", this, 19, 0x40);
-            this._configuration915 = new MemoryEntity<ConfigurationStruct915>("КонфигурацияNew ТЦС100", this, 0x100, count);
+            this._configuration915 = new MemoryEntity<ConfigurationStruct915>("Конфигурация915 ТЦС100", this, 0x100, count);
             this._configuration = new MemoryEntity<ConfigurationStruct>("Конфигурация ТЦС100", this, 0x300, count);
             this._configurationNew = new MemoryEntity<ConfigurationStructNew>("КонфигурацияNew ТЦС100", this, 0x300, count);
             this._command = new MemoryEntity<OneWordStruct>("Логические комманды", this, 13, 64);
@@ -980,6 +980,8 @@ namespace SYREDOR.CS
         {
             get
             {
+                // A version chosen by hand (TreeManager writes Info.Version) is applied first.
+                if (this.DeviceVersion != null && this.DeviceVersion != this._version.Value.VersionFull) this.SetDeviceVersion(this.DeviceVersion);
                 // The information form is offered only when both the major and the minor version
                 // meet their minimums, so for example 9.0 does not show it.
                 if (this._version.Value.Version1 >= 8 && this._version.Value.Version2 >= 1)

@@ -876,7 +876,7 @@ namespace SYREDOR.Devices
                 case "MR801":
                     // From 3.0 on, one module serves both variants.
                     if (this.VersionDouble >= 3.0)
-                        return DllLoader.DeviceTypes.Find(x => x.Name.Contains("Mr7")); //ОБЩИЙ ДЛЯ LDP и DVG
+                        return DllLoader.DeviceTypes.Find(x => x.Name == "Mr7"); //ОБЩИЙ ДЛЯ LDP и DVG
                     if (this.VersionDouble < 3.0)
                         return DllLoader.DeviceTypes.Find(x => x.Name.Contains("UDZT")); // Все до 3.0
                     break;
@@ -891,7 +891,7 @@ namespace SYREDOR.Devices
                     if (this.VersionDouble >= 3.0)
                         return DllLoader.DeviceTypes.Find(x => x.Name.Contains("Mr902New")); //3
                     if (this.VersionDouble < 3.0)
-                        return DllLoader.DeviceTypes.Find(x => x.Name.Contains("Mr902")); // Все до 3
+                        return DllLoader.DeviceTypes.Find(x => x.Name == "Mr902"); // Все до 3
                     break;
                 case "MR100":
                     return DllLoader.DeviceTypes.Find(x => x.Name.Contains("Mr100Device"));

@@ -110,8 +110,11 @@ namespace SYREDOR.Forms
             tsb.DisplayStyle = ToolStripItemDisplayStyle.Image;
             tsb.ImageTransparentColor = Color.Magenta;
             tsb.Click += new EventHandler(this.SelectPrinterAfterPreview);
-            ((ToolStrip)this.printPreviewDialog.Controls[1]).Items.RemoveAt(0);
-            ((ToolStrip)this.printPreviewDialog.Controls[1]).Items.Insert(0, tsb);
+            // The preview toolbar is looked up by type: Mono's preview has a ToolBar and no ToolStrip,
+            // and there its own print button stays.
+            ToolStrip previewToolStrip = this.printPreviewDialog.Controls.OfType<ToolStrip>().FirstOrDefault();
+            previewToolStrip?.Items.RemoveAt(0);
+            previewToolStrip?.Items.Insert(0, tsb);
         }
 
         private void _printButton_Click(object sender, EventArgs e)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Linq;
 using System.Xml;
 using System.Windows.Forms;
 using Crownwood.Magic.Common;
@@ -197,6 +198,8 @@ namespace SYREDOR.Forms
             }
 
             this.printDocument.DefaultPageSettings.Landscape = false;
+            // Removed first, so the page is drawn once however many times Print is clicked.
+            this.printDocument.PrintPage -= new PrintPageEventHandler(this.PrintPageHandler);
             this.printDocument.PrintPage += new PrintPageEventHandler(this.PrintPageHandler);
             this.printPreviewDialog.Document = this.printDocument;
 
@@ -207,12 +210,14 @@ namespace SYREDOR.Forms
                 ImageTransparentColor = Color.Magenta
             };
             // The preview's first toolbar item is replaced with this button, so printing from the
-            // preview always opens the printer choice dialog first. Controls[1] is taken to be the
-            // preview toolbar. Each click removes the item at index 0 again, so only one such
-            // button is ever shown.
+            // preview always opens the printer choice dialog first. The preview toolbar is looked
+            // up by type: Mono's preview has a ToolBar and no ToolStrip, and there its own print
+            // button stays. Each click removes the item at index 0 again, so only one such button
+            // is ever shown.
             printButton.Click += new EventHandler(SelectPrinterAfterPreview);
-            ((ToolStrip)this.printPreviewDialog.Controls[1]).Items.RemoveAt(0);
-            ((ToolStrip)this.printPreviewDialog.Controls[1]).Items.Insert(0, printButton);
+            ToolStrip previewToolStrip = this.printPreviewDialog.Controls.OfType<ToolStrip>().FirstOrDefault();
+            previewToolStrip?.Items.RemoveAt(0);
+            previewToolStrip?.Items.Insert(0, printButton);
 
             this.printPreviewDialog.ShowDialog();
         }

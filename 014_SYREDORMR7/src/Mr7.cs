@@ -456,6 +456,7 @@ namespace SYREDOR.MR7
                 //Строим карту памяти
                 StringsConfig.InitDeviceInfo(this.Info);
                 CommandsList.InitDeviceInfo(this.Info);
+                this.InitDefaultList();
 
                 // Setpoint group size is taken from the struct layout for the device version,
                 // using the same 1024/80 block size as InitMemoryEntity. GetStartAddrMeasTrans and

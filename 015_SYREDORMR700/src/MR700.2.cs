@@ -294,16 +294,13 @@ namespace SYREDOR.MR700
             // give an 80-word buffer with the second slot starting at index 64.
             ushort[] buf = new ushort[_tokDefensesReserve.Size + _tokDefenses2Reserve.Size];
             Array.ConstrainedCopy(this._tokDefensesReserve.Value, 0, buf, 0, (int)this._tokDefensesReserve.Size);
-            // The second block is copied at half its size, so only the first half of
-            // _tokDefenses2Reserve reaches the combined buffer; the remaining tail of buf stays
-            // zero.
-            Array.ConstrainedCopy(this._tokDefenses2Reserve.Value, 0, buf, (int)this._tokDefensesReserve.Size, this._tokDefenses2Reserve.Size / 2);
+            // The whole second block follows the first, as on load from the device.
+            Array.ConstrainedCopy(this._tokDefenses2Reserve.Value, 0, buf, (int)this._tokDefensesReserve.Size, this._tokDefenses2Reserve.Size);
             this.TokDefensesReserve.SetBuffer(buf);
            buf = new ushort[_tokDefensesMain.Size + _tokDefenses2Main.Size];
             Array.ConstrainedCopy(_tokDefensesMain.Value, 0, buf, 0, (int)_tokDefensesMain.Size);
-            // Same as the reserve group: only half of _tokDefenses2Main is placed after the main
-            // block.
-            Array.ConstrainedCopy(_tokDefenses2Main.Value, 0, buf, (int)_tokDefensesMain.Size, _tokDefenses2Main.Size / 2);
+            // Same as the reserve group: the whole of _tokDefenses2Main follows the main block.
+            Array.ConstrainedCopy(_tokDefenses2Main.Value, 0, buf, (int)_tokDefensesMain.Size, _tokDefenses2Main.Size);
             this.TokDefensesMain.SetBuffer(buf);
             this.VoltageDefensesMain.SetBuffer(this._voltageDefensesMain.Value);
             this.VoltageDefensesReserve.SetBuffer(this._voltageDefensesReserve.Value);
@@ -494,6 +491,23 @@ namespace SYREDOR.MR700
                 {
                     this.Raise(query, this.FrequenceDefensesSaveOk, this.FrequenceDefensesSaveFail);
                 }
+                if ("LoadEngineDefenses" + DeviceNumber == query.name)
+                {
+                    if (0 == query.fail)
+                    {
+                        this._engineDefenses.Value = Common.TOWORDS(query.readBuffer, true);
+                        this.EngineDefenses.SetBuffer(this._engineDefenses.Value);
+                        this.EngineDefensesLoadOk?.Invoke(this);
+                    }
+                    else
+                    {
+                        this.EngineDefensesLoadFail?.Invoke(this);
+                    }
+                }
+                if ("SaveEngineDefenses" + DeviceNumber == query.name)
+                {
+                    this.Raise(query, this.EngineDefensesSaveOk, this.EngineDefensesSaveFail);
+                }
                 if ("LoadVoltageDefensesReserve" + DeviceNumber == query.name)
                 {
                     if (0 == query.fail)
@@ -544,8 +558,8 @@ namespace SYREDOR.MR700
                         ushort[] buf = new ushort[this._tokDefensesReserve.Size + this._tokDefenses2Reserve.Size];
                         this._tokDefensesReserve.Value = Common.TOWORDS(query.readBuffer, true);
                         Array.ConstrainedCopy(this._tokDefensesReserve.Value, 0, buf, 0, (int)this._tokDefensesReserve.Size);
-                        // Here the whole of _tokDefenses2Reserve is appended, unlike the half copy
-                        // in Deserialize. If LoadTokDefensesReserve2 has not completed yet, the
+                        // Here the whole of _tokDefenses2Reserve is appended, as in Deserialize.
+                        // If LoadTokDefensesReserve2 has not completed yet, the
                         // words of that slot as they stood before are used.
                         Array.ConstrainedCopy(this._tokDefenses2Reserve.Value, 0, buf, (int)this._tokDefensesReserve.Size, (int)this._tokDefenses2Reserve.Size);
                         this._ctokDefensesReserve.SetBuffer(buf);
@@ -574,6 +588,35 @@ namespace SYREDOR.MR700
                 if ("SaveTokDefensesMain" + this.DeviceNumber == query.name)
                 {
                     this.Raise(query, this.TokDefensesSaveOK, this.TokDefensesSaveFail);
+                }
+                if (this.IsIndexQuery(query.name, "LoadALRecord"))
+                {
+                    int index = this.GetIndex(query.name, "LoadALRecord");
+                    if (0 == query.fail)
+                    {
+                        this._alarmJournalRecords.AddMessage(query.readBuffer);
+                        if (this._alarmJournalRecords.IsMessageEmpty(index))
+                        {
+                            AlarmJournalLoadOk?.Invoke(this);
+                        }
+                        else
+                        {
+                            AlarmJournalRecordLoadOk?.Invoke(this, index);
+                            index++;
+                            if (index < ALARMJOURNAL_RECORD_CNT && !this._stopAlarmJournal)
+                            {
+                                this.LoadSlot(this.DeviceNumber, this._alarmJournal[index], "LoadALRecord" + index + "_" + this.DeviceNumber, this);
+                            }
+                            else
+                            {
+                                AlarmJournalLoadOk?.Invoke(this);
+                            }
+                        }
+                    }
+                    else
+                    {
+                        AlarmJournalRecordLoadFail?.Invoke(this, index);
+                    }
                 }
                 if (this.IsIndexQuery(query.name, "LoadSJRecord"))
                 {
@@ -772,7 +815,7 @@ namespace SYREDOR.MR700
         {
             get { return this._mr700DeviceV2; }
         }
-        public MemoryEntity<DateTimeStruct> DateAndTime => this._dateTime;
+        public MemoryEntity<DateTimeStruct> DateAndTime => this._mr700DeviceV2.DateTime;
 
         public partial class Mr700DeviceV2
         {

@@ -431,6 +431,7 @@ namespace SYREDOR.MR761Obr
                     InitNew();
                     SYREDOR.MR761Obr.OBRNEW.Configuration.StringsConfigNew.DeviceType =
                         Info.Plant;
+                    OBRNEW.Configuration.Structures.RelayInd.AllReleOutputStruct.SetDeviceRelaysType(Info.Plant);
                     return new[]
                     {
                         typeof (OBRNEW.BSBGL.BSBGLEFNEW), typeof (OBRNEW.Configuration.ConfigurationFormNew),

@@ -74,7 +74,6 @@ namespace SYREDOR.MR7LDP
         #region [Private fields]
 
         private slot _blockConfigSlot = new slot(0x0D25, 0x0D26);
-        private slot _graphicSlot = new slot(0xFC10, 0xFC11);
         private slot _slot = new slot(0x100, 0x165);
         private ushort _groupSetPointSize;
 
@@ -200,6 +199,9 @@ namespace SYREDOR.MR7LDP
         {
             // The version block location must be set before the base class reads it.
             _infoSlot = new slot(0x500, 0x520);
+            // The graphic editor flag of this device is at 0xFC10, in the base slot that
+            // GetGraphics and the base exchange handler use.
+            _graphicSlot = new slot(0xFC10, 0xFC11);
             base.LoadVersion(deviceObj);
         }
 

@@ -11,8 +11,7 @@ using SYREDOR.Forms;
 using SYREDOR.Forms.Structures;
 using SYREDOR.Interfaces;
 using SYREDOR.MBServer;
-using SYREDOR.MR902;
-using SYREDOR.MR902.Osc;
+using SYREDOR.MR902NEW.Osc;
 using SYREDOR.MR902NEW.AlarmJournal;
 using SYREDOR.MR902NEW.AlarmJournal.Structures;
 using SYREDOR.MR902NEW.BSBGL;
@@ -27,8 +26,6 @@ using SYREDOR.MR902NEW.Osc.Structures;
 using SYREDOR.MR902NEW.SystemJournal;
 using SYREDOR.MR902NEW.SystemJournal.Structures;
 using SYREDOR.MR902NEW.Configuration.Structures.Osc;
-using SYREDOR.MR902NEW.Configuration.Structures.Defenses;
-using SYREDOR.MR902NEW.Configuration.Structures.LogicParts;
 using Unicon.Common.Connection.Queries;
 using SYREDOR.Forms.Properties;
 
@@ -180,6 +177,7 @@ namespace SYREDOR.MR902NEW
             // Uses the same base address as the system journal read above, so a write here and a
             // journal read touch the same area.
             SaveSysJournalIndex = new MemoryEntity<OneWordStruct>("Обновление журнала системы", this, 0x0600, 64);
+            SystemJournal = new MemoryEntity<SystemJournalStruct>("Журнал системы", this, 0x0600, 64);
             // Block size 68 is fixed here and does not follow the link speed.
             AlarmJournal = new MemoryEntity<AlarmJournalRecordStruct>("Запись журнала аварий", this, 0x0700, 68);
             AlarmJournalVers303 = new MemoryEntity<AlarmJournalRecordUStruct>("Запись журнала аварий", this, 0x0700, 68);
@@ -290,7 +288,7 @@ namespace SYREDOR.MR902NEW
                 {
                     typeof (Mr902OscilloscopeForm),
                     typeof(Mr902EmulationForm),
-                    typeof (Mr902ConfigurationForm),
+                    typeof (ConfigurationForm),
                     typeof (Mr902MeasuringForm),
                     typeof (Mr902SystemJournalForm),
                     typeof(Mr902AlarmJournalForm),

@@ -193,8 +193,8 @@ namespace SYREDOR.MRUNIVERSAL
             this.ProgramStartStruct = new MemoryEntity<SYREDOR.Devices.Structures.FreeLogicStructures.StartStruct>("SaveProgramStart", this, 0xE00, bytesInStruct);
             this.ProgramSignalsStruct = new MemoryEntity<SYREDOR.Devices.Structures.FreeLogicStructures.LogicProgramSignals>("LoadProgramSignals_", this, 0x4100, bytesInStruct);
             this.ProgramPageStruct = new MemoryEntity<OneWordStruct>("SaveProgrammPage", this, 0x4000, bytesInStruct);
-            this.StopSpl = new MemoryEntity<OneWordStruct>("Останов логической программы", this, 0xD08, bytesInStruct);
-            this.StartSpl = new MemoryEntity<OneWordStruct>("Старт логической программы", this, 0xD09, bytesInStruct);
+            this.StopSpl = new MemoryEntity<OneWordStruct>("Останов логической программы", this, 0xD0C, bytesInStruct);
+            this.StartSpl = new MemoryEntity<OneWordStruct>("Старт логической программы", this, 0xD0D, bytesInStruct);
             this.StateSpl = new MemoryEntity<SYREDOR.Devices.Structures.SomeStruct>("Состояние ошибок логики", this, 0xD17, bytesInStruct);
             // The logic error state is read as four words starting at 0xD17. The slots are built
             // by hand here rather than from a structure size.
@@ -642,6 +642,7 @@ namespace SYREDOR.MRUNIVERSAL
                     {
                         tmp.Add(typeof(FaceSideDeviceNewForm));
                         tmp.Add(typeof(DiagramDesignerMainForm));
+                        tmp.Add(typeof(GraphicalMenu.GraphicalMenuForm));
                     }
                     else
                     {
@@ -655,6 +656,7 @@ namespace SYREDOR.MRUNIVERSAL
                     if (this.Info.HaveGraphicEditor)
                     {
                         tmp.Add(typeof(DiagramDesignerMainForm));
+                        tmp.Add(typeof(GraphicalMenu.GraphicalMenuForm));
                     }
                 }
                 // This copies the list into an array in the same order. The order of types follows

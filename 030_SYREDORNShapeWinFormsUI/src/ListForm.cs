@@ -112,6 +112,14 @@ namespace SYREDOR.NShape.WinFormsUI
 			{
 				byte count = byte.Parse(this._countTextBox.Text);
 				byte bitCount = this.GetBitCount(count);
+				// The caller's values are copied out of the placeholder controls the setters made,
+				// and the placeholders are dropped, so only the rows built here are read back.
+				List<string> lines = this.Lines;
+				List<string> bases = this.Bases;
+				var signals = this.Signals;
+				this._textBoxs.Clear();
+				this._baseComboBoxs.Clear();
+				this._signalComboBoxs.Clear();
 				var countPanel = new Panel
 				{
 					Size = new System.Drawing.Size(590, 360),
@@ -128,13 +136,11 @@ namespace SYREDOR.NShape.WinFormsUI
 						Location = new System.Drawing.Point(5, 6 + i * 22)
 					};
 					if(this.ListCount != 0)
-						TB.Text = this.ListCount != 0 ? this.Lines[i] : string.Empty;
+						TB.Text = this.ListCount != 0 ? lines[i] : string.Empty;
 
 					countPanel.Controls.Add(TB);
 					this._textBoxs.Add(TB);
 				}
-				List<string> bases = this.Bases;
-				var signals = this.Signals;
 				// One base/signal pair per selector bit, e.g. 5 lines need 3 bits.
 				for(int i = 0; i < bitCount; i++)
 				{

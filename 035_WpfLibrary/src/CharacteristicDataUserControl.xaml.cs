@@ -204,6 +204,10 @@ namespace WpfLibrary
             PrintDialog printDialog = new PrintDialog();
             PaperSize ps = new PaperSize();
 
+            // The user picks the printer and its printable area first; nothing is printed when the
+            // dialog is cancelled.
+            if (printDialog.ShowDialog() != true) return;
+
             PrintZone.Visibility = Visibility.Hidden;
             PrintZone.LayoutTransform = new ScaleTransform(5, 5);
 
@@ -220,11 +224,6 @@ namespace WpfLibrary
             // Restores the on-screen scale and visibility after the 5x print layout.
             PrintZone.LayoutTransform = null;
             PrintZone.Visibility = Visibility.Visible;
-
-            if (printDialog.ShowDialog() == true)
-            {
-
-            }
         }
     }
 }

@@ -26,6 +26,22 @@ namespace Crownwood.Magic.Controls
             this._title = title;
         }
 
+        private bool _selected;
+
+        /// <summary>
+        /// The page is the selected one of its TabControl; set before the page is added, it is kept
+        /// until then.
+        /// </summary>
+        public bool Selected
+        {
+            get { return this.Parent is TabControl owner ? owner.SelectedTab == this : this._selected; }
+            set
+            {
+                this._selected = value;
+                if (value && this.Parent is TabControl owner) owner.SelectedTab = this;
+            }
+        }
+
         public string Title
         {
             get { return this._title; }

@@ -141,7 +141,7 @@ namespace Crownwood.Magic.Docking
                 caption.Controls.Add(new Label { Text = content.Title, Dock = DockStyle.Fill, ForeColor = SystemColors.ActiveCaptionText });
                 if (content.CloseButton)
                 {
-                    Button close = new Button { Text = "x", Dock = DockStyle.Right, Width = 18, FlatStyle = FlatStyle.Flat };
+                    Button close = new Button { Text = "x", Dock = DockStyle.Right, Width = 18, FlatStyle = FlatStyle.Flat, ForeColor = SystemColors.ActiveCaptionText };
                     close.Click += (s, e) => this.HideContent(content);
                     caption.Controls.Add(close);
                 }

@@ -2,7 +2,7 @@ namespace VELLATEC.MR771
 {
     class DeshInstruction : VELLATEC.VELLATECMr731.BlockInstruction
     {
-        public DeshInstruction(string sName, VELLATEC.VELLATECMr731.SchematicSystem schem)
+        public DeshInstruction(string sName, SchematicSystem schem)
 			: base(sName, schem)
 		{
             // The outputs are loaded later, so this gives 2 until RevreshConst runs.

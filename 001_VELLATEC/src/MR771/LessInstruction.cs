@@ -2,7 +2,7 @@ namespace VELLATEC.MR771
 {
     class LessInstruction : VELLATEC.VELLATECMr731.BlockInstruction
     {
-		public LessInstruction(string sName, VELLATEC.VELLATECMr731.SchematicSystem schem)
+		public LessInstruction(string sName, SchematicSystem schem)
 			: base(sName, schem)
 		{
             _blockSize = 6;

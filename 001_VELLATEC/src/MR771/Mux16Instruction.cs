@@ -4,7 +4,7 @@ namespace VELLATEC.MR771
 {
     class Mux16Instruction : VELLATEC.VELLATECMr731.BlockInstruction
     {
-        public Mux16Instruction(string sName, VELLATEC.VELLATECMr731.SchematicSystem schem)
+        public Mux16Instruction(string sName, SchematicSystem schem)
             : base(sName, schem)
         {
             // The input pins are read later, so inputs.Count is still zero here; the size is only

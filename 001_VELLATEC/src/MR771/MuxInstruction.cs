@@ -2,7 +2,7 @@ namespace VELLATEC.MR771
 {
     class MuxInstruction : VELLATEC.VELLATECMr731.BlockInstruction
     {
-        public MuxInstruction(string sName, VELLATEC.VELLATECMr731.SchematicSystem schem)
+        public MuxInstruction(string sName, SchematicSystem schem)
             : base(sName, schem)
         {
             _blockSize = 5;

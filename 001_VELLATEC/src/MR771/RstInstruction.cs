@@ -2,7 +2,7 @@ namespace VELLATEC.MR771
 {
     class RstInstruction : VELLATEC.VELLATECMr731.BlockInstruction
     {
-        public RstInstruction(string sName, VELLATEC.VELLATECMr731.SchematicSystem schem)
+        public RstInstruction(string sName, SchematicSystem schem)
             : base(sName, schem)
         {
             _blockSize = 5;

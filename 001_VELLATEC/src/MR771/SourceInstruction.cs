@@ -235,7 +235,7 @@ namespace VELLATEC.MR771
         /// </summary>
         public override void UpdateValue()
         {
-            foreach (InstructionsBase inst in _subInstructions)
+            foreach (var inst in _subInstructions)
             {
                 inst.UpdateValue();
             }

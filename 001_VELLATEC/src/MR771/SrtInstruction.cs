@@ -2,7 +2,7 @@ namespace VELLATEC.MR771
 {
     class SrtInstruction : VELLATEC.VELLATECMr731.BlockInstruction
     {
-        public SrtInstruction(string sName, VELLATEC.VELLATECMr731.SchematicSystem schem)
+        public SrtInstruction(string sName, SchematicSystem schem)
             : base(sName, schem)
         {
             _blockSize = 5;

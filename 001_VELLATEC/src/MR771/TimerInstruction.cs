@@ -2,7 +2,7 @@ namespace VELLATEC.MR771
 {
     class TimerInstruction : VELLATEC.VELLATECMr731.BlockInstruction
     {
-        public TimerInstruction(string sName, VELLATEC.VELLATECMr731.SchematicSystem schem)
+        public TimerInstruction(string sName, SchematicSystem schem)
             : base(sName, schem)
         {
             _blockSize = 6;

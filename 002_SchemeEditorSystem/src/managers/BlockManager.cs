@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SchematicSystem;
 using SchemeEditorSystem.descriptors;
 using SchemeEditorSystem.BlockS;
 using System.Drawing;

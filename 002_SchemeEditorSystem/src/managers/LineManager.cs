@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
-using SchematicSystem;
 using SchemeEditorSystem.BlockS;
 using SchemeEditorSystem.descriptors;
 using SchemeEditorSystem.LineS;

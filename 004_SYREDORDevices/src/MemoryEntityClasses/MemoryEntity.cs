@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using SYREDOR.Devices.StructHelperClasses;
 using SYREDOR.Devices.Structures;
 using SYREDOR.MBServer;
@@ -12,7 +13,7 @@ namespace SYREDOR.Devices.MemoryEntityClasses
     /// Структура T, привязанная к адресу устройства: читается и пишется слотами через Modbus устройства.
     /// События ReadOk/ReadFail/WriteOk/WriteFail приходят на каждый слот, All... - после последнего слота.
     /// </summary>
-    public class MemoryEntity<T> where T : StructBase, new()
+    public class MemoryEntity<T> where T : StructBase
     {
         private readonly string _name;
 
@@ -30,12 +31,19 @@ namespace SYREDOR.Devices.MemoryEntityClasses
 
         private Func<T, bool> _stopCondition;
 
+        /// <summary>
+        /// Запросы в очереди Modbus: имя -> (номер слота, запись)
+        /// </summary>
+        private readonly Dictionary<string, Tuple<int, bool>> _queries = new Dictionary<string, Tuple<int, bool>>();
+
+        private int _sequence;
+
         public MemoryEntity(string name, Device device, ushort start, int slotLen = 64)
         {
             this._name = name;
             this._device = device;
             this._slotLen = slotLen;
-            this.Value = new T();
+            this.Value = Activator.CreateInstance<T>();
             this.StartAddress = start;
         }
 
@@ -97,17 +105,17 @@ namespace SYREDOR.Devices.MemoryEntityClasses
 
         public void LoadStruct()
         {
-            this.Load((s, name) => this._device.LoadSlot(this._device.DeviceNumber, s, name, this));
+            this.Load((s, name) => this._device.LoadSlot(this._device.DeviceNumber, s, name, this), false);
         }
 
         public void LoadStruct(TimeSpan span)
         {
-            this.Load((s, name) => this._device.LoadSlot(this._device.DeviceNumber, s, name, this, span));
+            this.Load((s, name) => this._device.LoadSlot(this._device.DeviceNumber, s, name, this, span), false);
         }
 
         public void LoadStructCycle(TimeSpan span = default(TimeSpan))
         {
-            this.Load((s, name) => this._device.LoadSlotCycle(this._device.DeviceNumber, s, name, span, 10, this));
+            this.Load((s, name) => this._device.LoadSlotCycle(this._device.DeviceNumber, s, name, span, 10, this), true);
         }
 
         /// <summary>
@@ -137,26 +145,57 @@ namespace SYREDOR.Devices.MemoryEntityClasses
         public void RemoveStructQueries()
         {
             this._stopCondition = null;
-            for (int i = 0; i < this.Slots.Count; i++)
+            List<string> names;
+            lock (this._queries)
             {
-                this._device.MB?.RemoveQuery(this.QueryName(i, false));
-                this._device.MB?.RemoveQuery(this.QueryName(i, true));
+                names = new List<string>(this._queries.Keys);
+                this._queries.Clear();
+            }
+            foreach (string name in names)
+            {
+                this._device.MB?.RemoveQuery(name);
             }
             this._readFailed = false;
             this._writeFailed = false;
         }
 
-        private void Load(Action<Device.slot, string> load)
+        private void Load(Action<Device.slot, string> load, bool cycle)
         {
+            // A structure of no words has nothing to read: it is read at once
+            if (this.Slots.Count == 0)
+            {
+                this.AllReadOk?.Invoke(this);
+                return;
+            }
             this.Subscribe();
+            this.Queue(load, false, cycle);
+        }
+
+        /// <summary>
+        /// Ставит запрос на каждый слот. Имя несёт номер устройства, а разовый запрос - ещё и свой номер:
+        /// Modbus не ставит в очередь запрос, имя которого уже в очереди (в том числе только что выполненный).
+        /// </summary>
+        private void Queue(Action<Device.slot, string> queue, bool write, bool cycle)
+        {
+            string suffix = (write ? " запись" : string.Empty) + (cycle ? string.Empty : " (" + Interlocked.Increment(ref this._sequence) + ")");
             for (int i = 0; i < this.Slots.Count; i++)
             {
-                load(this.Slots[i], this.QueryName(i, false));
+                string name = this._name + " №" + this._device.DeviceNumber + " [" + i + "]" + suffix;
+                lock (this._queries)
+                {
+                    this._queries[name] = Tuple.Create(i, write);
+                }
+                queue(this.Slots[i], name);
             }
         }
 
         private void Save(Action<Device.slot, string> save)
         {
+            if (this.Slots.Count == 0)
+            {
+                this.AllWriteOk?.Invoke(this);
+                return;
+            }
             this.Subscribe();
             ushort[] values = this.Value.GetValues();
             int offset = 0;
@@ -166,10 +205,7 @@ namespace SYREDOR.Devices.MemoryEntityClasses
                 offset += s.Value.Length;
             }
 
-            for (int i = 0; i < this.Slots.Count; i++)
-            {
-                save(this.Slots[i], this.QueryName(i, true));
-            }
+            this.Queue(save, true, false);
         }
 
         /// <summary>
@@ -201,24 +237,31 @@ namespace SYREDOR.Devices.MemoryEntityClasses
                 return;
             }
 
-            for (int i = 0; i < this.Slots.Count; i++)
+            Tuple<int, bool> slot;
+            lock (this._queries)
             {
-                if (query.name == this.QueryName(i, false))
+                if (!this._queries.TryGetValue(query.name, out slot))
                 {
-                    this.OnRead(query, i);
                     return;
                 }
-                else if (query.name == this.QueryName(i, true))
+                if (!query.bCycle)
                 {
-                    this.OnWrite(query, i);
-                    return;
+                    this._queries.Remove(query.name);
                 }
             }
-        }
 
-        private string QueryName(int index, bool write)
-        {
-            return this._name + " [" + index + "]" + (write ? " запись" : string.Empty);
+            if (slot.Item1 >= this.Slots.Count)
+            {
+                return;
+            }
+            if (slot.Item2)
+            {
+                this.OnWrite(query, slot.Item1);
+            }
+            else
+            {
+                this.OnRead(query, slot.Item1);
+            }
         }
 
         private void OnRead(Query query, int index)

@@ -55,24 +55,32 @@ namespace SYREDOR.Devices.Structures
             return words.ToArray();
         }
 
-        public T Clone<T>() where T : StructBase, new()
+        public T Clone<T>() where T : StructBase
         {
-            T clone = new T();
+            T clone = Activator.CreateInstance<T>();
             clone.InitStruct(Common.TOBYTES(this.GetValues(), false));
             return clone;
+        }
+
+        /// <summary>
+        /// Размер образа в словах
+        /// </summary>
+        public int GetSize()
+        {
+            return this.GetValues().Length;
         }
 
         public virtual StructInfo GetStructInfo(int slotLen)
         {
             StructInfo info = new StructInfo();
-            info.FullSize = (ushort)this.GetValues().Length;
+            info.FullSize = (ushort)this.GetSize();
             info.SlotsArray = info.FullSize > slotLen;
             return info;
         }
 
         public virtual object GetSlots(ushort start, bool slotArray, int slotLen)
         {
-            int size = this.GetValues().Length;
+            int size = this.GetSize();
             if (!slotArray)
             {
                 return new Device.slot(start, (ushort)(start + size));

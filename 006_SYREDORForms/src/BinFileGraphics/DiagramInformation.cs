@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using SYREDOR.NShape;
+using ButtonBase = SYREDOR.NShape.ButtonBase;
 
 namespace SYREDOR.Forms.BinFileGraphics
 {
@@ -458,9 +459,6 @@ namespace SYREDOR.Forms.BinFileGraphics
             int cCount = 0;
             int cBit = 0;
 
-            // A debug report is rewritten at a fixed path on every call; the stream is opened with
-            // overwrite and closed by the using block.
-            using (StreamWriter textInfo = new StreamWriter("C:\\debugGraphics.txt", false, Encoding.Default))
             {
                 for (int i = 0; i < this.TextCompositeBaseWithList.Count; i++) //список составных текстов
                 {
@@ -505,18 +503,9 @@ namespace SYREDOR.Forms.BinFileGraphics
                     dataLists[cCount].posText = this.PositionsListTextCompositeBaseInResultMenuDisplay[i];
                     dataLists[cCount].address = offset;
                     dataLists[cCount].bitsCount = 2;
-                    // skipBit is always stored as 0 for these lists, although bskip is computed
-                    // and printed in the report.
+                    // skipBit is always stored as 0 for these lists, although bskip is computed.
                     dataLists[cCount].skipBit = 0;
                     bMask -= 2;
-                    textInfo.WriteLine(
-                        " " + Environment.NewLine + ellement.Text + ": " + Environment.NewLine + " " +
-                        ellement.BaseFirst + " - " + ellement.DiscretFirst +
-                        ", " + ellement.BaseSecond + " - " + ellement.DiscretSecond + ". " + Environment.NewLine +
-                        $" Адрес: {dataLists[cCount].address}, Маска: {mask.ToString("X")}, кол-во эл-тов в списке: {dataLists[cCount].countEleme}, {Environment.NewLine} кол-во символов в одном элементе списка: {dataLists[cCount].masEndLength}, {Environment.NewLine}" +
-                        $" позиция в рез.меню: {dataLists[cCount].posText}, {Environment.NewLine} количество бит: {dataLists[cCount].bitsCount}." +
-                        $" {Environment.NewLine} количество пропущенных бит: {bskip}"
-                    );
                     cCount++;
                 }
                 for (int i = 0; i < this.ListBase.Count; i++)
@@ -566,18 +555,6 @@ namespace SYREDOR.Forms.BinFileGraphics
                     dataLists[cCount].bitsCount = ellement.BitCount;
                     dataLists[cCount].skipBit = bskip;
                     bMask -= ellement.BitCount;
-                    List<string> l = new List<string>();
-                    for (int j = 0; j < ellement.Bases.Count; j++)
-                    {
-                        l.Add(ellement.Bases[j] + " - " + ellement.Signals[j]);
-                    }
-                    textInfo.WriteLine(
-                        " " + Environment.NewLine + ellement.Text + ": " + Environment.NewLine + " " + String.Join(", ", l) + " " + Environment.NewLine +
-                        $" Адрес: {dataLists[cCount].address}, Маска: {mask.ToString("X")}, кол-во эл-тов в списке: {dataLists[cCount].countEleme} {Environment.NewLine}" +
-                        $" кол-во символов в одном элементе списка: {dataLists[cCount].masEndLength}, {Environment.NewLine}" +
-                        $" позиция в рез.меню: {dataLists[cCount].posText}, {Environment.NewLine} количество бит: {dataLists[cCount].bitsCount}." +
-                        $" {Environment.NewLine } количество пропущенных бит: {bskip}"
-                    );
                     cCount++;
                 }
                 for (int i = 0; i < this.DynamicPictureBase.Count; i++) // пересчет позиций из битов в байты
@@ -622,21 +599,11 @@ namespace SYREDOR.Forms.BinFileGraphics
                     dataLists[cCount].bitsCount = 2;
                     dataLists[cCount].skipBit = bskip;
                     bMask -= 2;
-                    textInfo.WriteLine(
-                        " " + Environment.NewLine + ellement.Template.Title + ": " + Environment.NewLine + " " +
-                                      ellement.BaseFirst + " - " + ellement.DiscretFirst +
-                                      ", " + ellement.BaseSecond + " - " + ellement.DiscretSecond + ". " + Environment.NewLine +
-                        $" Адрес: {dataLists[cCount].address}, Маска: {mask.ToString("X")}, {Environment.NewLine} кол-во эл-тов в списке: {dataLists[cCount].countEleme}, {Environment.NewLine}" +
-                        $" кол-во символов в одном элементе списка: {dataLists[cCount].masEndLength}, {Environment.NewLine}" +
-                        $" позиция в рез.меню: {dataLists[cCount].posText}, " +
-                        $" {Environment.NewLine} количество бит: {dataLists[cCount].bitsCount}. {Environment.NewLine} количество пропущенных бит: {bskip}"
-                    );
 
                     cCount++;
                 }
             }
-            // Checked only after all lists are packed, so an overflow is reported after the report
-            // file has already been written.
+            // Checked only after all lists are packed.
             if (bMask < 0)
             {
                 throw new Exception("Недостаточно памяти в битой области.");

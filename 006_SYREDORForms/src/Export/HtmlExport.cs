@@ -246,6 +246,9 @@ namespace SYREDOR.Forms.Export
                         case ExportStruct.GROUP6:
                             shema = group6;
                             break;
+                        case ExportStruct.ALL:
+                            shema = null;
+                            break;
                     }
                 }
                 else
@@ -263,7 +266,9 @@ namespace SYREDOR.Forms.Export
                     }
                     if (string.Compare(extension, ".html", true) == 0)
                     {
-                        ok = ExportHtml(_saveDialog.FileName, shema, device);
+                        ok = shema != null
+                            ? ExportHtml(_saveDialog.FileName, shema, device)
+                            : ExportHtml(_saveDialog.FileName, device, group1, group2, group3, group4, group5, group6);
                     }
                 }
 
@@ -370,6 +375,28 @@ namespace SYREDOR.Forms.Export
             using (XmlTextWriter writerHtml = new XmlTextWriter(fileName, Encoding.GetEncoding(1251)))
             {
                 transformXml.Transform(doc, writerHtml);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// All groups in one file: the page of each stylesheet, one after another.
+        /// </summary>
+        private static bool ExportHtml(string fileName, object device, params string[] shemas)
+        {
+            XmlDocument doc = new XmlDocument();
+            using (XmlWriter writer = doc.CreateNavigator().AppendChild())
+            {
+                new XmlSerializer(device.GetType()).Serialize(writer, device);
+            }
+            using (StreamWriter writerHtml = new StreamWriter(fileName, false, Encoding.GetEncoding(1251)))
+            {
+                foreach (string shema in shemas)
+                {
+                    XslCompiledTransform transformXml = new XslCompiledTransform();
+                    transformXml.Load(new XmlTextReader(new StringReader(shema)), new XsltSettings(true, true), new XmlUrlResolver());
+                    transformXml.Transform(doc, null, writerHtml);
+                }
             }
             return true;
         }

@@ -196,10 +196,10 @@ namespace SYREDOR.Forms.FileOperations
                 return;
 
             this._checkedItemIndex = 0;
-            this.IsEnabledSendCommand = false;
             this._fileDriver.Password = "АААА";
             if (_filesInDeviceCheckedListBox.CheckedItems.Count > 0)
             {
+                this.IsEnabledSendCommand = false;
                 DeleteCycle();
             }
         }
@@ -213,6 +213,10 @@ namespace SYREDOR.Forms.FileOperations
             {
                 MessageBox.Show("Укажите каталог для сохранения файлов!", "Внимание", MessageBoxButtons.OK,
                     MessageBoxIcon.Information);
+                return;
+            }
+            if (this._filesInDeviceCheckedListBox.CheckedItems.Count == 0)
+            {
                 return;
             }
             // Disabled for the whole chain. Only the final step or an error re-enables.

@@ -522,7 +522,12 @@ namespace SYREDOR.Forms.FileSharing
             {
                 MessageBox.Show("Укажите путь к файлу!", "Внимание", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
-            else  this._fileDriver.SendCommand(this.OnSendCommandDiskInfoOnWriteComplete, "DISKINFO", "");
+            else
+            {
+                // The firmware written is the file whose path is shown, typed or restored as well as chosen.
+                this._file = this._pathInPCTextBox.Text;
+                this._fileDriver.SendCommand(this.OnSendCommandDiskInfoOnWriteComplete, "DISKINFO", "");
+            }
         }
 
 

@@ -129,7 +129,7 @@ namespace SYREDOR.Forms.FileSharing
             }
             catch (Exception)
             {
-                this._statusStrip.Text = "Ошибка записи файла";
+                this._statusText.Text = "Ошибка записи файла";
                 this._exchangeProgressBar.Value = 0;
                 return;
             }

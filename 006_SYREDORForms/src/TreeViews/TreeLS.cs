@@ -244,10 +244,8 @@ namespace SYREDOR.Forms.TreeViews
                 }
                 for (int i = 0; i < this._dataGridViews[index].RowCount; i++)
                 {
-                    // Whitespace is stripped from the cell before comparing with the node Name,
-                    // which UpdateTree set without stripping, so names that contain spaces never
-                    // match.
-                    if (name == Regex.Replace(this._dataGridViews[index].Rows[i].Cells[0].Value.ToString(), @"\s", ""))
+                    // The cell is compared as UpdateTree stored it in the node Name.
+                    if (name == this._dataGridViews[index].Rows[i].Cells[0].Value.ToString())
                     {
                         this._dataGridViews[index].Rows[i].Cells[1].Value = "Нет";
                         break;

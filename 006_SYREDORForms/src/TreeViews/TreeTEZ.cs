@@ -199,9 +199,8 @@ namespace SYREDOR.Forms.TreeViews
             {
                 DialogResult dialogResult = MessageBox.Show($@"Удалить узел {text}?", @"Подтверждение действия", MessageBoxButtons.YesNo);
                 if (dialogResult != DialogResult.Yes) return;
-                // The root text has whitespace removed while Parent.Text is compared as is, so a
-                // tab caption with spaces yields no match, index -1 and an exception.
-                CheckedListBox parentChb = this._checkedListBoxes.FirstOrDefault(l => l.Parent.Text == e.Node.Text);
+                // The root text has whitespace removed, so the tab caption is stripped the same way.
+                CheckedListBox parentChb = this._checkedListBoxes.FirstOrDefault(l => Regex.Replace(l.Parent.Text, @"\s", "") == e.Node.Text);
                 int index = this._checkedListBoxes.IndexOf(parentChb);
                 for (int i = 0; i < this._checkedListBoxes[index].Items.Count; i++)
                 {
@@ -212,7 +211,7 @@ namespace SYREDOR.Forms.TreeViews
             {
                 DialogResult dialogResult = MessageBox.Show($@"Удалить сигнал {text}?", @"Подтверждение действия", MessageBoxButtons.YesNo);
                 if (dialogResult != DialogResult.Yes) return;
-                CheckedListBox parentChb = this._checkedListBoxes.FirstOrDefault(l => l.Parent.Text == e.Node.Parent.Text);
+                CheckedListBox parentChb = this._checkedListBoxes.FirstOrDefault(l => Regex.Replace(l.Parent.Text, @"\s", "") == e.Node.Parent.Text);
                 int index = this._checkedListBoxes.IndexOf(parentChb);
                 for (int i = 0; i < this._checkedListBoxes[index].Items.Count; i++)
                 {

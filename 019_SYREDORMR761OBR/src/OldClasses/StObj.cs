@@ -115,20 +115,22 @@ namespace SYREDOR.MR761Obr.OldClasses
             _allWriteOk = false;
             _slotIndex++;
             // After the last slot the index goes back to zero and AllWriteFail is raised once.
-            if (_slotIndex < _slots.Count || AllWriteFail == null) return;
+            if (_slotIndex < _slots.Count) return;
             _slotIndex = 0;
-            AllWriteFail.Invoke();
+            _allWriteOk = true;
+            AllWriteFail?.Invoke();
             status = RW.NONE;
         }
 
         private void StObj_WriteOk(object sender)
         {
-            _allWriteOk = true;
             SlotIndex++;
             if (SlotIndex >= Slots.Count)
             {
                 SlotIndex = 0;
-                if (_allWriteOk)
+                bool allWriteOk = _allWriteOk;
+                _allWriteOk = true;
+                if (allWriteOk)
                 {
                     if (AllWriteOk != null) AllWriteOk();
                 }
@@ -146,12 +148,16 @@ namespace SYREDOR.MR761Obr.OldClasses
         private void StObj_ReadFail(object sender)
         {
             _allReadOk = false;
+            // The failed slot keeps its place in _values, so the next slot lands at its own offset.
+            _valuesIndex += _slots[_slotIndex].Size;
             _slotIndex++;
-            // After the last slot the index goes back to zero and AllReadFail is raised once for
-            // the whole group.
-            if (_slotIndex < _slots.Count || AllReadFail == null) return;
+            // After the last slot the counters and the flag go back to their start and AllReadFail
+            // is raised once for the whole group.
+            if (_slotIndex < _slots.Count) return;
             _slotIndex = 0;
-            AllReadFail.Invoke();
+            _valuesIndex = 0;
+            _allReadOk = true;
+            AllReadFail?.Invoke();
             status = RW.NONE;
         }
 

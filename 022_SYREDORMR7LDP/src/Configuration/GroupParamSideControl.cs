@@ -144,6 +144,7 @@ namespace SYREDOR.MR7LDP.Configuration
                 }
                 else
                 {
+                    this._displayLabel.Visible = this._displayComboBox.Visible = true;
                     this._displayLabel.Location = this._displayLabelLocation;
                     this._displayComboBox.Location = this._displayComboBoxLocation;
 
@@ -156,6 +157,7 @@ namespace SYREDOR.MR7LDP.Configuration
                     this._xLabel.Location = this._xLabelLocation;
                     this._koefComboBox.Location = this._koefComboBoxLocation;
 
+                    this._inFaultTnLabel.Text = "Вход неиспр. ТН";
                     this._inFaultTnLabel.Location = this._inFaultTnLabelLocation;
                     this._inFaultTnComboBox.Location = this._inFaultTnComboBoxLocation;
                 }

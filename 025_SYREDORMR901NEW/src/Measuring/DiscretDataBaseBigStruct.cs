@@ -2,8 +2,10 @@ using SYREDOR.Devices.Structures;
 using SYREDOR.Devices.Structures.Attributes;
 using System.Collections.Generic;
 
-namespace SYREDOR.MR901New.Measuring
+namespace SYREDOR.MR901NEW.Measuring
 {
+    using MBServer = Unicon.Common.Connection;
+
     public class DiscretDataBaseBigStruct : StructBase
     {
         private const int BASE = 32;

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 using System.Xml;
 using SYREDOR.Devices;
 using SYREDOR.Devices.MemoryEntityClasses;
-using SYREDOR.Devices.MemoryEntityClasses.FileOperations;
+using SYREDOR.Devices.FileOperationsForFileSharing;
 using SYREDOR.Devices.Structures;
 using SYREDOR.Devices.Structures.FreeLogicStructures;
 using SYREDOR.Forms;

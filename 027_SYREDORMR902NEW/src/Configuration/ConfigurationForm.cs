@@ -9,19 +9,8 @@ using SYREDOR.MR902NEW.AlarmJournal.Structures;
 using SYREDOR.MR902NEW.Configuration.Structures;
 using SYREDOR.MR902NEW.Configuration.Structures.Oscope;
 using SYREDOR.MR902NEW.Configuration.Structures.Connections;
-using SYREDOR.MR902NEW.MeasuringTransformer.Structures;
-using SYREDOR.MR902NEW.NewDiffSpl.Structures.Connections;
-using SYREDOR.MR902NEW.NewDiffSpl.Structures.Ethernet;
-using SYREDOR.MR902NEW.NewDiffSpl.Structures.ExternalDefenses;
-using SYREDOR.MR902NEW.NewDiffSpl.Structures.IgnoreDefenses;
-using SYREDOR.MR902NEW.NewDiffSpl.Structures.NewAutomatics;
-using SYREDOR.MR902NEW.NewDiffSpl.Structures.NewGroupsOfSetpoints;
-using SYREDOR.MR902NEW.NewDiffSpl.Structures.NewSwitch;
-using SYREDOR.MR902NEW.NewDiffSpl.Structures.OutputLogic;
-using SYREDOR.MR902NEW.NewDiffSpl.Structures.Current;
-using SYREDOR.MR902NEW.NewDiffSpl.Structures.NewSwitch.Apv;
-using SYREDOR.MR902NEW.NewDiffSpl.Structures.NewSwitch.External;
 using SYREDOR.MR902NEW.SystemJournal.Structures;
+using Unicon.Common.Connection;
 
 namespace SYREDOR.MR902NEW.Configuration
 {

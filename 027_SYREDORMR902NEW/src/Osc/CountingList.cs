@@ -183,11 +183,14 @@ namespace SYREDOR.MR902NEW.Osc
             // current and virtual current rows of _countingArray.
             this.SetCountingCurrents(cnt);
             // Voltages are scaled only when the recording has voltage rows and a voltage
-            // transformer setting was given. Otherwise _voltages and _baseVoltages stay as the
-            // empty arrays from the field setup.
+            // transformer setting was given. Otherwise the record is kept without its voltages.
             if (this._voltagesCount != 0 && _configTnStruct != null)
             {
                 this.SetVoltagesCurrents(_configTnStruct);
+            }
+            else
+            {
+                this._voltagesCount = 0;
             }
         }
 
@@ -537,8 +540,7 @@ namespace SYREDOR.MR902NEW.Osc
                         "K{0} = {1}, {2}", i + 1, this._channelsWithBase[i].Channel, this._channelsWithBase[i].Base);
                 }
                 // Load finds this line as the second-to-last line and splits it on 'T' and 'N'.
-                // The number after 'N' is written as 0 here.
-                hdrWriter.WriteLine(string.Format("T{0}N0", this._currents.Length));
+                hdrWriter.WriteLine(string.Format("T{0}N{1}", this._currents.Length, this._voltagesCount));
                 // This trailing line gives code page 1251, which is also the encoding of the cfg
                 // file.
                 hdrWriter.WriteLine(1251);
@@ -789,6 +791,30 @@ namespace SYREDOR.MR902NEW.Osc
 
             string[] hdrStrings = File.ReadAllLines(hdrPath);
             string header = hdrStrings[0];
+            if (_discretsCount == 0 && _channelsCount == 0)
+            {
+                switch (this._device.Info.Plant)
+                {
+                    case "T16N0D64R43":
+                        this._channelsCount = 88;
+                        this._discretsCount = 64;
+                        break;
+                    case "T24N0D40R35":
+                    case "T24N0D24R51":
+                        this._channelsCount = 88;
+                        this._discretsCount = 40;
+                        break;
+                    case "T24N0D32R43":
+                        this._channelsCount = 88;
+                        this._discretsCount = 40;
+                        break;
+                    default:
+                        this._channelsCount = 88;
+                        this._discretsCount = 24;
+                        break;
+                }
+            }
+
             ChannelWithBase[] channelWithBases = new ChannelWithBase[this._channelsCount];
             // Each header line "Kn = channel, base" is split on '=' and space, and its second part
             // on ','. A missing base is read as 0.
@@ -824,30 +850,6 @@ namespace SYREDOR.MR902NEW.Osc
                 factors[i - 2] = Double.Parse(curstr, numberFormat);
             }
 
-            if (_discretsCount == 0 && _channelsCount == 0)
-            {
-                switch (this._device.Info.Plant)
-                {
-                    case "T16N0D64R43":
-                        this._channelsCount = 88;
-                        this._discretsCount = 64;
-                        break;
-                    case "T24N0D40R35":
-                    case "T24N0D24R51":
-                        this._channelsCount = 88;
-                        this._discretsCount = 40;
-                        break;
-                    case "T24N0D32R43":
-                        this._channelsCount = 88;
-                        this._discretsCount = 40;
-                        break;
-                    default:
-                        this._channelsCount = 88;
-                        this._discretsCount = 24;
-                        break;
-                }
-            }
-
             // Two leading lines, the analog and digital definitions, then the "50" and "1" lines
             // put the "1000,count" line at this index. The start and trigger times follow it.
             int len = 2 + currCount + volCount + _discretsCount + _channelsCount + 2;
@@ -874,6 +876,7 @@ namespace SYREDOR.MR902NEW.Osc
             double[][] currentsArray = new double[currCount][];
             ushort[][] discretsArray = new ushort[this._discretsCount][];
             ushort[][] channelsArray = new ushort[this._channelsCount][];
+            double[][] voltagesArray = new double[volCount][];
 
             for (int i = 0; i < currentsArray.Length; i++)
             {
@@ -883,6 +886,11 @@ namespace SYREDOR.MR902NEW.Osc
             for (int i = 0; i < discretsArray.Length; i++)
             {
                 discretsArray[i] = new ushort[count];
+            }
+
+            for (int i = 0; i < voltagesArray.Length; i++)
+            {
+                voltagesArray[i] = new double[count];
             }
 
             for (int i = 0; i < channelsArray.Length; i++)
@@ -900,10 +908,14 @@ namespace SYREDOR.MR902NEW.Osc
                     currentsArray[i][cnt] = (Convert.ToDouble(splitted[i + 2], System.Globalization.CultureInfo.InvariantCulture)*factors[i]);
                 }
 
+                for (int i = 0; i < volCount; i++)
+                {
+                    voltagesArray[i][cnt] = Convert.ToDouble(splitted[i + 2 + currCount], System.Globalization.CultureInfo.InvariantCulture) * factors[currCount + i];
+                }
+
                 for (int i = 0; i < this._discretsCount; i++)
                 {
-                    // Discrete columns follow the current and voltage columns. Voltage values
-                    // themselves are not read back.
+                    // Discrete columns follow the current and voltage columns.
                     discretsArray[i][cnt] = Convert.ToUInt16(splitted[i + 2 + currCount + volCount]);
                 }
 
@@ -925,13 +937,12 @@ namespace SYREDOR.MR902NEW.Osc
             countingList._minU = Double.MaxValue;
             for (int i = 0; i < volCount; i++)
             {
-                // The voltage range is taken from this instance's _voltages, not from the loaded
-                // data.
-                countingList._maxU = Math.Max(countingList._maxU, this._voltages[i].Max());
-                countingList._minU = Math.Min(countingList._minU, this._voltages[i].Min());
+                countingList._maxU = Math.Max(countingList._maxU, voltagesArray[i].Max());
+                countingList._minU = Math.Min(countingList._minU, voltagesArray[i].Min());
             }
 
             countingList._currents = currentsArray;
+            countingList._voltages = voltagesArray;
             countingList._channels = channelsArray;
             countingList._discrets = discretsArray;
             countingList._channelsWithBase = channelWithBases;

@@ -74,9 +74,9 @@ namespace SYREDOR.MRUNIVERSAL.BSBGL
             PropFormsStrings.Info = this._device.Info;
             switch (this._device.MB.ModbusType)
             {
-                case ModbusType.USB:
+                case ModbusType.ModbusOnTcp:
                     break;
-                case ModbusType.TCP:
+                case ModbusType.ModbusTcp:
                     Strings.Signals = this._device.DictionarySignatures.Signals;
                     PropFormsStrings.MRSSLList = this._device.DictionarySignatures.MRSSLList;
                     PropFormsStrings.MRUniversalSignals = this._device.DictionarySignatures.MRUniversalSignals;
@@ -87,7 +87,7 @@ namespace SYREDOR.MRUNIVERSAL.BSBGL
                     Strings.HflSignalsDZ = this._device.DictionarySignatures.HflSignalsDZ;
                     Strings.HflSignalsTZNP = this._device.DictionarySignatures.HflSignalsTZNP;
                     break;
-                case ModbusType.COM:
+                case ModbusType.ModbusRtu:
                     if (this._device.MB.BaudeRate >= (uint)921600 || !this._device.IsConnect)
                     {
                         Strings.Signals = this._device.DictionarySignatures.Signals;

@@ -24,10 +24,10 @@ namespace SYREDOR.MRUNIVERSAL.BSBGL
             if (this._filler.TabPages.Count != 0 && this.FileCloseProject() == DialogResult.Cancel) return;
             switch (this._device.MB.ModbusType)
             {
-                case ModbusType.USB:
+                case ModbusType.ModbusOnTcp:
                     new InfoForm(SYREDOR.Forms.Message.SoftSignalNotGot767NoFblock).Show();
                     return;
-                case ModbusType.COM:
+                case ModbusType.ModbusRtu:
                     if (this._device.MB.BaudeRate < 921600)
                     {
                         new InfoForm(SYREDOR.Forms.Message.SoftSignalNotGotAsuTP).Show();
@@ -105,7 +105,7 @@ namespace SYREDOR.MRUNIVERSAL.BSBGL
             {
                 this._fileDriver.FailCounter++;
                 Thread.Sleep(1000);
-                this._fileDriver.ReadFile(this.EmulReadStarted, JOURNAL_LIST_FILE_NAME);
+                this._fileDriver.ReadFile(this.OnArchRead, ARH_NAME);
             }
             else
             {

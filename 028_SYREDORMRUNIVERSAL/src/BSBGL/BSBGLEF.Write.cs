@@ -9,7 +9,7 @@ namespace SYREDOR.MRUNIVERSAL.BSBGL
     using System.Windows.Forms;
     using System.Xml;
     using SYREDOR.Devices;
-    using SYREDOR.Devices.MemoryEntityClasses.FileOperations;
+    using SYREDOR.Devices.FileOperationsForFileSharing;
     using SYREDOR.Forms;
     using SYREDOR.Forms.FileOperations;
     using Unicon.Common.Connection;
@@ -56,17 +56,17 @@ namespace SYREDOR.MRUNIVERSAL.BSBGL
             if (!this.CompileProject()) return;
             switch (this._device.MB.ModbusType)
             {
-                case ModbusType.USB:
+                case ModbusType.ModbusOnTcp:
                     this.SaveCompiledProject();
                     break;
-                case ModbusType.TCP:
+                case ModbusType.ModbusTcp:
                     this.PrepareWriteSignatures();
                     this._formCheck.SetProgressBarStyle(ProgressBarStyle.Marquee);
                     this._formCheck.OkBtnVisibility = false;
                     this._formCheck.Caption = "Запись списка";
                     this._formCheck.ShowDialog("Запись списка подписей сигналов");
                     break;
-                case ModbusType.COM:
+                case ModbusType.ModbusRtu:
                     if (this._device.MB.BaudeRate >= 921600)
                     {
                         this.PrepareWriteSignatures();
@@ -191,12 +191,16 @@ namespace SYREDOR.MRUNIVERSAL.BSBGL
                     xmlout.Formatting = Formatting.Indented;
                     listOfJournals.XmlToFile(xmlout);
                     byte[] saveArray = stream.GetBuffer().Take((int)stream.Length).ToArray();
+                    this._journalListBytes = saveArray;
                     this._fileDriver.WriteFile(this.ListsWritten, saveArray, JOURNAL_LIST_FILE_NAME);
                     this._formCheck.ShowMessage("Запись списка подписей сигналов ЖС и ЖА СПЛ");
                     
                 }
             }
         }
+
+        /// <summary>Журнал-лист (jlist.xml) последней записи; повтор при занятости шлёт его же</summary>
+        private byte[] _journalListBytes;
 
         private void ListsWritten(bool b, string mes)
         {
@@ -205,8 +209,7 @@ namespace SYREDOR.MRUNIVERSAL.BSBGL
             {
                 this._fileDriver.FailCounter++;
                 Thread.Sleep(1000);
-                byte[] saveArray = Common.TOBYTES(this._compressedZip, false);
-                this._fileDriver.WriteFile(this.ListsWritten, saveArray, JOURNAL_LIST_FILE_NAME);
+                this._fileDriver.WriteFile(this.ListsWritten, this._journalListBytes, JOURNAL_LIST_FILE_NAME);
             }
             else
             {
@@ -294,10 +297,10 @@ namespace SYREDOR.MRUNIVERSAL.BSBGL
             if (!Checking.Check(true, this._filler, this._device.Info)) return;
             switch (this._device.MB.ModbusType)
             {
-                case ModbusType.USB:
+                case ModbusType.ModbusOnTcp:
                     new InfoForm(SYREDOR.Forms.Message.SoftSignalNotGot767NoFblock).Show();
                     return;
-                case ModbusType.COM:
+                case ModbusType.ModbusRtu:
                     if (this._device.MB.BaudeRate < 921600)
                     {
                         new InfoForm(SYREDOR.Forms.Message.SoftSignalNotGotAsuTP).Show();
@@ -536,7 +539,7 @@ namespace SYREDOR.MRUNIVERSAL.BSBGL
                     result = false;
                 }
             }
-            if (fromDevice.Where((t, i) => t != fromScheme[i]).Any())
+            if (fromDevice.Where((t, i) => i >= fromScheme.Length || t != fromScheme[i]).Any())
             {
                 result = false;
             }

@@ -26,7 +26,7 @@ namespace SYREDOR.MRUNIVERSAL.BSBGL
     using SchemeEditorSystem.descriptors;
     using SchemeEditorSystem.ResourceLibs;
     using SYREDOR.Devices.MemoryEntityClasses;
-    using SYREDOR.Devices.MemoryEntityClasses.FileOperations;
+    using SYREDOR.Devices.FileOperationsForFileSharing;
     using VELLATEC.MR771;
     using SYREDOR.MBServer;
 
@@ -338,14 +338,14 @@ namespace SYREDOR.MRUNIVERSAL.BSBGL
             // slower COM show an info window instead.
             switch (_device.MB.ModbusType)
             {
-                case ModbusType.USB:
+                case ModbusType.ModbusOnTcp:
                     new InfoForm(SYREDOR.Forms.Message.SoftSignalNotGot767NoFblock).Show();
                     break;
-                case ModbusType.TCP:
+                case ModbusType.ModbusTcp:
                     OutMessage("Чтение подписей сигналов");
                     this._fileDriver.ReadFile(this.SignaturesListRead, LIST_FILE_NAME);
                     break;
-                case ModbusType.COM:
+                case ModbusType.ModbusRtu:
                     if (this._device.MB.BaudeRate >= 921600)
                     {
                         OutMessage("Чтение подписей сигналов");
@@ -398,6 +398,9 @@ namespace SYREDOR.MRUNIVERSAL.BSBGL
                             // _signatures holds the trimmed copies.
                             PropFormsStrings.MRSSLList = PropFormsStrings.MRSSLListSignatures(listsOfConfigurations.SignalsList.MessagesList);
                             PropFormsStrings.MRUniversalSignals = PropFormsStrings.MRUniversalSignalsSignatures(this._device.Info, listsOfConfigurations.SignalsList.MessagesList);
+                            // Kept in the device too, which BSBGLEF_Activated restores them from.
+                            this._device.DictionarySignatures.MRSSLList = PropFormsStrings.MRSSLList;
+                            this._device.DictionarySignatures.MRUniversalSignals = PropFormsStrings.MRUniversalSignals;
                             OutMessage("Подписи сигналов успешно прочитаны");
                         }
                     }
@@ -508,9 +511,9 @@ namespace SYREDOR.MRUNIVERSAL.BSBGL
             // ends the chain here.
             switch (this._device.MB.ModbusType)
             {
-                case ModbusType.USB:
+                case ModbusType.ModbusOnTcp:
                     break;
-                case ModbusType.TCP:
+                case ModbusType.ModbusTcp:
                     this._formCheck.SetProgressBarStyle(ProgressBarStyle.Marquee);
                     this._formCheck.ShowMessage("Сохранение архива логической программы в устройство.\r\n");
                     // The archive was packed in StartWriteToDeviceMainArchive before compiling.
@@ -518,7 +521,7 @@ namespace SYREDOR.MRUNIVERSAL.BSBGL
                     byte[] saveBytes = Common.TOBYTES(this._compressedZip, false);
                     this._fileDriver.WriteFile(this.OnFileWriten, saveBytes, ARH_NAME);
                     break;
-                case ModbusType.COM:
+                case ModbusType.ModbusRtu:
                     if (this._device.MB.BaudeRate >= 921600)
                     {
                         this._formCheck.SetProgressBarStyle(ProgressBarStyle.Marquee);
@@ -945,8 +948,10 @@ namespace SYREDOR.MRUNIVERSAL.BSBGL
             if (!this._device.IsConnect && !this._device.DeviceDlgInfo.IsConnectionMode) return;
             if (MessageBox.Show("Запустить свободно программируемую логику в устройстве?", "Запуск СПЛ", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
-                // Bit 3341 is set only after the user confirms.
-                this._device.SetBit(this._device.DeviceNumber, 3341, true, "Запуск СПЛ", this._device, default(TimeSpan));
+                // Bit 3341 (0xD0D) is set only after the user confirms, through StartSpl so that its
+                // result handlers fire.
+                this._device.StartSpl.Value.Word = 0xFF;
+                this._device.StartSpl.SaveStruct5();
             }
         }
 
@@ -958,8 +963,9 @@ namespace SYREDOR.MRUNIVERSAL.BSBGL
             if (!this._device.IsConnect && !this._device.DeviceDlgInfo.IsConnectionMode) return;
             if (MessageBox.Show("Остановить свободно программируемую логику в устройстве? ВНИМАНИЕ! Это может привести к выводу из работы важных функций устройства", "Останов СПЛ", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
             {
-                // Bit 3340 is set; local emulation state is left as it is.
-                this._device.SetBit(this._device.DeviceNumber, 3340, true, "Останов СПЛ", this._device, default(TimeSpan));
+                // Bit 3340 (0xD0C) is set through StopSpl; local emulation state is left as it is.
+                this._device.StopSpl.Value.Word = 0xFF;
+                this._device.StopSpl.SaveStruct5();
             }
         }
         

@@ -174,7 +174,7 @@ namespace SYREDOR.MRUNIVERSAL.Emulation
                 });
                 this._memoryEntityNullStructEmulation.ReadFail += HandlerHelper.CreateHandler(this, () =>
                 {
-                    this._memoryEntityStructEmulation.RemoveStructQueries();
+                    this._memoryEntityNullStructEmulation.RemoveStructQueries();
                     this.EmulationReadFail();
                     this._kvitButton.Enabled = true;
                 });

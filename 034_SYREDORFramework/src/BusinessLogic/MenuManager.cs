@@ -342,7 +342,7 @@ namespace SYREDOR.Framework.BusinessLogic
                     if (FeaturesConfigHelpers.IsEnabled(FeaturesConfig.ComparePortQuery))
                     {
                         StaticContainer.Container.Resolve<IRtuConnectionService>()
-                            .TryUpdateExistingPortsConfiguration(new List<string>(tempDevice.PortNum));
+                            .TryUpdateExistingPortsConfiguration(new List<string> { "COM" + tempDevice.PortNum });
                     }
                 }
             }
@@ -516,12 +516,12 @@ namespace SYREDOR.Framework.BusinessLogic
                                 // The old link is disposed before the new connection type is
                                 // attached, so a failed connect leaves the device disconnected.
                                 currentDevice.MB.Dispose();
-                                if (dlg.ModbusType == ModbusType.Rtu)
+                                if (dlg.ModbusType == ModbusType.ModbusRtu)
                                 {
                                     currentDevice.MB.SetNewRtuConnection(RtuConnectionResolver.CreateRtuConnectionByPortNum(dlg.PortNumber));
-                                    currentDevice.MB.SetModbusType(ModbusType.Rtu);
+                                    currentDevice.MB.SetModbusType(ModbusType.ModbusRtu);
                                 }
-                                else if (dlg.ModbusType == ModbusType.TcpMb)
+                                else if (dlg.ModbusType == ModbusType.ModbusTcp)
                                 {
                                     TcpConnection tcp = new TcpConnection(dlg.Ip, dlg.TcpPort, dlg.ReceiveTimeout);
                                     tcp.SocketConnection();
@@ -539,7 +539,7 @@ namespace SYREDOR.Framework.BusinessLogic
                                         return;
                                     }
 
-                                    currentDevice.MB.SetModbusType(ModbusType.TcpMb);
+                                    currentDevice.MB.SetModbusType(ModbusType.ModbusTcp);
                                     currentDevice.MB.SetNetworkConnection(tcp.Socket, dlg.ModbusType);
                                 }
                                 else

@@ -31,7 +31,7 @@ namespace SYREDOR.Framework.BusinessLogic
             return node.Tag is Type;
         }
 
-        public static bool IsDeviceNode(TreeNode node)
+        public static bool IsDeviceNode(this TreeNode node)
         {
             return node?.Tag is Device;
         }

@@ -41,7 +41,7 @@ namespace SYREDOR.Framework.BusinessLogic
             var image = doc.CreateElement("Image");
             // The image is stored inline as text, so a loaded project does not depend on the image
             // indexes of the list in use at save time.
-            image.InnerText = ImageHelper.ToString(imageList.Images[node.ImageIndex]);
+            image.InnerText = DllLoader.ImageHelper.ToString(imageList.Images[node.ImageIndex]);
 
             var tag = doc.CreateElement("Tag");
 
@@ -237,7 +237,8 @@ namespace SYREDOR.Framework.BusinessLogic
         {
             string codeBase = Assembly.GetExecutingAssembly().CodeBase;
             string codeBaseTemp = Regex.Replace(codeBase, "mscorlib.dll", "System.dll");
-            codeBase = Regex.Replace(codeBaseTemp, "file:///", "");
+            // The local path of the file URI: stripping "file:///" alone leaves a relative path off Windows.
+            codeBase = new Uri(codeBaseTemp).LocalPath;
             AssemblyName assembly = AssemblyName.GetAssemblyName(codeBase); 
             return assembly.Version.ToString(4);
         }
@@ -522,7 +523,7 @@ namespace SYREDOR.Framework.BusinessLogic
                     case "Image":
                         // Each loaded node adds its image to the list again, so the list grows
                         // with every load instead of reusing existing entries.
-                        imageList.Images.Add(ImageHelper.FromString(node.InnerText));
+                        imageList.Images.Add(DllLoader.ImageHelper.FromString(node.InnerText));
                         result.ImageIndex = result.SelectedImageIndex = imageList.Images.Count - 1;
                         break;
                     case "Tag":

@@ -154,7 +154,7 @@ namespace SYREDOR.Framework.BusinessLogic
             // connection mode; otherwise the offline text is built further down.
             if (device.IsConnect && device.DeviceDlgInfo.IsConnectionMode)
             {
-                if (device.MB.ModbusType == ModbusType.RTU)
+                if (device.MB.ModbusType == ModbusType.ModbusRtu)
                 {
                     // A version string containing "МЛК" is shown as it is, instead of the device
                     // name.
@@ -186,7 +186,7 @@ namespace SYREDOR.Framework.BusinessLogic
                         }
                     }
                 }
-                else if (device.MB.ModbusType == ModbusType.TCP && device.MB.NetworkEnabled)
+                else if (device.MB.ModbusType == ModbusType.ModbusTcp && device.MB.NetworkEnabled)
                 {
                     if (
                         device.Info.Version.IndexOf("МЛК", StringComparison.Ordinal) !=

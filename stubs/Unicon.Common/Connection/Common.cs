@@ -22,6 +22,8 @@ namespace Unicon.Common.Connection
             return result;
         }
 
+        public static byte[] TOBYTES(System.Collections.Generic.List<ushort> words, bool isHi) => TOBYTES(words.ToArray(), isHi);
+
         public static byte[] TOBYTE(ushort word, bool isHi)
         {
             return TOBYTES(new[] { word }, isHi);
@@ -45,28 +47,34 @@ namespace Unicon.Common.Connection
             return (ushort)((hi << 8) | lo);
         }
 
-        public static byte LOBYTE(int value)
+        public static byte LOBYTE(this int value)
         {
             return (byte)(value & 0xFF);
         }
 
-        public static byte HIBYTE(int value)
+        public static byte HIBYTE(this int value)
         {
             return (byte)((value >> 8) & 0xFF);
         }
 
-        public static bool GetBit(ushort value, int bit)
+        /// <summary>The 8 bits of a byte as '0'/'1'; lowFirst puts bit 0 first.</summary>
+        public static string ByteToMask(this byte value, bool lowFirst)
+        {
+            return string.Concat(Enumerable.Range(0, 8).Select(b => GetBit(value, lowFirst ? b : 7 - b) ? '1' : '0'));
+        }
+
+        public static bool GetBit(this ushort value, int bit)
         {
             return (value & (1 << bit)) != 0;
         }
 
-        public static ushort SetBit(ushort value, int bit, bool state)
+        public static ushort SetBit(this ushort value, int bit, bool state)
         {
             return state ? (ushort)(value | (1 << bit)) : (ushort)(value & ~(1 << bit));
         }
 
         /// <summary>The listed bits of value, left in their places (others cleared).</summary>
-        public static ushort GetBits(ushort value, params int[] bits)
+        public static ushort GetBits(this ushort value, params int[] bits)
         {
             int mask = bits.Aggregate(0, (m, b) => m | (1 << b));
             return (ushort)(value & mask);
@@ -89,7 +97,7 @@ namespace Unicon.Common.Connection
         }
 
         /// <summary>Bits from..to (inclusive) of a word array, bit n being bit n%16 of word n/16.</summary>
-        public static bool[] GetBitsArray(ushort[] words, int from, int to)
+        public static bool[] GetBitsArray(this ushort[] words, int from, int to)
         {
             return Enumerable.Range(from, to - from + 1).Select(n => GetBit(words[n / 16], n % 16)).ToArray();
         }

@@ -23,7 +23,7 @@ namespace SYREDOR.Tests.ModbusExchange
 
         public void Dispose()
         {
-            this._opened.ForEach(mb => mb.Dispose());
+            this._opened.ForEach(StandInLink.Close);
             this._slave.Dispose();
         }
 

@@ -213,7 +213,7 @@ namespace SchemeEditorSystem.ResourceLibs.PropForms
                     // name is built from the caption, and the method returns before the in/out
                     // handling. This device list must stay equal to the lists in InitJournalOutput
                     // and comboBoxType_SelectedIndexChanged, which show and fill the caption.
-                    if (PropFormDescriptor.TypeElem == "journal" || PropFormDescriptor.TypeElem == "journalA")
+                    if (this._deviceObj != null && (PropFormDescriptor.TypeElem == "journal" || PropFormDescriptor.TypeElem == "journalA"))
                     {
                         this.SavePropJaJs();
                         this.okClicked = true;
@@ -903,7 +903,7 @@ namespace SchemeEditorSystem.ResourceLibs.PropForms
             // For journal blocks inOutType is the record position. The saved caption goes back
             // into the shared list before the list is built, so selecting the record shows this
             // block's caption.
-            if (PropFormDescriptor.userData.ContainsKey("sign"))
+            if (PropFormDescriptor.userData.ContainsKey("sign") && this._deviceObj != null)
             {
                 if (PropFormDescriptor.TypeElem == "journal")
                 {
@@ -1006,14 +1006,13 @@ namespace SchemeEditorSystem.ResourceLibs.PropForms
                                 indType = this.comboBoxType.Items.IndexOf(typeSignal);
                             }
                             break;
-                        case ("MR761OBR", >= 3 and < 3.1):
-                        case ("МР761ОБР", >= 3):
+                        case ("MR761OBR" or "МР761ОБР", >= 3 and < 3.1):
                             {
                                 typeSignal = PropFormsStrings.MR761OBRNewBits(_deviceObj.Info.Plant)[index];
                                 indType = this.comboBoxType.Items.IndexOf(typeSignal);
                             }
                             break;
-                        case ("MR5", >= 70.2 and < 75): 
+                        case ("MR5", >= 70.2 and < 73): 
                             {
                                 typeSignal = 
                                     PropFormsStrings.Mr5SygnalsV70(_deviceVers)[index];
@@ -1229,8 +1228,9 @@ namespace SchemeEditorSystem.ResourceLibs.PropForms
                 case ("MR902", >= 3):
                 case ("MR801LDP", _):
                 case ("MR761OBR" or "МР761ОБР", _):
-                    this.captionOfSygnal.Visible = true;
-                    this.captionLabel.Visible = true;
+                    // Captions are kept per Device object; a form made from a device name only has none.
+                    this.captionOfSygnal.Visible = this._deviceObj != null;
+                    this.captionLabel.Visible = this._deviceObj != null;
                     break;
             }
 

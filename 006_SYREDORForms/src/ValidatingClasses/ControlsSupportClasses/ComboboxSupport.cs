@@ -26,8 +26,7 @@ namespace SYREDOR.Forms.ValidatingClasses.ControlsSupportClasses
             this._toolTip = toolTip;
             this._comboBox = comboBox;
             this._controlInfo = controlinfo;
-            // DropDown and KeyPress both go to handlers below, so _comboBox_DropDown adds KeyPress
-            // a second time and combobox_KeyPress then runs twice per key.
+            // DropDown and KeyPress both go to handlers below.
             this._comboBox.DropDown +=_comboBox_DropDown;
             this._comboBox.KeyPress += combobox_KeyPress;
             this._comboBox.PreviewKeyDown += combobox_PreviewKeyDown;
@@ -110,7 +109,6 @@ namespace SYREDOR.Forms.ValidatingClasses.ControlsSupportClasses
             {
                 this._comboBox.Items.Remove("XXXXX");
                 this._comboBox.SelectedIndex = 0;
-                this._comboBox.KeyPress += combobox_KeyPress;
             }
         }
         private void combobox_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)

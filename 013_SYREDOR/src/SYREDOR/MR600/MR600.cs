@@ -507,7 +507,7 @@ namespace SYREDOR.MR600
             get
             {
                 ushort val = this._inputSignals.Value[7];
-                if (Strings.Logic.Count <= val)
+                if (Strings.Diskret.Count <= val)
                     val = (ushort)(Strings.Diskret.Count - 1);
                 return Strings.Diskret[val];
             }
@@ -802,7 +802,7 @@ namespace SYREDOR.MR600
 
         public void MakeAnalogSignalsSlow()
         {
-            MakeQuerySlow("LoadAnalogSignals");
+            MakeQuerySlow("LoadAnalogSignals" + this.DeviceNumber);
         }
 
         public void MakeDateTimeQuick()
@@ -1112,8 +1112,7 @@ namespace SYREDOR.MR600
                 int index = this.GetIndex(query.name, "LoadALRecord");
                 if (0 == query.fail)
                 {
-                    this._alarmJournalRecords.AddMessage(query.readBuffer);
-                    if (this._alarmJournalRecords.IsMessageEmpty(index))
+                    if (!this._alarmJournalRecords.AddMessage(query.readBuffer))
                     {
                         if (this.AlarmJournalLoadOk != null)
                             this.AlarmJournalLoadOk(this);
@@ -1341,14 +1340,14 @@ namespace SYREDOR.MR600
             public bool IsMessageEmpty(int i)
             {
                 // A record counts as empty only when its text equals this exact literal.
-                return this._messages[i].msg == "Пусто";
+                return this._messages[i].msg == JURNAL_CLEAR;
             }
 
             public bool AddMessage(ushort[] value)
             {
                 bool ret;
                 SystemRecord newMessage = this.CreateMessage(value);
-                if (newMessage.msg == "Пусто")
+                if (newMessage.msg == JURNAL_CLEAR)
                     ret = false;
                 else
                 {
@@ -1526,7 +1525,7 @@ namespace SYREDOR.MR600
 
             public bool IsMessageEmpty(int i)
             {
-                return this._messages[i].msg == "Пусто";
+                return this._messages[i].msg == JURNAL_CLEAR;
             }
 
             public bool AddMessage(byte[] value)
@@ -1536,7 +1535,7 @@ namespace SYREDOR.MR600
                 Common.SwapArrayItems(ref value);
                 bool ret;
                 AlarmRecord newMessage = this.CreateMessage(value);
-                if (newMessage.msg == "Пусто")
+                if (newMessage.msg == JURNAL_CLEAR)
                     ret = false;
                 else
                 {
@@ -1871,7 +1870,7 @@ namespace SYREDOR.MR600
                 get
                 {
                     string result =Strings.All[Strings.All.Count - 1];
-                    if (Common.LOBYTE(this._hiWord) <= Strings.All.Count)
+                    if (Common.LOBYTE(this._hiWord) < Strings.All.Count)
                         result = Strings.All[Common.LOBYTE(this._hiWord)];
                     return result;
                 }
@@ -2085,7 +2084,7 @@ namespace SYREDOR.MR600
                 get
                 {
                     string result = Strings.All[Strings.All.Count - 1];
-                    if (Common.LOBYTE(this._hiWord) <= Strings.All.Count)
+                    if (Common.LOBYTE(this._hiWord) < Strings.All.Count)
                         result = Strings.All[Common.LOBYTE(this._hiWord)];
                     return result;
                 }

@@ -191,7 +191,7 @@ namespace SYREDOR.MR7.Osc.HelpClasses
                     UInt16[][] temp = this.DiscretArrayInit(this._countingArray[(this._currentsCount + this._voltagesCount + increment++)]);
                     discrets.AddRange(temp.Skip<UInt16[]>(8));
                 }
-                else if ((flag) && (i < (chanCounter - 1)))
+                else if ((flag) && (i == (chanCounter - 1)))
                 {
                     UInt16[][] temp = this.DiscretArrayInit(this._countingArray[(this._currentsCount + this._voltagesCount + increment)]);
                     discrets.AddRange(temp.Take<UInt16[]>(8));
@@ -501,14 +501,6 @@ namespace SYREDOR.MR7.Osc.HelpClasses
             var hdrPath = Path.ChangeExtension(filePath, "hdr");
             var hdrReaded = File.ReadAllLines(hdrPath);
             var hdrString = hdrReaded[0];
-            var channelsWithBase = new ChannelWithBaseStruct[this._channelsCount];
-            for (int ch= 0; ch < this._channelsCount; ch++)
-            {
-                // A line "K1 = 5, 2" split on '=' and space gives "K1", "5,", "2". Element 1 is
-                // then split on ',' to get the channel number.
-                var chTemp = hdrReaded[1+ch].Split(new char[] {'=', ' '}, StringSplitOptions.RemoveEmptyEntries)[1].Split(new char[]{','}, StringSplitOptions.RemoveEmptyEntries);
-                channelsWithBase[ch] = new ChannelWithBaseStruct() {Channel = Convert.ToUInt16(chTemp[0]), Base = chTemp.Length > 1 ? Convert.ToByte(chTemp[1]) : (byte)0};
-            }
             // The second-to-last line is used because the last hdr line is the code page written
             // by Save.
             var temp1 = hdrReaded[hdrReaded.Length - 2].Split(new[] { 'T', 'N' }, StringSplitOptions.RemoveEmptyEntries);
@@ -543,6 +535,14 @@ namespace SYREDOR.MR7.Osc.HelpClasses
                         break;
                 }
                 this._discretsCount = this._device.Info.DiskretsCount - 2;
+            }
+            var channelsWithBase = new ChannelWithBaseStruct[this._channelsCount];
+            for (int ch= 0; ch < this._channelsCount; ch++)
+            {
+                // A line "K1 = 5, 2" split on '=' and space gives "K1", "5,", "2". Element 1 is
+                // then split on ',' to get the channel number.
+                var chTemp = hdrReaded[1+ch].Split(new char[] {'=', ' '}, StringSplitOptions.RemoveEmptyEntries)[1].Split(new char[]{','}, StringSplitOptions.RemoveEmptyEntries);
+                channelsWithBase[ch] = new ChannelWithBaseStruct() {Channel = Convert.ToUInt16(chTemp[0]), Base = chTemp.Length > 1 ? Convert.ToByte(chTemp[1]) : (byte)0};
             }
             // This skips 2 header lines, one line per analog and digital channel, and then the
             // frequency and rate-count lines to reach the "1000,N" line.

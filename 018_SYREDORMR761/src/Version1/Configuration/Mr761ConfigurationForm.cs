@@ -58,7 +58,7 @@ namespace SYREDOR.MR761.Version1.Configuration
             _sinhrAutoNoNo.DataSource = StringsConfig.YesNo;
             PreparePARAMMEASURE();
             PrepareSwich();
-            PrepareOSC();
+            FillOSC();
             PrepareOSCCHANNELS();
             PrepareApv();
             PrepareAvr();
@@ -611,7 +611,7 @@ namespace SYREDOR.MR761.Version1.Configuration
             this.IrOSCCombo.SelectedIndex = 0;
             this.IrUROVCombo.SelectedIndex = 0;
             this.IrAPVCombo.SelectedIndex = 0;
-            this.IrAPVCombo.SelectedIndex = 0;
+            this.IrAVRCombo.SelectedIndex = 0;
             WriteIr();
             this.WriteIrReserve();   
         }

@@ -101,15 +101,15 @@ namespace SYREDOR.MR761Obr.OBRNEW.SystemJournal
                     structNew.MessagesList = MessagesList;
                 }
                 _journalRecords.AddRange(this._full64.Value.Records);
-                // The 64 source keeps reading while nothing has been collected or any collected
-                // record is empty. It reports done otherwise.
+                // The 64 source stops, like the 1024 one, when nothing has been collected or a
+                // collected record is empty (the end of the journal); it reads on otherwise.
                 if (_journalRecords.Count == 0 || _journalRecords.Any(j => j.IsEmpty))
                 {
-                    this.SaveIdex();
+                    this.AllJournalReadOk?.Invoke();
                 }
                 else
                 {
-                    this.AllJournalReadOk?.Invoke();
+                    this.SaveIdex();
                 }
             }
         }

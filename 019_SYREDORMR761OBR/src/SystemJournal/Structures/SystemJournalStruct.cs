@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using SYREDOR.Devices.Structures;
 using SYREDOR.Devices.Structures.Attributes;
-using SYREDOR.Forms.Structeres;
 
 namespace SYREDOR.MR761Obr.SystemJournal.Structures
 {

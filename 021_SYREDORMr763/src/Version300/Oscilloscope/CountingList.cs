@@ -460,8 +460,8 @@ namespace SYREDOR.Mr763.Version300.Oscilloscope
             // parsing fails it stays 0.
             try
             {
-                string strStart = cfgLines[110].Split(',')[1];
-                string strEnd = cfgLines[111].Split(',')[1];
+                string strStart = cfgLines[109].Split(',')[1];
+                string strEnd = cfgLines[110].Split(',')[1];
                 alarm = (int)(DateTime.Parse(strEnd) - DateTime.Parse(strStart)).TotalMilliseconds;
             }
             catch (Exception)

@@ -40,11 +40,11 @@ namespace SYREDOR.MR7LDP.Configuration.Structures
     public class ConfigurationStructZ6 : StructBase
     {
         /// <summary>
-        /// Read-only, so it is always written as "МР801LDP" and the value in a loaded file never
-        /// reaches this object.
+        /// The setter drops the value, so it is always written as "МР801LDP" and the value in a
+        /// loaded file never reaches this object.
         /// </summary>
         [XmlElement(ElementName = "Тип_устройства")]
-        public string DeviceType => "МР801LDP";
+        public string DeviceType { get => "МР801LDP"; set { } }
         /// <summary>
         /// The header fields up to IsTwoIp have no Layout attribute, so they travel only in the XML
         /// file and are not part of the device memory image.

@@ -145,11 +145,22 @@ namespace SYREDOR.MR7LDP.Configuration.Structures
             get { return _omp; }
             set { _omp = value; }
         }
-        
-        /// <summary>
-        /// Bound as 13 even though this field sits at Layout 15.
-        /// </summary>
+
         [BindingProperty(13)]
+        public DzStruct Dz
+        {
+            get { return _dz; }
+            set { _dz = value; }
+        }
+
+        [BindingProperty(14)]
+        public TznpStruct Tznp
+        {
+            get { return _tznp; }
+            set { _tznp = value; }
+        }
+
+        [BindingProperty(15)]
         public CheckTtStruct CheckTt
         {
             get => this._checkTt;

@@ -44,7 +44,7 @@ namespace SYREDOR.MR7LDP.Emulation.Structures
             // Status values are 0 stopped, 1 without relay lock, 2 with relay lock, as the XML
             // element name states.
             get => _status;
-            set => _timesignal = value;
+            set => _status = (ushort)value;
         }
 
         /// <summary>

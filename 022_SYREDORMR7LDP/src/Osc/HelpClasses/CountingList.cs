@@ -132,11 +132,10 @@ namespace SYREDOR.MR7LDP.Osc.HelpClasses
 
             increment = 0;
             b = false;
-            // The remainder is checked on the word count, not on discrCount, so b depends on count
-            // itself. With 40 discretes the count is 2, 2 % 16 is not 0, so b is true and the
-            // count becomes 3.
+            // A remainder of discretes means one extra word. With 40 discretes the count is 2,
+            // 40 % 16 is not 0, so b is true and the count becomes 3.
             int count = discrCount / 16;
-            if (count % 16 != 0)
+            if (discrCount % 16 != 0)
             {
                 b = true;
                 count++;

@@ -222,9 +222,8 @@ namespace SYREDOR.MR901NEW.Osc.HelpClasses
                     collection.AddRange(tmp.Skip(8));
                     continue;
                 }
-                // Every pass before the last is read here without advancing increment, taking only
-                // the low 8 bits; this branch only runs when a tail exists.
-                if (hasTail && i < count - 1)
+                // The last word is only partly used by channels, so only its low 8 bits are taken.
+                if (hasTail && i == count - 1)
                 {
                     var tmp =this.DiscretArrayInit(this._countingArray[this._currentsCount + this._currentsVirtCount + this._voltagesCount + increment]);
                     collection.AddRange(tmp.Take(8));

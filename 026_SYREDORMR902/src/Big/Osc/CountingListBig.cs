@@ -475,22 +475,22 @@ namespace SYREDOR.MR902.Big.Osc
             countingListV2._dateTime = dateTimes[2] + " " + dateTimes[3];
             countingListV2._alarm = int.Parse(hdrLines[2].Replace("Alarm = ", string.Empty));
 
-            this._oscConfig = new OscilloscopeSettingsBigStruct();
-            this._oscConfig.ChannelsWord = new ushort[this.ChannelsCount];
+            countingListV2._oscConfig = new OscilloscopeSettingsBigStruct();
+            countingListV2._oscConfig.ChannelsWord = new ushort[countingListV2.ChannelsCount];
 
-            for (int index = 0; index < this.ChannelsCount; index++)
+            for (int index = 0; index < countingListV2.ChannelsCount; index++)
             {
-                this._oscConfig.ChannelsWord[index] =
+                countingListV2._oscConfig.ChannelsWord[index] =
                     ushort.Parse(hdrLines[4 + index].Replace(string.Format("K{0} = ", (index + 1)), string.Empty));
             }
 
-            countingListV2._stage = hdrLines[4 + this.ChannelsCount];
+            countingListV2._stage = hdrLines[4 + countingListV2.ChannelsCount];
 
             // Each factor is the multiplier written into the cfg line, not the raw measurement
             // factor.
-            double[] factors = new double[this.CurrentsCount];
+            double[] factors = new double[countingListV2.CurrentsCount];
 
-            for (int i = 2; i < 2 + this.CurrentsCount; i++)
+            for (int i = 2; i < 2 + countingListV2.CurrentsCount; i++)
             {
                 string factorStr = cfgLines[i].Split(new[] { ',' })[5];
 
@@ -501,15 +501,15 @@ namespace SYREDOR.MR902.Big.Osc
 
             // This skips the two header lines, all channel lines, and the "50" and "1" lines, then
             // strips the "1000," prefix to get the sample count.
-            countingListV2._count = int.Parse(cfgLines[2 + this.CurrentsCount + this.DiscretsCount + this.ChannelsCount + 2].Replace("1000,", string.Empty));
+            countingListV2._count = int.Parse(cfgLines[2 + countingListV2.CurrentsCount + countingListV2.DiscretsCount + countingListV2.ChannelsCount + 2].Replace("1000,", string.Empty));
 
             string datFilePath = Path.ChangeExtension(filePath, "dat");
 
             string[] datLines = File.ReadAllLines(datFilePath);
 
-            double[][] currents = new double[this.CurrentsCount][];
-            ushort[][] discrets = new ushort[this.DiscretsCount][];
-            ushort[][] channels = new ushort[this.ChannelsCount][];
+            double[][] currents = new double[countingListV2.CurrentsCount][];
+            ushort[][] discrets = new ushort[countingListV2.DiscretsCount][];
+            ushort[][] channels = new ushort[countingListV2.ChannelsCount][];
 
             for (int i = 0; i < currents.Length; i++)
             {
@@ -536,7 +536,7 @@ namespace SYREDOR.MR902.Big.Osc
 
                 int index = 2; // В 0 и 1 ячейке написано сколько мс.
 
-                for (int i = 0; i < this.CurrentsCount; i++)
+                for (int i = 0; i < countingListV2.CurrentsCount; i++)
                 {
                     // A stored raw value times the cfg coefficient gives the current in the same
                     // units as the constructor produces.
@@ -544,14 +544,14 @@ namespace SYREDOR.MR902.Big.Osc
                     index++;
                 }
 
-                for (int i = 0; i < this.DiscretsCount; i++)
+                for (int i = 0; i < countingListV2.DiscretsCount; i++)
                 {
                     discrets[i][lineIndex] = ushort.Parse(values[index]);
                     index++;
                 }
 
 
-                for (int i = 0; i < this.ChannelsCount; i++)
+                for (int i = 0; i < countingListV2.ChannelsCount; i++)
                 {
                     channels[i][lineIndex] = ushort.Parse(values[index]);
                     index++;
@@ -563,7 +563,7 @@ namespace SYREDOR.MR902.Big.Osc
             countingListV2._maxI = Double.MinValue;
             countingListV2._minI = Double.MaxValue;
 
-            for (int i = 0; i < this.CurrentsCount; i++)
+            for (int i = 0; i < countingListV2.CurrentsCount; i++)
             {
                 countingListV2._maxI = Math.Max(countingListV2._maxI, currents[i].Max());
                 countingListV2._minI = Math.Min(countingListV2._minI, currents[i].Min());

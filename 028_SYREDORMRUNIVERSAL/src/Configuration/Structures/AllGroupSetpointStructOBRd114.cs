@@ -5,13 +5,6 @@ using SYREDOR.Devices.Structures.Attributes;
 using SYREDOR.Forms.ValidatingClasses;
 using SYREDOR.Forms.ValidatingClasses.New.GroupOfSetpoints;
 using SYREDOR.MRUNIVERSAL;
-using SYREDOR.MRUNIVERSAL.Configuration.Structures.Defenses.Current;
-using SYREDOR.MRUNIVERSAL.Configuration.Structures.Defenses.Frequency;
-using SYREDOR.MRUNIVERSAL.Configuration.Structures.Defenses.Powers;
-using SYREDOR.MRUNIVERSAL.Configuration.Structures.Defenses.Voltage;
-using SYREDOR.MRUNIVERSAL.Configuration.Structures.Differentional;
-using SYREDOR.MRUNIVERSAL.Configuration.Structures.Defenses.External;
-using SYREDOR.MRUNIVERSAL.Configuration.Structures.Defenses.OMP;
 using SYREDOR.MRUNIVERSAL.GraphSchemeEditor.Structures;
 
 

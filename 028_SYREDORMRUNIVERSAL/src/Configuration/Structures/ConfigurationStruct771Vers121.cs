@@ -4,7 +4,6 @@ using SYREDOR.Devices.Structures;
 using SYREDOR.Devices.Structures.Attributes;
 using SYREDOR.MRUNIVERSAL.Configuration.Structures;
 using SYREDOR.MRUNIVERSAL.Configuration.Structures.AntiBounce;
-using SYREDOR.MRUNIVERSAL.Configuration.Structures.Automatic;
 using SYREDOR.MRUNIVERSAL.Configuration.Structures.BlockInput;
 using SYREDOR.MRUNIVERSAL.Configuration.Structures.Commands;
 using SYREDOR.MRUNIVERSAL.Configuration.Structures.ConfigSystem;

@@ -118,7 +118,7 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor.Structures
         {
             List<DiskretsInputSignals> diskretsSignals = new List<DiskretsInputSignals>();
             var numberBD = this.GetBDDiskretsSignals(this._numberBDInputsDiscretSignal);
-            var signals = this.GetDiskretsSignals(this._numberInputsDiscretSignal);
+            var signals = this.GetDiskretsSignals(this._numberInputsDiscretSignal, numberBD);
             // Reads exactly 64 entries, so both arrays must hold at least 64 values.
             for (int i = 0; i < 64; i++)
             {
@@ -152,11 +152,15 @@ namespace SYREDOR.MRUNIVERSAL.GraphSchemeEditor.Structures
             }
             return signals;
         }
-        private List<string> GetDiskretsSignals(ushort[] values)
+        private List<string> GetDiskretsSignals(ushort[] values, List<string> bases)
         {
             List<string> signals = new List<string>();
+            // Each number is decoded through the list of its base, as FillStructForWriteSignals
+            // encoded it.
             for (int i = 0; i < values.Length; i++)
-                signals.Add(Validator.Get(values[i], Strings.DefaultRelaySignals));
+                signals.Add(Validator.Get(values[i], i < bases.Count && bases[i] == "Неисправностей" ? CommandsList.Faults
+                    : i < bases.Count && bases[i] == "Параметров" ? CommandsList.Parameters
+                    : i < bases.Count && bases[i] == "Входных GOOSE" ? CommandsList.Gooses : CommandsList.RelaysSignals));
             return signals;
         }
     }

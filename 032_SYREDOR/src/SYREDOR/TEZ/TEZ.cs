@@ -115,7 +115,7 @@ namespace SYREDOR.TEZ
             }
 
             this.Info.Version = version;
-            this.Info.Name = "ТЕЗ-24";
+            this.Info.Name = "ТЭЗ-24";
             // Info must be filled before LoadVersionOk so listeners see the name and version.
             this.LoadVersionOk();
         }
@@ -137,12 +137,12 @@ namespace SYREDOR.TEZ
             else
             {
              
-                // Only major and minor reach the numeric value; the third part is just stored. A
-                // string without three dot-separated parts throws here.
+                // Only major and minor reach the numeric value; the third part is just stored and
+                // is 0 when missing ("1.0", "1.4 и выше").
                 double versionDouble = Common.VersionConverter(str[0] + "." + str[1]);
                 Strings.Version1 = Convert.ToInt32(str[0]);
                 Strings.Version2 = Convert.ToInt32(str[1]);
-                Strings.Version3 = Convert.ToInt32(str[2]);
+                Strings.Version3 = str.Length > 2 ? Convert.ToInt32(str[2]) : 0;
                 return versionDouble;
             }
         }

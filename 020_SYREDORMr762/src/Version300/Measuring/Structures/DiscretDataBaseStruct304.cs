@@ -249,9 +249,9 @@ namespace SYREDOR.Mr762.Version300.Measuring.Structures
         {
             get
             {
-                // Bits 222..223 of the base block lead this group, ahead of the alarm bits, so its
+                // Bits 254..255 of the base block lead this group, ahead of the alarm bits, so its
                 // length is the two base bits plus the alarm range.
-                List<bool> temp = new List<bool>(Common.GetBitsArray(_base, 222, 223));
+                List<bool> temp = new List<bool>(Common.GetBitsArray(_base, 254, 255));
                 temp.AddRange(Common.GetBitsArray(_alarm, 26, 37));
                 return temp.ToArray();
             }

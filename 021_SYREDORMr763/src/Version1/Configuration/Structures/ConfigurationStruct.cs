@@ -60,8 +60,12 @@ namespace SYREDOR.Mr763.Version1.Configuration.Structures
         [XmlElement(ElementName = "Номер_устройства")]
         public string DeviceNumber  { get; set; }
 
+        /// <summary>
+        /// XmlSerializer writes only properties that also have a setter; the setter keeps the type
+        /// fixed, so a loaded file cannot change it.
+        /// </summary>
         [XmlElement(ElementName = "Тип_устройства")]
-        public string DeviceType => "МР763";
+        public string DeviceType { get => "МР763"; set { } }
 
         /// <summary>
         /// BindingProperty numbering sets its own order, separate from Layout; this block is

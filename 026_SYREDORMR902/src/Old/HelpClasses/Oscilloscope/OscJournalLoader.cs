@@ -52,7 +52,7 @@ namespace SYREDOR.MR902.Old.HelpClasses.Oscilloscope
             this._oscOptions = oscOptions;
             // Once options are read, a refresh write makes the device restart its journal pointer
             // before records are read.
-            this._oscOptions.AllReadOk += o => this._refreshOscJournal.SaveStruct();
+            this._oscOptions.AllReadOk += this.RefreshJournal;
             this._oscOptions.AllReadFail += HandlerHelper.CreateReadArrayHandler(this.FailReadOscJournal);
 
             this._refreshOscJournal = refreshOscJournal;
@@ -105,8 +105,7 @@ namespace SYREDOR.MR902.Old.HelpClasses.Oscilloscope
         private void StartReadOscJournal()
         {
             this._recordNumber = 0;
-            // Keeps reading while the record is empty; the read handler still runs each time a
-            // read completes.
+            // Reads until an empty record; the read handler runs each time a read completes.
             this._oscJournal.LoadStructCycleWhile(a => a.IsEmpty);
         }
 
@@ -142,9 +141,7 @@ namespace SYREDOR.MR902.Old.HelpClasses.Oscilloscope
         /// </summary>
         public void ClearEvents()
         {
-            // Each removal builds a new delegate, so it does not match the one added in the
-            // constructor.
-            this._oscOptions.AllReadOk -= o => this._refreshOscJournal.SaveStruct();
+            this._oscOptions.AllReadOk -= this.RefreshJournal;
             this._oscOptions.AllReadFail -= HandlerHelper.CreateReadArrayHandler(this.FailReadOscJournal);
 
             this._refreshOscJournal.AllWriteOk -= HandlerHelper.CreateReadArrayHandler(this.StartReadOscJournal);
@@ -153,6 +150,8 @@ namespace SYREDOR.MR902.Old.HelpClasses.Oscilloscope
             this._oscJournal.AllReadOk -= HandlerHelper.CreateReadArrayHandler(this.ReadRecord);
             this._oscJournal.AllReadFail -= HandlerHelper.CreateReadArrayHandler(this.FailReadOscJournal);
         }
+
+        private void RefreshJournal(object sender) => this._refreshOscJournal.SaveStruct();
 
         public void StartReadJournal()
         {

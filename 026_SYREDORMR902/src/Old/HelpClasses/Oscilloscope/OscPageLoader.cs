@@ -83,7 +83,7 @@ namespace SYREDOR.MR902.Old.HelpClasses.Oscilloscope
             this._oscPage = oscPage;
          
 
-            this._setStartPage.AllWriteOk += o => this._oscPage.LoadStruct();
+            this._setStartPage.AllWriteOk += this.LoadPage;
           
 
             this._oscPage.AllReadOk += HandlerHelper.CreateReadArrayHandler(this.PageReadOk);
@@ -257,12 +257,14 @@ namespace SYREDOR.MR902.Old.HelpClasses.Oscilloscope
             this._setStartPage.SaveStruct();
         }
 
+        private void LoadPage(object sender) => this._oscPage.LoadStruct();
+
         /// <summary>
         /// Очистка событий
         /// </summary>
         public void ClearEvents()
         {
-            this._setStartPage.AllWriteOk -= o => this._oscPage.LoadStruct();
+            this._setStartPage.AllWriteOk -= this.LoadPage;
             this._oscPage.AllReadOk -= HandlerHelper.CreateReadArrayHandler(this.PageReadOk);
             this._needStop = true;
         }

@@ -65,10 +65,8 @@ namespace SYREDOR.MR902.Big.Configuration.Structures.Vls
                 var bits = this.Bits;
                 // The dictionary keys are bit numbers, so each key must be below 352.
                 var keys = StringData.VlsSignalsBig.Keys.ToList();
-                for (int i = 0; i < bits.Count; i++)
+                for (int i = 0; i < keys.Count; i++)
                 {
-                    // keys has one entry per dictionary item, but the loop runs to bits.Count
-                    // (352). A shorter dictionary would make keys[i] go out of range.
                     if (bits[keys[i]])
                     {
                         list.Add(StringData.VlsSignalsBig[keys[i]]);

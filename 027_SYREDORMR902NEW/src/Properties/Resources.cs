@@ -1,0 +1,35 @@
+using System.Drawing;
+using R = SYREDOR.Forms.Properties.Resources;
+
+namespace SYREDOR.MR902NEW.Properties
+{
+    /// <summary>
+    /// Ресурсы МР902 (в.3.xx). The first commit has no resource file for this assembly; its images are
+    /// the ones 006 holds under the same (or the nearest) name. The block library (BlockLib) is not in
+    /// the first commit, so the logic editor's library starts empty.
+    /// </summary>
+    internal static class Resources
+    {
+        internal static string BlockLib => null;
+        internal static Bitmap startemul => R.startEmul;
+        internal static Bitmap openfromdevicebmp => R.OpenFromDeviceBmp;
+        internal static Bitmap go => R.go;
+        internal static Bitmap stop => R.stop;
+        internal static Bitmap stop1 => R.stop1;
+        internal static Bitmap filenew => R.filenew;
+        internal static Bitmap fileopen => R.fileopen;
+        internal static Bitmap fileopenproject => R.fileopenproject;
+        internal static Bitmap filesave => R.filesave;
+        internal static Bitmap filesaveproject => R.filesaveproject;
+        internal static Bitmap print => R.print;
+        internal static Bitmap undo => R.undo;
+        internal static Bitmap redo => R.redo;
+        internal static Bitmap cut => R.cut;
+        internal static Bitmap copy => R.copy;
+        internal static Bitmap paste => R.paste;
+        internal static Bitmap compileanddownload => R.compileanddownload;
+        internal static Bitmap resize1 { get; } = new Bitmap(16, 16);
+        internal static Icon calculator => R.calculator;
+        internal static Icon programming => R.programming;
+    }
+}

@@ -1,0 +1,53 @@
+using System.Threading;
+using DeviceStandIn;
+using SYREDOR.Devices;
+using SYREDOR.MBServer;
+using Unicon.Common.Connection;
+using Xunit;
+
+namespace SYREDOR.Tests.Devices
+{
+    public class DeviceTests
+    {
+        [Fact]
+        public void LoadVersionIdentifiesTheDeviceFromItsIdentificationWords()
+        {
+            Memory image = Memory.Parse("0500: \"MR 761 AB 1 3.08 X T4N5D18R19\"\n");
+            using (Slave slave = new Slave(image, 0, 1))
+            {
+                slave.Start();
+                TcpConnection tcp = new TcpConnection("127.0.0.1", slave.Port, 1000);
+                tcp.SocketConnection();
+                MBServer.Modbus mb = new MBServer.Modbus();
+                mb.SetNetworkConnection(tcp.Socket, ModbusType.ModbusTcp);
+                Device device = new Device(mb) { DeviceNumber = 1 };
+                ManualResetEventSlim done = new ManualResetEventSlim();
+                device._versionOk += o =>
+                {
+                    device.InitVersion();
+                    done.Set();
+                };
+
+                device.LoadVersion(device);
+
+                Assert.True(done.Wait(10000));
+                mb.Dispose();
+                Assert.Equal("MR761", device.DeviceType);
+                Assert.Equal("3.08", device.DeviceVersion);
+                // D18 of an MR761 means an arc sensor: its 8 inputs are added to the plant.
+                Assert.True(device.ArcSensor);
+                Assert.Equal("T4N5D26R19", device.DevicePlant);
+            }
+        }
+
+        [Fact]
+        public void CorrectPlantUndoesTheArcSensorAlias()
+        {
+            DeviceInfo info = new DeviceInfo { Name = "MR761", Version = "3.08", Plant = "T4N5D26R19", ArcSensor = true };
+            info.Plant = info.PsevdoPlant;
+            Assert.Equal("T4N5D18(O3)R19", info.Plant);
+            info.CorrectPlant();
+            Assert.Equal("T4N5D26R19", info.Plant);
+        }
+    }
+}

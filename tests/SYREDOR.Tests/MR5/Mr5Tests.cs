@@ -1,0 +1,155 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using System.Xml.Serialization;
+using DeviceStandIn;
+using SYREDOR.Interfaces;
+using SYREDOR.MBServer;
+using SYREDOR.MR5;
+using SYREDOR.MR5.BSBGL;
+using SYREDOR.MR5.FacePanel;
+using SYREDOR.MR5.v75.Diagnostics;
+using Unicon.Common.Connection;
+using Xunit;
+
+namespace SYREDOR.Tests.MR5
+{
+    /// <summary>The МР5 and its pages against the device stand-in with images/MR5.txt (firmware 75.05).</summary>
+    public class Mr5Tests : IDisposable
+    {
+        private readonly Slave _slave;
+        private readonly MBServer.Modbus _mb = new MBServer.Modbus();
+        private readonly MR5Device _device;
+
+        public Mr5Tests()
+        {
+            this._slave = new Slave(Memory.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/DeviceStandIn/images/MR5.txt")), 0, 1);
+            this._slave.Start();
+            TcpConnection tcp = new TcpConnection("127.0.0.1", this._slave.Port, 1000);
+            tcp.SocketConnection();
+            this._mb.SetNetworkConnection(tcp.Socket, ModbusType.ModbusTcp);
+            this._device = new MR5Device(this._mb) { DeviceNumber = 1 };
+        }
+
+        public void Dispose()
+        {
+            StandInLink.Close(this._mb);
+            this._slave.Dispose();
+        }
+
+        private static void Pump(Func<bool> done)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done() && watch.ElapsedMilliseconds < 10000)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            Assert.True(done());
+        }
+
+        [Fact]
+        public void IdentifiesItselfFromTheStandInImage()
+        {
+            ManualResetEventSlim done = new ManualResetEventSlim();
+            this._device._versionOk += o =>
+            {
+                this._device.InitVersion();
+                done.Set();
+            };
+            this._device.LoadVersion(this._device);
+
+            Assert.True(done.Wait(10000));
+            Assert.Equal("MR5", this._device.DeviceType);
+            Assert.Equal("75.05", this._device.DeviceVersion);
+            Assert.Contains(typeof(AllInformationsDeviceForm), this._device.Forms);
+        }
+
+        [Theory]
+        [InlineData("50.06", typeof(SYREDOR.MR5.v50.Measuring.MeasuringFormV50))]
+        [InlineData("55.00", typeof(SYREDOR.MR5.v55.Measuring.Mr5V55MeasuringForm))]
+        [InlineData("60.05", typeof(SYREDOR.MR5.v60.Forms.Mr5MeasuringFormV60))]
+        [InlineData("70.20", typeof(SYREDOR.MR5.v70.Measuring.Mr5V70MeasuringForm))]
+        [InlineData("73.01", typeof(SYREDOR.MR5.V73.Measuring.Mr5V73MeasuringForm))]
+        [InlineData("75.00", typeof(SYREDOR.MR5.v75.Measuring.MR5v75MeasuringForm))]
+        // A version no range holds falls to the v75 set.
+        [InlineData("45.00", typeof(SYREDOR.MR5.v75.Measuring.MR5v75MeasuringForm))]
+        public void EachPageOfTheVersionSetOpensWithTheDevice(string version, Type measuring)
+        {
+            this._device.Info.Version = version;
+            Type[] forms = this._device.Forms;
+            Assert.Contains(measuring, forms);
+            foreach (Type type in forms)
+            {
+                // As FormManager does: the page gets the device through its constructor.
+                using (Form form = (Form)Activator.CreateInstance(type, this._device))
+                {
+                    IntPtr handle = form.Handle;
+                    Assert.Equal(typeof(MR5Device), ((IFormView)form).FormDevice);
+                }
+            }
+            if (version == "70.20")
+            {
+                Assert.Equal(70.2, SYREDOR.MR5.v70.Configuration.StringsConfig.Version);
+            }
+        }
+
+        [Fact]
+        public void FacePanelShowsTheDisplayBlockWhileOpen()
+        {
+            this._device.IsConnect = true;
+            Assert.Contains(typeof(FacePanelDevice), this._device.Forms);
+            using (FacePanelDevice form = new FacePanelDevice(this._device))
+            {
+                form.Show();
+                Pump(() => this._device.FaceSizeDictionary != null && this._device.FaceSizeDictionary.Count == 16);
+                Assert.Equal(Enumerable.Range(1, 16).Select(i => (ushort)i), this._device.FaceSizeDictionary.Values);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void LogicPageReadsWritesAndSavesTheProgram()
+        {
+            string file = Path.GetTempFileName();
+            // The entities are made by Forms, which the tree reads before any page opens.
+            Assert.Contains(typeof(Bsbglef), this._device.Forms);
+            using (Bsbglef form = new Bsbglef(this._device))
+            {
+                ManualResetEventSlim read = new ManualResetEventSlim();
+                this._device.SourceProgramStruct.AllReadOk += o => read.Set();
+                form.ReadConfiguration();
+                Assert.True(read.Wait(10000));
+                Assert.Equal(new ushort[] { 0x1234, 0x5678, 0x9ABC, 0 }, this._device.SourceProgramStruct.Value.GetValues().Take(4));
+
+                form.SaveToFile(file);
+                this._slave.Memory.Words[0xB000] = 0;
+                form.LoadFromFile(file);
+                form.WriteConfiguration();
+                Pump(() => this._slave.Memory.Words[0xB000] == 0x1234);
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void AlarmJournalRowKeepsTheConstructorOrderInItsXml()
+        {
+            AJ row = new AJ("1", "13.12.26", "Авария", "I>", "АВ", "Ia", "5 А", "1", "ia", "ib", "ic", "i1", "i2", "i0",
+                "in", "ig", "uab", "ubc", "uca", "u1", "u2", "f", "un", "0101");
+            StringWriter writer = new StringWriter();
+            new XmlSerializer(typeof(AJ)).Serialize(writer, row);
+
+            XElement xml = XElement.Parse(writer.ToString());
+            Assert.Equal("DocumentElement", xml.Name.LocalName);
+            Assert.Equal("i0", xml.Element("I0").Value);
+            Assert.Equal("f", xml.Element("F").Value);
+            Assert.Equal("0101", xml.Element("_D0Col").Value);
+            AJ back = (AJ)new XmlSerializer(typeof(AJ)).Deserialize(new StringReader(writer.ToString()));
+            Assert.Equal("АВ", back.TypeDamage);
+        }
+    }
+}

@@ -1,0 +1,265 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using DeviceStandIn;
+using SYREDOR.Devices;
+using SYREDOR.Interfaces;
+using SYREDOR.MBServer;
+using SYREDOR.Forms.BinFileGraphics;
+using SYREDOR.MR7;
+using SYREDOR.MR7.GraphSchemeEditor;
+using SYREDOR.MR7.Configuration;
+using SYREDOR.MR7.Configuration.Structures.MeasuringTransformer;
+using SYREDOR.MR7.Configuration.Structures.Oscope;
+using SYREDOR.MR7.Measuring;
+using SYREDOR.MR7.Measuring.Structures;
+using SYREDOR.MR7.Osc.HelpClasses;
+using SYREDOR.MR7.Osc.Structures;
+using SYREDOR.Tests.Structures;
+using Unicon.Common.Connection;
+using Xunit;
+
+namespace SYREDOR.Tests.MR7
+{
+    /// <summary>The МР801 (в.3.xx) device and its pages against the device stand-in with images/MR7.txt (firmware 3.05).</summary>
+    public class Mr7Tests : IDisposable
+    {
+        private readonly Slave _slave;
+        private readonly MBServer.Modbus _mb = new MBServer.Modbus();
+        private readonly Mr7 _device;
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "mr801_files_" + Guid.NewGuid().ToString("N"));
+
+        public Mr7Tests()
+        {
+            this._slave = new Slave(Memory.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/DeviceStandIn/images/MR7.txt")), 0, 1);
+            // The file-sharing page talks to the stand-in's file service.
+            this._slave.Files = new FileService(this._folder);
+            this._slave.Start();
+            TcpConnection tcp = new TcpConnection("127.0.0.1", this._slave.Port, 1000);
+            tcp.SocketConnection();
+            this._mb.SetNetworkConnection(tcp.Socket, ModbusType.ModbusTcp);
+            this._device = new Mr7(this._mb) { DeviceNumber = 1, IsConnect = true, DeviceDlgInfo = new DeviceDlgInfo() };
+            ManualResetEventSlim done = new ManualResetEventSlim();
+            this._device._versionOk += o =>
+            {
+                this._device.InitVersion();
+                done.Set();
+            };
+            this._device.LoadVersion(this._device);
+            Assert.True(done.Wait(10000));
+        }
+
+        public void Dispose()
+        {
+            StandInLink.Close(this._mb);
+            this._slave.Dispose();
+            Directory.Delete(this._folder, true);
+        }
+
+        private static void Pump(Func<bool> done)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done() && watch.ElapsedMilliseconds < 20000)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            Assert.True(done());
+        }
+
+        [Fact]
+        public void IdentifiesItselfFromTheStandInImageAndFillsItsSignalLists()
+        {
+            Assert.Equal("MR801", this._device.DeviceType);
+            Assert.Equal("3.05", this._device.DeviceVersion);
+            Assert.Equal("T12N6D58R51", this._device.DevicePlant);
+            Type[] forms = this._device.Forms;
+
+            Assert.Equal(3.05, StringsConfig.DeviceVersion);
+            // Forms now calls InitDefaultList, so the signal dictionary exists.
+            Assert.NotNull(this._device.DictionarySignatures);
+            Assert.NotNull(this._device.MeasureTransV305);
+            Assert.Contains(typeof(SYREDOR.MR7.Emulation.EmulationFormIncludeRele), forms);
+        }
+
+        [Fact]
+        public void EachPageOfTheFormsListOpensWithTheDevice()
+        {
+            this._device.DeviceDlgInfo.IsConnectionMode = true;
+            foreach (bool graphicEditor in new[] { false, true })
+            {
+                this._device.Info.HaveGraphicEditor = graphicEditor;
+                foreach (Type type in this._device.Forms)
+                {
+                    // As FormManager does: the page gets the device through its constructor.
+                    using (Form form = (Form)Activator.CreateInstance(type, this._device))
+                    {
+                        form.Show();
+                        Assert.Equal(typeof(Mr7), ((IFormView)form).FormDevice);
+                        form.Close();
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void MeasuringPageShowsTheBasesReadFromTheDevice()
+        {
+            Type[] forms = this._device.Forms;
+            using (Mr7MeasuringForm form = new Mr7MeasuringForm(this._device))
+            {
+                form.Show();
+                TabControl tabs = form.Controls.OfType<TabControl>().Single();
+                Func<int, DataGridView> grid = i => tabs.TabPages[i].Controls.OfType<DataGridView>().Single();
+                Pump(() => grid(0).Rows.Count > 0 && grid(1).Rows.Count > 0 && grid(2).Rows.Count > 0);
+
+                Assert.Equal("F", grid(0).Rows[0].Cells[0].Value);
+                Assert.StartsWith("50", (string)grid(0).Rows[0].Cells[1].Value);
+                Assert.Contains(grid(2).Rows.Cast<DataGridViewRow>(), r => (string)r.Cells[1].Value == "1000");
+            }
+        }
+
+        [Fact]
+        public void GraphicMenuEditorBuildsTheMenuFileFromItsElements()
+        {
+            using (DiagramDesignerMainForm form = new DiagramDesignerMainForm(this._device))
+            {
+                form.Show();
+                Button text = form.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "Текст");
+                PropertyGrid grid = form.Controls.OfType<Panel>().Single(p => !(p is FlowLayoutPanel)).Controls.OfType<PropertyGrid>().Single();
+                foreach (string caption in new[] { "Ia", "Ib" })
+                {
+                    // Each new element is selected for editing; texts sit at their own positions.
+                    text.PerformClick();
+                    ((SYREDOR.NShape.TextBase)grid.SelectedObject).Text = caption;
+                }
+
+                BinFileStruct file = form.Build();
+
+                Assert.True(file != null, form.Controls.OfType<StatusStrip>().Single().Items[0].Text);
+                Assert.Equal(2, file.Info.TextBase.Count);
+            }
+        }
+
+        [Fact]
+        public void DiscretBaseDecodesInputsAndRelays()
+        {
+            ushort[] words = new ushort[64];
+            words[0] = 0x0005;
+            words[0x17] = 0x0080;
+            words[20] = 0x0008; // bit 323: the first of the two extra inputs
+            DiscretDataBaseStruct discret = Words.Decode<DiscretDataBaseStruct>(words);
+
+            Assert.Equal(58, discret.Diskrets.Length);
+            Assert.True(discret.Diskrets[0] && discret.Diskrets[2] && discret.Diskrets[56]);
+            Assert.False(discret.Diskrets[1]);
+            // From 3.05 there are 64 relays; relay 1 is base bit 375.
+            StringsConfig.InitDeviceInfo(this._device.Info);
+            Assert.Equal(64, discret.Relays.Length);
+            Assert.True(discret.Relays[0]);
+            Assert.Equal(words, discret.GetValues());
+        }
+
+        [Fact]
+        public void ConfigurationIsWrittenReadAndKeptInXml()
+        {
+            Type[] forms = this._device.Forms;
+            using (Mr7ConfigurationForm form = new Mr7ConfigurationForm(this._device))
+            {
+                form.Show();
+                this._device.ConfigurationV305.Value.DeviceVersion = 3.05;
+                this._device.ConfigurationV305.Value.Group = 2;
+                string path = Path.Combine(Path.GetTempPath(), "mr801_" + Guid.NewGuid().ToString("N") + ".xml");
+                try
+                {
+                    form.SaveToFile(path);
+                    Assert.Contains("<МР801", File.ReadAllText(path));
+                    this._device.ConfigurationV305.Value.Group = 0;
+                    form.LoadFromFile(path);
+                    Assert.Equal(2, this._device.ConfigurationV305.Value.Group);
+                }
+                finally
+                {
+                    File.Delete(path);
+                }
+
+                bool read = false;
+                this._device.ConfigurationV305.AllReadOk += o => read = true;
+                form.ReadConfiguration();
+                Pump(() => read);
+                // The image holds only its 112-word reserve gap until the parts' words are known.
+                Assert.Equal(112, this._device.ConfigurationV305.Value.GetValues().Length);
+            }
+        }
+
+        /// <summary>
+        /// An oscillogram of the T12N6D58R51 plant: 2 currents, 1 voltage, 56 discretes and 40 channels
+        /// in 9 words per sample (56 discretes end half way through word 6, whose high byte starts the channels).
+        /// </summary>
+        private CountingList Build(int samples)
+        {
+            this._device.OscOptions.Value = new OscSettintsStruct { SizeCounting = 9, CurrentsCount = 2, VoltagesCount = 1, DiscretsCount = 56, ChannelsCount = 40 };
+            this._device.AllChannels.Value.Rows = Enumerable.Range(0, 40).Select(i => new ChannelWithBaseStruct { Channel = (ushort)(i + 1), ChannelStr = "К" + i }).ToArray();
+            MeasureTransStructV305 measure = new MeasureTransStructV305
+            {
+                Sides = new[] { new SideStruct { InpIa = 2, InpIb = 1, Ittl = 100 } },
+                Uabc = new[] { new KanalTransUStruct { InpUa = 1, KthValue = 10, KanalUType = StringsConfig.KanalUtype[0] } }
+            };
+            ushort[] pages = Enumerable.Range(0, samples * 9).Select(i => (ushort)(i * 7919 + 13)).ToArray();
+            OscJournalStruct journal = new OscJournalStruct { Len = samples, After = 2, Stage = "Iд>", GetDate = "05.03.2024", GetTime = "14:07:09.450" };
+            return new CountingList(this._device, pages, journal, measure);
+        }
+
+        [Fact]
+        public void OscillogramIsBuiltFromPagesSavedAndLoaded()
+        {
+            CountingList saved = Build(5);
+            ushort word6 = unchecked((ushort)(6 * 7919 + 13));
+            Assert.Equal(5, saved._count);
+            Assert.Equal(2, saved._currents.Length);
+            // Ia of side 1 is input 2; the scale is Ittl*40*2*√2/65536.
+            Assert.Equal(100 * 40 * 2 * Math.Sqrt(2) / 65536 * (short)(1 * 7919 + 13), saved._currents[0][0], 9);
+            Assert.Equal(56, saved._discrets.Length);
+            Assert.Equal(40, saved._channels.Length);
+            Assert.Equal((word6 >> 8) & 1, saved._channels[0][0]);
+
+            string path = Path.Combine(Path.GetTempPath(), "mr801_" + Guid.NewGuid().ToString("N") + ".cfg");
+            try
+            {
+                saved.Save(path);
+                // The discrete and channel counts of a fresh list come from the device plant.
+                CountingList loaded = new CountingList(0).Load(path, this._device);
+
+                Assert.True(loaded.IsLoad);
+                Assert.Equal(saved._count, loaded._count);
+                Assert.Equal(saved._discrets, loaded._discrets);
+                Assert.Equal(saved._channels, loaded._channels);
+                for (int i = 0; i < saved._currents.Length; i++)
+                {
+                    Assert.Equal(saved._currents[i].Select(v => Math.Round(v, 6)), loaded._currents[i].Select(v => Math.Round(v, 6)));
+                }
+            }
+            finally
+            {
+                foreach (string ext in new[] { "cfg", "hdr", "dat" }) File.Delete(Path.ChangeExtension(path, ext));
+            }
+        }
+
+        [Fact]
+        public void ChannelsEndingInAHalfWordTakeTheLowByteOfTheLastWordOnly()
+        {
+            // 48 discretes fill 3 words, so 40 channels take words 3 and 4 whole and the low byte of word 5.
+            this._device.OscOptions.Value = new OscSettintsStruct { SizeCounting = 6, DiscretsCount = 48, ChannelsCount = 40 };
+            ushort[] pages = { 0, 0, 0, 0x0001, 0x0002, 0x8004 };
+            OscJournalStruct journal = new OscJournalStruct { Len = 1 };
+            CountingList list = new CountingList(this._device, pages, journal, new MeasureTransStruct());
+
+            Assert.Equal(40, list._channels.Length);
+            ushort[] channels = list._channels.Select(c => c[0]).ToArray();
+            Assert.Equal(new[] { 0, 16 + 1, 32 + 2 }, Enumerable.Range(0, 40).Where(i => channels[i] == 1));
+        }
+    }
+}

@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DeviceStandIn;
+using SYREDOR.Devices;
+using SYREDOR.Devices.Structures;
+using SYREDOR.Interfaces;
+using SYREDOR.MR761Obr;
+using SYREDOR.MR761Obr.OBRNEW.Configuration.Structures.RelayInd;
+using SYREDOR.MR761Obr.OldClasses;
+using SYREDOR.MR761Obr.SystemJournal.Structures;
+using SYREDOR.Tests.Structures;
+using Unicon.Common.Connection;
+using Xunit;
+
+namespace SYREDOR.Tests.MR761
+{
+    /// <summary>The МР761ОБР (below 3.10) device and its pages against the device stand-in with images/MR761OBR.txt (firmware 3.00).</summary>
+    public class Mr761ObrTests : IDisposable
+    {
+        private readonly Slave _slave;
+        private readonly MBServer.Modbus _mb = new MBServer.Modbus();
+        private readonly Mr761ObrDevice _device;
+
+        public Mr761ObrTests()
+        {
+            this._slave = new Slave(Memory.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/DeviceStandIn/images/MR761OBR.txt")), 0, 1);
+            this._slave.Start();
+            TcpConnection tcp = new TcpConnection("127.0.0.1", this._slave.Port, 1000);
+            tcp.SocketConnection();
+            this._mb.SetNetworkConnection(tcp.Socket, MBServer.ModbusType.ModbusTcp);
+            this._device = new Mr761ObrDevice(this._mb) { DeviceNumber = 1, IsConnect = true, DeviceDlgInfo = new DeviceDlgInfo() };
+            ManualResetEventSlim done = new ManualResetEventSlim();
+            this._device._versionOk += o => done.Set();
+            this._device.LoadVersion(this._device);
+            Assert.True(done.Wait(10000));
+        }
+
+        public void Dispose()
+        {
+            StandInLink.Close(this._mb);
+            this._slave.Dispose();
+        }
+
+        [Fact]
+        public void IdentifiesItselfFromTheStandInImageAndOffersTheNewPages()
+        {
+            Assert.Equal("MR761OBR", this._device.DeviceType);
+            Assert.Equal("3.00", this._device.DeviceVersion);
+            Type[] forms = this._device.Forms;
+
+            Assert.Contains(typeof(SYREDOR.MR761OBR.OBRNEW.Emulation.EmulationFormNew), forms);
+            Assert.NotNull(this._device.FullSysJournal64);
+            // Forms now sets the relay count of the plant (unknown plants count 34 relays).
+            Assert.Equal(34, AllReleOutputStruct.CurrentCount);
+        }
+
+        [Fact]
+        public void EachPageOfTheFormsListOpensWithTheDevice()
+        {
+            // As DllLoader does: every node type of the plug-in is made without the device for its name.
+            foreach (Type type in typeof(Mr761ObrDevice).Assembly.GetTypes().Where(t => typeof(INodeView).IsAssignableFrom(t)))
+            {
+                Assert.False(string.IsNullOrEmpty(((INodeView)Activator.CreateInstance(type)).NodeName));
+            }
+            this._device.DeviceDlgInfo.IsConnectionMode = true;
+            foreach (Type type in this._device.Forms)
+            {
+                using (Form form = (Form)Activator.CreateInstance(type, this._device))
+                {
+                    form.Show();
+                    Assert.Equal(typeof(Mr761ObrDevice), ((IFormView)form).FormDevice);
+                }
+            }
+        }
+
+        [Fact]
+        public void SystemJournalRecordDecodesTimeAndMessageAndEncodesBack()
+        {
+            ushort[] words = { 24, 3, 5, 14, 7, 9, 3, 0, 503 };
+            SystemJournalStruct record = Words.Decode<SystemJournalStruct>(words);
+            record.MessagesList = new List<string> { "a", "b", "c", "СПЛ 4" };
+
+            Assert.Equal("05.03.24 14:07:09,03", record.GetRecordTime);
+            Assert.Equal("СПЛ 4", record.GetRecordMessage);
+            Assert.False(record.IsEmpty);
+            Assert.Equal(words, record.GetValues());
+        }
+
+        private static void Raise(StObj obj, string handler) =>
+            typeof(StObj).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(obj, new object[] { obj });
+
+        [Fact]
+        public void StObjReportsAFailedSlotOnceAndStartsTheNextReadAtTheFirstWord()
+        {
+            StObj obj = new StObj("test", null)
+            {
+                Slots = new List<Device.slot> { new Device.slot(0x100, 0x101), new Device.slot(0x101, 0x102) },
+                Values = new ushort[2],
+                StructObj = new OneWordStruct()
+            };
+            int ok = 0, fail = 0;
+            obj.AllReadOk += o => ok++;
+            obj.AllReadFail += () => fail++;
+
+            obj.Slots[1].Value[0] = 7;
+            Raise(obj, "StObj_ReadFail");
+            Raise(obj, "StObj_ReadOk");
+            Assert.Equal(new ushort[] { 0, 7 }, obj.Values);
+            Assert.Equal(1, fail);
+
+            // The next read starts over: slot 0 lands at word 0 and the group reads well.
+            obj.Slots[0].Value[0] = 5;
+            Raise(obj, "StObj_ReadOk");
+            Raise(obj, "StObj_ReadOk");
+            Assert.Equal(new ushort[] { 5, 7 }, obj.Values);
+            Assert.Equal(1, ok);
+            Assert.Equal(5, ((OneWordStruct)obj.StructObj).Word);
+        }
+
+        [Fact]
+        public void StObjReportsAWriteThatFailedMidCycleAsFailed()
+        {
+            StObj obj = new StObj("test", null) { Slots = new List<Device.slot> { new Device.slot(0x100, 0x101), new Device.slot(0x101, 0x102) } };
+            int ok = 0, fail = 0;
+            obj.AllWriteOk += () => ok++;
+            obj.AllWriteFail += () => fail++;
+
+            Raise(obj, "StObj_WriteFail");
+            Raise(obj, "StObj_WriteOk");
+            Assert.Equal((0, 1), (ok, fail));
+
+            Raise(obj, "StObj_WriteOk");
+            Raise(obj, "StObj_WriteOk");
+            Assert.Equal((1, 1), (ok, fail));
+        }
+    }
+}

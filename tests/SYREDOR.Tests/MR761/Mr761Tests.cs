@@ -1,0 +1,163 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using DeviceStandIn;
+using SYREDOR.Devices;
+using SYREDOR.Interfaces;
+using SYREDOR.MR761;
+using SYREDOR.MR761.Pages;
+using SYREDOR.MR761.Version2.AlarmJournal.Structures;
+using SYREDOR.MR761.Version300.Measuring.Structures;
+using SYREDOR.Tests.Structures;
+using Unicon.Common.Connection;
+using Xunit;
+
+namespace SYREDOR.Tests.MR761
+{
+    /// <summary>The МР761 (below 3.09) device and its pages against the device stand-in with images/MR761.txt (firmware 3.07).</summary>
+    public class Mr761Tests : IDisposable
+    {
+        private readonly Slave _slave;
+        private readonly MBServer.Modbus _mb = new MBServer.Modbus();
+        private readonly SYREDOR.MR761.MR761 _device;
+
+        public Mr761Tests()
+        {
+            this._slave = new Slave(Memory.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/DeviceStandIn/images/MR761.txt")), 0, 1);
+            this._slave.Start();
+            TcpConnection tcp = new TcpConnection("127.0.0.1", this._slave.Port, 1000);
+            tcp.SocketConnection();
+            this._mb.SetNetworkConnection(tcp.Socket, MBServer.ModbusType.ModbusTcp);
+            this._device = new SYREDOR.MR761.MR761(this._mb) { DeviceNumber = 1, IsConnect = true, DeviceDlgInfo = new DeviceDlgInfo() };
+            ManualResetEventSlim done = new ManualResetEventSlim();
+            this._device._versionOk += o =>
+            {
+                this._device.InitVersion();
+                done.Set();
+            };
+            this._device.LoadVersion(this._device);
+            Assert.True(done.Wait(10000));
+        }
+
+        public void Dispose()
+        {
+            StandInLink.Close(this._mb);
+            this._slave.Dispose();
+        }
+
+        private static void Pump(Func<bool> done)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done() && watch.ElapsedMilliseconds < 20000)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            Assert.True(done());
+        }
+
+        [Fact]
+        public void IdentifiesItselfFromTheStandInImageAndPicksTheLayoutOfItsVersion()
+        {
+            Assert.Equal("MR761", this._device.DeviceType);
+            Assert.Equal("3.07", this._device.DeviceVersion);
+            Assert.Equal("T4N4D42R32", this._device.DevicePlant);
+            Type[] forms = this._device.Forms;
+
+            // 3.07: the 3.07 configuration, the 3.04+ discrete base and, at 64 words a block, the journals read by record.
+            Assert.Contains(typeof(Mr761ConfigurationForm307), forms);
+            Assert.Contains(typeof(Mr761AlarmJournalFormV3), forms);
+            Assert.Contains(typeof(SYREDOR.MR761.Version300.FilesSharing.FilesSharingForm), forms);
+            Assert.NotNull(this._device.V2.DiscretV304);
+            Assert.Null(this._device.V2.ConfigurationV304);
+            Assert.NotNull(this._device.V2.AllSystemJournal64);
+        }
+
+        [Fact]
+        public void EachPageOfTheFormsListOpensWithTheDevice()
+        {
+            // As DllLoader does: every node type of the plug-in is made without the device for its name.
+            foreach (Type type in typeof(SYREDOR.MR761.MR761).Assembly.GetTypes().Where(t => typeof(INodeView).IsAssignableFrom(t)))
+            {
+                Assert.False(string.IsNullOrEmpty(((INodeView)Activator.CreateInstance(type)).NodeName));
+            }
+            this._device.DeviceDlgInfo.IsConnectionMode = true;
+            foreach (string version in new[] { "3.07", "3.03", "2.04" })
+            {
+                this._device.Info.Version = version;
+                foreach (Type type in this._device.Forms)
+                {
+                    // As FormManager does: the page gets the device through its constructor.
+                    using (Form form = (Form)Activator.CreateInstance(type, this._device))
+                    {
+                        form.Show();
+                        Assert.Equal(typeof(SYREDOR.MR761.MR761), ((IFormView)form).FormDevice);
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void MeasuringPageShowsTheDiscretBaseReadFromTheDevice()
+        {
+            Type[] forms = this._device.Forms;
+            using (Mr761MeasuringForm form = new Mr761MeasuringForm(this._device))
+            {
+                form.Show();
+                TabControl tabs = form.Controls.OfType<TabControl>().Single();
+                DataGridView grid = tabs.TabPages.Cast<TabPage>().Last().Controls.OfType<DataGridView>().Single();
+                Pump(() => grid.Rows.Count > 0);
+                Assert.True(this._device.V2.DiscretV304.Value.DiscretInputs[2]);
+                Assert.True(this._device.V2.DiscretV304.Value.Relays[0]);
+            }
+        }
+
+        [Fact]
+        public void SystemJournalIsReadByItsLoaderToTheEnd()
+        {
+            Type[] forms = this._device.Forms;
+            using (Mr761SystemJournalForm form = new Mr761SystemJournalForm(this._device))
+            {
+                form.Show();
+                StatusStrip status = form.Controls.OfType<StatusStrip>().Single();
+                Pump(() => status.Items[0].Text == "Журнал пуст");
+            }
+        }
+
+        [Fact]
+        public void DiscretBase304DecodesInputsAndRelaysAndEncodesBack()
+        {
+            ushort[] words = new ushort[56];
+            words[0] = 0x0005;
+            words[16] = 0x0002; // bit 257: the second of the two extra inputs
+            words[19] = 0x0001; // bit 304: relay Р1
+            DiscretDataBaseStruct304 discret = Words.Decode<DiscretDataBaseStruct304>(words);
+
+            Assert.Equal(42, discret.DiscretInputs.Length);
+            Assert.True(discret.DiscretInputs[0] && discret.DiscretInputs[2] && discret.DiscretInputs[41]);
+            Assert.False(discret.DiscretInputs[1]);
+            Assert.True(discret.Relays[0]);
+            Assert.Equal(words, discret.GetValues());
+        }
+
+        [Fact]
+        public void AlarmRecordV2DecodesTimeAndInputsAndShowsUnknownCodesAsNumbers()
+        {
+            ushort[] words = new ushort[42];
+            words[0] = 24; words[1] = 3; words[2] = 5; words[3] = 14; words[4] = 7; words[5] = 9; words[6] = 3;
+            words[7] = 12;     // message code: no text table in the first commit, so shown as its number
+            words[36] = 0x0101; // D1 and D9
+            AlarmJournalRecordStruct record = Words.Decode<AlarmJournalRecordStruct>(words);
+
+            Assert.False(record.IsEmpty);
+            Assert.Equal("12", record.Message);
+            Assert.Equal("10000000", record.D1To8);
+            Assert.Equal("10000000", record.D9To16);
+            Assert.True(Words.Decode<AlarmJournalRecordStruct>(new ushort[42]).IsEmpty);
+            Assert.Equal(words, record.GetValues());
+        }
+    }
+}
