@@ -16,9 +16,16 @@ namespace SYREDOR.Tests
             Stopwatch watch = Stopwatch.StartNew();
             while (!mb.IsQueryListEmpty && watch.ElapsedMilliseconds < 5000)
             {
-                foreach (var query in mb.GetQueryByExpression(".*"))
+                try
                 {
-                    mb.RemoveQuery(query.name);
+                    foreach (var query in mb.GetQueryByExpression(".*"))
+                    {
+                        mb.RemoveQuery(query.name);
+                    }
+                }
+                catch (System.InvalidOperationException)
+                {
+                    // The exchange thread changed the queue meanwhile: look again.
                 }
                 Thread.Sleep(50);
             }
