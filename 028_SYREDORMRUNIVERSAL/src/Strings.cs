@@ -62,7 +62,12 @@ namespace SYREDOR.MRUNIVERSAL
         public static List<string> Speed { get; } = new List<string>();
         public static List<string> Reserve { get; } = new List<string>();
         public static List<string> InterfaceNumber { get; } = new List<string>();
-        public static List<string> InputBinding { get; } = new List<string>();
+        /// <summary>
+        /// Привязка входов напряжения (бит 1 слова привязки): фазные или линейные напряжения.
+        /// The texts are CountingList's own channel names; it names the channels line voltages when
+        /// the binding is the last entry.
+        /// </summary>
+        public static List<string> InputBinding { get; } = new List<string> { "Ua, Ub, Uc", "Uab, Ubc, Uca" };
         public static List<string> GoosePorts { get; } = new List<string>();
         public static List<string> UoType { get; } = new List<string>();
         public static List<string> TtType { get; } = new List<string>();

@@ -17,7 +17,12 @@ using SYREDOR.Forms.DevicePages;
 using SYREDOR.MRUNIVERSAL.BSBGL;
 using SYREDOR.MRUNIVERSAL.Configuration;
 using SYREDOR.MRUNIVERSAL.Configuration.Structures;
+using SYREDOR.MRUNIVERSAL.Configuration.Structures.Defenses.Ls;
+using SYREDOR.MRUNIVERSAL.Configuration.Structures.MeasuringTransformer;
+using SYREDOR.MRUNIVERSAL.Configuration.Structures.Oscope;
 using SYREDOR.MRUNIVERSAL.GraphSchemeEditor.Structures;
+using SYREDOR.MRUNIVERSAL.Osc.HelpClasses;
+using SYREDOR.MRUNIVERSAL.Osc.Structures;
 using SYREDOR.NShape.WinFormsUI;
 using SYREDOR.Tests.Logic;
 using Unicon.Common.Connection;
@@ -225,6 +230,35 @@ namespace SYREDOR.Tests.MRUniversalDevice
                 CommandsList.RelaysSignals.Clear();
                 CommandsList.Faults.Clear();
             }
+        }
+
+        [Fact]
+        public void OscillogramOfLineVoltagesIsBuiltSavedAndLoaded()
+        {
+            Type[] forms = this._device.Forms;
+            ChannelWithBase[] channels = this._device.AllChannelsVers316.Value.Rows;
+            // The oscillograph packs discretes in whole words or a half word (40: two words and a half);
+            // Load takes their count from the device's inputs.
+            int discrets = 40;
+            InputLogicStruct.DiscretsCount = discrets;
+            int words = 8 + (discrets + channels.Length + 15) / 16;
+            this._device.OscOptions.Value = new OscOptionsStruct { SizeCounting = words, CurrentsCount = 4, VoltagesCount = 4, DiscretsCount = discrets, ChannelsCount = channels.Length };
+            MeasureTransStruct measure = new MeasureTransStruct();
+            measure.ChannelU.Input = Strings.InputBinding.Last();
+            ushort[] pages = Enumerable.Range(0, 5 * words).Select(i => (ushort)(i * 7919 + 13)).ToArray();
+            OscJournalStruct journal = new OscJournalStruct { Len = 5, After = 2, Stage = "I>", GetDate = "05.03.2024", GetTime = "14:07:09.450" };
+            CountingList saved = new CountingList(this._device, pages, journal, measure, channels);
+
+            string path = Path.Combine(this._folder, "osc.hdr");
+            Directory.CreateDirectory(this._folder);
+            saved.Save(path);
+            // Bound to the last entry, the voltages are line voltages.
+            Assert.Contains(File.ReadAllLines(Path.ChangeExtension(path, "cfg")), l => l.StartsWith("5,Uab,"));
+            CountingList loaded = new CountingList(0).Load(path, this._device);
+            Assert.Equal(saved._count, loaded._count);
+            Assert.Equal(saved._discrets, loaded._discrets);
+            Assert.Equal(saved._channels, loaded._channels);
+            Assert.Equal(saved._currents[0].Select(v => Math.Round(v, 6)), loaded._currents[0].Select(v => Math.Round(v, 6)));
         }
 
         private static IEnumerable<Control> All(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => All(c).Prepend(c));
