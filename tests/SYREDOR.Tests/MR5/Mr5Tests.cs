@@ -2,8 +2,10 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using DeviceStandIn;
@@ -13,7 +15,9 @@ using SYREDOR.MR5;
 using SYREDOR.MR5.BSBGL;
 using SYREDOR.MR5.FacePanel;
 using SYREDOR.MR5.v75.Diagnostics;
+using SYREDOR.Tests.Logic;
 using Unicon.Common.Connection;
+using VELLATEC.СompilationScheme.Compilers;
 using Xunit;
 
 namespace SYREDOR.Tests.MR5
@@ -113,26 +117,35 @@ namespace SYREDOR.Tests.MR5
         }
 
         [Fact]
-        public void LogicPageReadsWritesAndSavesTheProgram()
+        public void LogicPageWritesTheSchemeCompiledForMr5AndTheStartWord()
         {
-            string file = Path.GetTempFileName();
+            string project = Path.GetTempFileName();
+            using (XmlTextWriter writer = new XmlTextWriter(project, Encoding.UTF8))
+            {
+                writer.WriteStartElement("BSBGL_ProjectFile");
+                writer.WriteStartElement("Source");
+                writer.WriteAttributeString("name", "Схема");
+                SchemeBuilder.Build("1,5").WriteXml(writer, "MR5");
+                writer.WriteEndElement();
+                writer.WriteEndElement();
+            }
+            Compiler compiler = new Compiler("MR5");
+            compiler.AddSource("Схема", SchemeBuilder.Build("1,5"));
+            ushort[] image = compiler.Make();
+            this._device.IsConnect = true;
             // The entities are made by Forms, which the tree reads before any page opens.
             Assert.Contains(typeof(Bsbglef), this._device.Forms);
+
             using (Bsbglef form = new Bsbglef(this._device))
             {
-                ManualResetEventSlim read = new ManualResetEventSlim();
-                this._device.SourceProgramStruct.AllReadOk += o => read.Set();
-                form.ReadConfiguration();
-                Assert.True(read.Wait(10000));
-                Assert.Equal(new ushort[] { 0x1234, 0x5678, 0x9ABC, 0 }, this._device.SourceProgramStruct.Value.GetValues().Take(4));
-
-                form.SaveToFile(file);
-                this._slave.Memory.Words[0xB000] = 0;
-                form.LoadFromFile(file);
-                form.WriteConfiguration();
-                Pump(() => this._slave.Memory.Words[0xB000] == 0x1234);
+                IntPtr handle = form.Handle;
+                form.OpenProject(project);
+                form.WriteProgram();
+                Pump(() => this._slave.Memory.GetBit(1));
             }
-            File.Delete(file);
+
+            Assert.Equal(image, this._slave.Memory.Words.Skip(0xB000).Take(1024).ToArray());
+            File.Delete(project);
         }
 
         [Fact]
