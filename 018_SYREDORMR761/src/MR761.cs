@@ -49,6 +49,7 @@ namespace SYREDOR.MR761
                 {
                     forms.Add(typeof(Mr761SystemJournalForm));
                     forms.Add(typeof(Mr761OscilloscopeForm));
+                    forms.Add(typeof(Version300.Emulation.EmulationForm));
                     if (this.V2.AlarmJournalV3 != null)
                     {
                         forms.Add(typeof(Mr761AlarmJournalFormV3));

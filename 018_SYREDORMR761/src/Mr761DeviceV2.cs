@@ -21,6 +21,7 @@ using SYREDOR.MR761.Version300.Configuration.Structures;
 using SYREDOR.MR761.Version300.Configuration.Structures.MeasuringTransformer;
 using SYREDOR.MR761.Version300.Configuration.Structures.Oscope;
 using SYREDOR.MR761.Version300.Diagnostic;
+using SYREDOR.MR761.Version300.Emulation.Structures;
 using SYREDOR.MR761.Version300.Measuring.Structures;
 using SYREDOR.MR761.Version300.Oscilloscope;
 using SYREDOR.MR761.Version300.SystemJournal.Structures;
@@ -88,6 +89,9 @@ namespace SYREDOR.MR761
         public MemoryEntity<SomeStruct> StateSpl { get; private set; }
         public MemoryEntity<ConfigDiagnosticStruct> ConfigDiagnostic { get; private set; }
         public MemoryEntity<ConfigDiagnosticReadOnlyStruct> ConfigDiagnosticReadOnly { get; private set; }
+        public MemoryEntity<WriteStructEmul> WriteStructEmulation { get; private set; }
+        public MemoryEntity<WriteStructEmul> WriteStructEmulationNull { get; private set; }
+        public MemoryEntity<ReadStructEmul> ReadStructEmulation { get; private set; }
 
         private const int STR_SIZE = 64;
         private const int EX_STR_SIZE = 1024;
@@ -268,6 +272,11 @@ namespace SYREDOR.MR761
                 // read-only part starts at 0x5D04 directly after it.
                 this.ConfigDiagnostic = new MemoryEntity<ConfigDiagnosticStruct>("Перезаписываемая конфигурация диагностики", device, 0x5d00, sizeAdressMass);
                 this.ConfigDiagnosticReadOnly = new MemoryEntity<ConfigDiagnosticReadOnlyStruct>("Конфигурация диагностики только для чтения", device, 0x5d04, sizeAdressMass);
+                // No line of 018 shows the МР761 emulation addresses: they are MRUniversal's (028, the same
+                // device family's newer firmware), written and zeroed at 0x5800, time and status at 0x585A.
+                this.WriteStructEmulation = new MemoryEntity<WriteStructEmul>("Запись аналоговых сигналов", device, 0x5800, sizeAdressMass);
+                this.WriteStructEmulationNull = new MemoryEntity<WriteStructEmul>("Запись нулевых аналоговых сигналов", device, 0x5800, sizeAdressMass);
+                this.ReadStructEmulation = new MemoryEntity<ReadStructEmul>("Чтение времени и статуса эмуляции", device, 0x585A, sizeAdressMass);
             }
         }
     }

@@ -10,6 +10,7 @@ using SYREDOR.Interfaces;
 using SYREDOR.MR761;
 using SYREDOR.MR761.Pages;
 using SYREDOR.MR761.Version2.AlarmJournal.Structures;
+using SYREDOR.MR761.Version300.Emulation;
 using SYREDOR.MR761.Version300.Measuring.Structures;
 using SYREDOR.Tests.Structures;
 using Unicon.Common.Connection;
@@ -158,6 +159,27 @@ namespace SYREDOR.Tests.MR761
             Assert.Equal("10000000", record.D9To16);
             Assert.True(Words.Decode<AlarmJournalRecordStruct>(new ushort[42]).IsEmpty);
             Assert.Equal(words, record.GetValues());
+        }
+
+        [Fact]
+        public void EmulationPageShowsTheStatusReadAndWritesTheEmulationAtItsAddress()
+        {
+            Assert.Contains(typeof(EmulationForm), this._device.Forms);
+            this._slave.Memory.Words[0x585A + 4] = 1; // status word after the two times
+            using (EmulationForm form = new EmulationForm(this._device))
+            {
+                form.Show();
+                Control Find(string name) => form.Controls.Find(name, true).Single();
+                Pump(() => Find("_labelStatus").Text == "Эмуляция 1 без блокировки выходных сигналов запущена");
+
+                ((CheckBox)Find("_startTime")).Checked = true;
+                Find("_signal").Text = "7"; // no signal texts in the first commit: the code is typed
+                ((CheckBox)Find("_writeEmulButton")).Checked = true;
+
+                // The time-control word (StatusTime, bit 0) and the signal code arrive at 0x5800.
+                Pump(() => this._slave.Memory.Words[0x5801] == 7);
+                Assert.Equal(1, this._slave.Memory.Words[0x5800]);
+            }
         }
     }
 }
