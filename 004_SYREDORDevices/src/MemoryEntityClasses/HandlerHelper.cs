@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using System.Windows.Forms;
 using Unicon.Common.Connection;
 
@@ -23,17 +24,20 @@ namespace SYREDOR.Devices.MemoryEntityClasses
 
         public static Handler CreateReadArrayHandler(Control control, Action action)
         {
-            return (Handler)Get(control, "read", action, () => new Handler(o => Run(control, action)));
+            Thread thread = Thread.CurrentThread;
+            return (Handler)Get(control, "read", action, () => new Handler(o => Run(control, action, thread)));
         }
 
         public static Handler CreateHandler(Control control, Action action)
         {
-            return (Handler)Get(control, "handler", action, () => new Handler(o => Run(control, action)));
+            Thread thread = Thread.CurrentThread;
+            return (Handler)Get(control, "handler", action, () => new Handler(o => Run(control, action, thread)));
         }
 
         public static Action CreateActionHandler(Control control, Action action)
         {
-            return (Action)Get(control, "action", action, () => new Action(() => Run(control, action)));
+            Thread thread = Thread.CurrentThread;
+            return (Action)Get(control, "action", action, () => new Action(() => Run(control, action, thread)));
         }
 
         private static Delegate Get(Control control, string kind, Action action, Func<Delegate> create)
@@ -51,7 +55,12 @@ namespace SYREDOR.Devices.MemoryEntityClasses
             }
         }
 
-        private static void Run(Control control, Action action)
+        /// <summary>
+        /// The action runs on the thread of the form (thread: the one that made the handler). A form with no
+        /// window (not shown yet, or being destroyed) cannot be handed an action from another thread, and
+        /// the action is dropped there rather than run on the exchange thread.
+        /// </summary>
+        private static void Run(Control control, Action action, Thread thread)
         {
             if (control.IsDisposed)
             {
@@ -62,7 +71,7 @@ namespace SYREDOR.Devices.MemoryEntityClasses
             {
                 control.BeginInvoke(action);
             }
-            else
+            else if (control.IsHandleCreated || Thread.CurrentThread == thread)
             {
                 action();
             }
