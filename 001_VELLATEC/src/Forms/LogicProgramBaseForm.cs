@@ -33,7 +33,7 @@ namespace VELLATEC.Forms
 
         public LogicProgramBaseForm() { }
 
-        private LogicProgramBaseForm(Device device, string compilerName, string blockLib)
+        private LogicProgramBaseForm(Device device, string compilerName, string blockLib, bool compile)
         {
             this._device = device;
             this._compilerName = compilerName;
@@ -44,16 +44,21 @@ namespace VELLATEC.Forms
             library.BringToFront();
             this._filler.BringToFront();
             this.AddButton("Новый лист", (s, e) => this.NewSheet());
+            if (compile) this.AddButton("Компилировать", (s, e) => this.Compile());
             this.SetTitle();
         }
+
+        /// <summary>
+        /// Страница, которая только компилирует листы
+        /// </summary>
+        public LogicProgramBaseForm(Device device, string compilerName, string blockLib) : this(device, compilerName, blockLib, true) { }
 
         /// <summary>
         /// Страница, которая только компилирует листы; start и stop - команды запуска и остановки логики
         /// </summary>
         public LogicProgramBaseForm(Device device, string compilerName, string blockLib, MemoryEntity<OneWordStruct> start, MemoryEntity<OneWordStruct> stop)
-            : this(device, compilerName, blockLib)
+            : this(device, compilerName, blockLib, true)
         {
-            this.AddButton("Компилировать", (s, e) => this.Compile());
             this.AddButton("Запустить программу", (s, e) => Command(start));
             this.AddButton("Остановить программу", (s, e) => Command(stop));
             this.OnWrite(start, () => this._statusLabel.Text = "Выполнение свободно программируемой логики запущено", "Невозможно выполнить команду");
@@ -66,7 +71,7 @@ namespace VELLATEC.Forms
         /// </summary>
         public LogicProgramBaseForm(Device device, string compilerName, string blockLib, MemoryEntity<SourceProgramStruct> sourceProgram,
             MemoryEntity<StartStruct> programStart, MemoryEntity<ProgramSignalsStruct> programSignals)
-            : this(device, compilerName, blockLib)
+            : this(device, compilerName, blockLib, false)
         {
             this._sourceProgram = sourceProgram;
             this._programStart = programStart;
