@@ -73,10 +73,7 @@ namespace SYREDOR.Tests.DevicePages
 
         public DevicePagesTests()
         {
-            this._slave.Start();
-            TcpConnection tcp = new TcpConnection("127.0.0.1", this._slave.Port, 1000);
-            tcp.SocketConnection();
-            this._mb.SetNetworkConnection(tcp.Socket, ModbusType.ModbusTcp);
+            StandInLink.Connect(this._slave, this._mb);
             this._device = new Device(this._mb) { DeviceNumber = 1 };
         }
 
@@ -84,18 +81,6 @@ namespace SYREDOR.Tests.DevicePages
         {
             StandInLink.Close(this._mb);
             this._slave.Dispose();
-        }
-
-        /// <summary>Runs the form's messages (handlers come back through BeginInvoke) until done.</summary>
-        private static void Pump(Func<bool> done)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done() && watch.ElapsedMilliseconds < 10000)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            Assert.True(done());
         }
 
         [Fact]
@@ -108,7 +93,7 @@ namespace SYREDOR.Tests.DevicePages
             {
                 IntPtr handle = form.Handle;
                 form.ReadConfiguration();
-                Pump(() => entity.Value.Time == 120);
+                StandInLink.Pump(() => entity.Value.Time == 120);
 
                 form.SaveToFile(file);
                 Assert.Contains("<Время>120</Время>", File.ReadAllText(file));
@@ -121,7 +106,7 @@ namespace SYREDOR.Tests.DevicePages
                 bool written = false;
                 entity.AllWriteOk += o => written = true;
                 form.WriteConfiguration();
-                Pump(() => written);
+                StandInLink.Pump(() => written);
             }
             File.Delete(file);
             // The reserve word is not in the file, so it is written as 0.
@@ -138,7 +123,7 @@ namespace SYREDOR.Tests.DevicePages
             {
                 IntPtr handle = form.Handle;
                 form.StartRead();
-                Pump(() => form.Status.StartsWith("Прочитано"));
+                StandInLink.Pump(() => form.Status.StartsWith("Прочитано"));
 
                 Assert.Equal(3, form.Table.Rows.Count);
                 Assert.Equal(new object[] { "3", "42" }, form.Table.Rows[2].ItemArray);
@@ -155,9 +140,9 @@ namespace SYREDOR.Tests.DevicePages
             using (TestMeasuringForm form = new TestMeasuringForm(this._device, entity))
             {
                 form.Show();
-                Pump(() => form.Grid.Rows.Count == 2 && (string)form.Grid.Rows[0].Cells[1].Value == "10");
+                StandInLink.Pump(() => form.Grid.Rows.Count == 2 && (string)form.Grid.Rows[0].Cells[1].Value == "10");
                 this._slave.Memory.Words[0x0E00] = 11;
-                Pump(() => (string)form.Grid.Rows[0].Cells[1].Value == "11");
+                StandInLink.Pump(() => (string)form.Grid.Rows[0].Cells[1].Value == "11");
                 form.Close();
             }
         }

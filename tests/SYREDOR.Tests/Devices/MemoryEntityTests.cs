@@ -58,10 +58,7 @@ namespace SYREDOR.Tests.Devices
 
         public MemoryEntityTests()
         {
-            this._slave.Start();
-            TcpConnection tcp = new TcpConnection("127.0.0.1", this._slave.Port, 1000);
-            tcp.SocketConnection();
-            this._mb.SetNetworkConnection(tcp.Socket, ModbusType.ModbusTcp);
+            StandInLink.Connect(this._slave, this._mb);
             this._device = new Device(this._mb) { DeviceNumber = 1 };
         }
 

@@ -25,10 +25,7 @@ namespace SYREDOR.Tests.FileDriverTests
         public FileDriverTests()
         {
             this._slave.Files = new FileService(this._folder);
-            this._slave.Start();
-            TcpConnection tcp = new TcpConnection("127.0.0.1", this._slave.Port, 1000);
-            tcp.SocketConnection();
-            this._mb.SetNetworkConnection(tcp.Socket, ModbusType.ModbusTcp);
+            StandInLink.Connect(this._slave, this._mb);
             this._driver = new FileDriver(new Device(this._mb) { DeviceNumber = 1 }, null);
         }
 

@@ -31,11 +31,8 @@ namespace SYREDOR.Tests.MR5
 
         public Mr5Tests()
         {
-            this._slave = new Slave(Memory.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/DeviceStandIn/images/MR5.txt")), 0, 1);
-            this._slave.Start();
-            TcpConnection tcp = new TcpConnection("127.0.0.1", this._slave.Port, 1000);
-            tcp.SocketConnection();
-            this._mb.SetNetworkConnection(tcp.Socket, ModbusType.ModbusTcp);
+            this._slave = StandInLink.Slave("MR5.txt");
+            StandInLink.Connect(this._slave, this._mb);
             this._device = new MR5Device(this._mb) { DeviceNumber = 1 };
         }
 
@@ -45,29 +42,10 @@ namespace SYREDOR.Tests.MR5
             this._slave.Dispose();
         }
 
-        private static void Pump(Func<bool> done)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done() && watch.ElapsedMilliseconds < 10000)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            Assert.True(done());
-        }
-
         [Fact]
         public void IdentifiesItselfFromTheStandInImage()
         {
-            ManualResetEventSlim done = new ManualResetEventSlim();
-            this._device._versionOk += o =>
-            {
-                this._device.InitVersion();
-                done.Set();
-            };
-            this._device.LoadVersion(this._device);
-
-            Assert.True(done.Wait(10000));
+            StandInLink.LoadVersion(this._device);
             Assert.Equal("MR5", this._device.DeviceType);
             Assert.Equal("75.05", this._device.DeviceVersion);
             Assert.Contains(typeof(AllInformationsDeviceForm), this._device.Forms);
@@ -110,7 +88,7 @@ namespace SYREDOR.Tests.MR5
             using (FacePanelDevice form = new FacePanelDevice(this._device))
             {
                 form.Show();
-                Pump(() => this._device.FaceSizeDictionary != null && this._device.FaceSizeDictionary.Count == 16);
+                StandInLink.Pump(() => this._device.FaceSizeDictionary != null && this._device.FaceSizeDictionary.Count == 16);
                 Assert.Equal(Enumerable.Range(1, 16).Select(i => (ushort)i), this._device.FaceSizeDictionary.Values);
                 form.Close();
             }
@@ -141,7 +119,7 @@ namespace SYREDOR.Tests.MR5
                 IntPtr handle = form.Handle;
                 form.OpenProject(project);
                 form.WriteProgram();
-                Pump(() => this._slave.Memory.GetBit(1));
+                StandInLink.Pump(() => this._slave.Memory.GetBit(1));
             }
 
             Assert.Equal(image, this._slave.Memory.Words.Skip(0xB000).Take(1024).ToArray());

@@ -28,11 +28,8 @@ namespace SYREDOR.Tests.MR550
 
         public Mr550Tests()
         {
-            this._slave = new Slave(Memory.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/DeviceStandIn/images/MR550.txt")), 0, 1);
-            this._slave.Start();
-            TcpConnection tcp = new TcpConnection("127.0.0.1", this._slave.Port, 1000);
-            tcp.SocketConnection();
-            this._mb.SetNetworkConnection(tcp.Socket, ModbusType.ModbusTcp);
+            this._slave = StandInLink.Slave("MR550.txt");
+            StandInLink.Connect(this._slave, this._mb);
             this._device = new Mr550Device(this._mb) { DeviceNumber = 1, IsConnect = true };
         }
 
@@ -42,29 +39,10 @@ namespace SYREDOR.Tests.MR550
             this._slave.Dispose();
         }
 
-        /// <summary>Runs the form's messages (handlers come back through BeginInvoke) until done.</summary>
-        private static void Pump(Func<bool> done)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done() && watch.ElapsedMilliseconds < 20000)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            Assert.True(done());
-        }
-
         [Fact]
         public void IdentifiesItselfFromTheStandInImageAndTakesTheV2Pages()
         {
-            ManualResetEventSlim done = new ManualResetEventSlim();
-            this._device._versionOk += o =>
-            {
-                this._device.InitVersion();
-                done.Set();
-            };
-            this._device.LoadVersion(this._device);
-            Assert.True(done.Wait(10000));
+            StandInLink.LoadVersion(this._device);
 
             Assert.Equal("MR550", this._device.DeviceType);
             Assert.Equal("1.03", this._device.DeviceVersion);
@@ -86,7 +64,7 @@ namespace SYREDOR.Tests.MR550
             {
                 IntPtr handle = form.Handle;
                 form.StartRead();
-                Pump(() => form.Status.StartsWith("Прочитано"));
+                StandInLink.Pump(() => form.Status.StartsWith("Прочитано"));
 
                 Assert.Equal(2, form.Table.Rows.Count);
                 Assert.Equal(new object[] { "1", "07.03.24 09:05:02,40", "НЕИСПРАВНОСТЬ ВН. ШИНЫ" }, form.Table.Rows[0].ItemArray);
@@ -143,7 +121,7 @@ namespace SYREDOR.Tests.MR550
                 IntPtr handle = form.Handle;
                 form.OpenProject(project);
                 form.WriteProgram();
-                Pump(() => read);
+                StandInLink.Pump(() => read);
                 form.SaveProject(saved);
             }
 

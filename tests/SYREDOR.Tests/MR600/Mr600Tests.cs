@@ -29,11 +29,8 @@ namespace SYREDOR.Tests.MR600
 
         public Mr600Tests()
         {
-            this._slave = new Slave(Memory.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/DeviceStandIn/images/MR600.txt")), 0, 1);
-            this._slave.Start();
-            TcpConnection tcp = new TcpConnection("127.0.0.1", this._slave.Port, 1000);
-            tcp.SocketConnection();
-            this._mb.SetNetworkConnection(tcp.Socket, ModbusType.ModbusTcp);
+            this._slave = StandInLink.Slave("MR600.txt");
+            StandInLink.Connect(this._slave, this._mb);
             this._device = new SYREDOR.MR600.MR600(this._mb) { DeviceNumber = 1, IsConnect = true };
         }
 
@@ -43,18 +40,6 @@ namespace SYREDOR.Tests.MR600
             this._slave.Dispose();
         }
 
-        /// <summary>Runs the form's messages (handlers come back through BeginInvoke) until done.</summary>
-        private static void Pump(Func<bool> done)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done() && watch.ElapsedMilliseconds < 20000)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            Assert.True(done());
-        }
-
         private static string Status(Form form) => ((StatusStrip)form.Controls.OfType<StatusStrip>().Single()).Items[0].Text;
 
         private static System.Data.DataTable Table(Form form) => (System.Data.DataTable)form.Controls.OfType<DataGridView>().Single().DataSource;
@@ -62,14 +47,7 @@ namespace SYREDOR.Tests.MR600
         [Fact]
         public void IdentifiesItselfFromTheStandInImageAndTakesTheV2Pages()
         {
-            ManualResetEventSlim done = new ManualResetEventSlim();
-            this._device._versionOk += o =>
-            {
-                this._device.InitVersion();
-                done.Set();
-            };
-            this._device.LoadVersion(this._device);
-            Assert.True(done.Wait(10000));
+            StandInLink.LoadVersion(this._device);
 
             Assert.Equal("MR600", this._device.DeviceType);
             Assert.Equal("3.05", this._device.DeviceVersion);
@@ -121,7 +99,7 @@ namespace SYREDOR.Tests.MR600
             using (Mr600SystemJournalFormV2 form = new Mr600SystemJournalFormV2(this._device))
             {
                 form.Show();
-                Pump(() => Status(form).StartsWith("Прочитано"));
+                StandInLink.Pump(() => Status(form).StartsWith("Прочитано"));
 
                 Assert.Equal(2, Table(form).Rows.Count);
                 Assert.Equal(new object[] { "1", "Неисправность вн. шины", "07-03-24 09:05:02:40" }, Table(form).Rows[0].ItemArray);
@@ -134,7 +112,7 @@ namespace SYREDOR.Tests.MR600
             using (AlarmJournalForm form = new AlarmJournalForm(this._device))
             {
                 form.Show();
-                Pump(() => Status(form).StartsWith("Прочитано"));
+                StandInLink.Pump(() => Status(form).StartsWith("Прочитано"));
 
                 Assert.Equal(1, Table(form).Rows.Count);
                 SYREDOR.MR600.MR600.AlarmRecord record = this._device.AlarmJournal[0];
@@ -153,7 +131,7 @@ namespace SYREDOR.Tests.MR600
             {
                 form.Show();
                 form.ReadConfiguration();
-                Pump(() => Status(form) == "Уставки прочитаны" && this._device.TN == 100);
+                StandInLink.Pump(() => Status(form) == "Уставки прочитаны" && this._device.TN == 100);
                 Assert.Equal("Д1", this._device.ConstraintGroup);
                 Assert.Equal(1000UL, this._device.OutputDispepairTime);
 
@@ -161,7 +139,7 @@ namespace SYREDOR.Tests.MR600
                 this._device.Serialize(file);
                 this._device.TN = 50;
                 this._device.SaveInputSignals();
-                Pump(() => this._slave.Memory.Words[0x1180] == 0x3200);
+                StandInLink.Pump(() => this._slave.Memory.Words[0x1180] == 0x3200);
                 this._device.Deserialize(file);
                 File.Delete(file);
                 Assert.Equal(100, this._device.TN);
@@ -204,7 +182,7 @@ namespace SYREDOR.Tests.MR600
             bool read = false;
             this._device.InputSignalsLoadOK += o => read = true;
             this._device.LoadInputSignals();
-            Pump(() => read);
+            StandInLink.Pump(() => read);
 
             Assert.Equal("XXXXX", this._device.TN_Dispepair);
             Assert.Equal("XXXXX", new SYREDOR.MR600.MR600.OutputReleItem((ushort)SYREDOR.MR600.Old.HelpClasses.Strings.All.Count, 0).SignalString);

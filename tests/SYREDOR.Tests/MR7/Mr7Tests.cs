@@ -34,22 +34,12 @@ namespace SYREDOR.Tests.MR7
 
         public Mr7Tests()
         {
-            this._slave = new Slave(Memory.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/DeviceStandIn/images/MR7.txt")), 0, 1);
+            this._slave = StandInLink.Slave("MR7.txt");
             // The file-sharing page talks to the stand-in's file service.
             this._slave.Files = new FileService(this._folder);
-            this._slave.Start();
-            TcpConnection tcp = new TcpConnection("127.0.0.1", this._slave.Port, 1000);
-            tcp.SocketConnection();
-            this._mb.SetNetworkConnection(tcp.Socket, ModbusType.ModbusTcp);
+            StandInLink.Connect(this._slave, this._mb);
             this._device = new Mr7(this._mb) { DeviceNumber = 1, IsConnect = true, DeviceDlgInfo = new DeviceDlgInfo() };
-            ManualResetEventSlim done = new ManualResetEventSlim();
-            this._device._versionOk += o =>
-            {
-                this._device.InitVersion();
-                done.Set();
-            };
-            this._device.LoadVersion(this._device);
-            Assert.True(done.Wait(10000));
+            StandInLink.LoadVersion(this._device);
         }
 
         public void Dispose()
@@ -57,17 +47,6 @@ namespace SYREDOR.Tests.MR7
             StandInLink.Close(this._mb);
             this._slave.Dispose();
             Directory.Delete(this._folder, true);
-        }
-
-        private static void Pump(Func<bool> done)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done() && watch.ElapsedMilliseconds < 20000)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            Assert.True(done());
         }
 
         [Fact]
@@ -114,7 +93,7 @@ namespace SYREDOR.Tests.MR7
                 form.Show();
                 TabControl tabs = form.Controls.OfType<TabControl>().Single();
                 Func<int, DataGridView> grid = i => tabs.TabPages[i].Controls.OfType<DataGridView>().Single();
-                Pump(() => grid(0).Rows.Count > 0 && grid(1).Rows.Count > 0 && grid(2).Rows.Count > 0);
+                StandInLink.Pump(() => grid(0).Rows.Count > 0 && grid(1).Rows.Count > 0 && grid(2).Rows.Count > 0);
 
                 Assert.Equal("F", grid(0).Rows[0].Cells[0].Value);
                 Assert.StartsWith("50", (string)grid(0).Rows[0].Cells[1].Value);
@@ -189,7 +168,7 @@ namespace SYREDOR.Tests.MR7
                 bool read = false;
                 this._device.ConfigurationV305.AllReadOk += o => read = true;
                 form.ReadConfiguration();
-                Pump(() => read);
+                StandInLink.Pump(() => read);
                 // The image holds only its 112-word reserve gap until the parts' words are known.
                 Assert.Equal(112, this._device.ConfigurationV305.Value.GetValues().Length);
             }

@@ -22,10 +22,7 @@ namespace SYREDOR.Tests.MR700
         private T Connect<T>(string image) where T : global::SYREDOR.Devices.Device
         {
             this._slave = new Slave(Memory.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/DeviceStandIn/images/" + image)), 0, 1);
-            this._slave.Start();
-            TcpConnection tcp = new TcpConnection("127.0.0.1", this._slave.Port, 1000);
-            tcp.SocketConnection();
-            this._mb.SetNetworkConnection(tcp.Socket, ModbusType.ModbusTcp);
+            StandInLink.Connect(this._slave, this._mb);
             T device = (T)Activator.CreateInstance(typeof(T), this._mb);
             device.DeviceNumber = 1;
             device.IsConnect = true;

@@ -28,11 +28,8 @@ namespace SYREDOR.Tests.MR761
 
         public Mr761ObrTests()
         {
-            this._slave = new Slave(Memory.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/DeviceStandIn/images/MR761OBR.txt")), 0, 1);
-            this._slave.Start();
-            TcpConnection tcp = new TcpConnection("127.0.0.1", this._slave.Port, 1000);
-            tcp.SocketConnection();
-            this._mb.SetNetworkConnection(tcp.Socket, MBServer.ModbusType.ModbusTcp);
+            this._slave = StandInLink.Slave("MR761OBR.txt");
+            StandInLink.Connect(this._slave, this._mb);
             this._device = new Mr761ObrDevice(this._mb) { DeviceNumber = 1, IsConnect = true, DeviceDlgInfo = new DeviceDlgInfo() };
             ManualResetEventSlim done = new ManualResetEventSlim();
             this._device._versionOk += o => done.Set();

@@ -27,37 +27,16 @@ namespace SYREDOR.Tests.MR761
 
         public Mr761Tests()
         {
-            this._slave = new Slave(Memory.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/DeviceStandIn/images/MR761.txt")), 0, 1);
-            this._slave.Start();
-            TcpConnection tcp = new TcpConnection("127.0.0.1", this._slave.Port, 1000);
-            tcp.SocketConnection();
-            this._mb.SetNetworkConnection(tcp.Socket, MBServer.ModbusType.ModbusTcp);
+            this._slave = StandInLink.Slave("MR761.txt");
+            StandInLink.Connect(this._slave, this._mb);
             this._device = new SYREDOR.MR761.MR761(this._mb) { DeviceNumber = 1, IsConnect = true, DeviceDlgInfo = new DeviceDlgInfo() };
-            ManualResetEventSlim done = new ManualResetEventSlim();
-            this._device._versionOk += o =>
-            {
-                this._device.InitVersion();
-                done.Set();
-            };
-            this._device.LoadVersion(this._device);
-            Assert.True(done.Wait(10000));
+            StandInLink.LoadVersion(this._device);
         }
 
         public void Dispose()
         {
             StandInLink.Close(this._mb);
             this._slave.Dispose();
-        }
-
-        private static void Pump(Func<bool> done)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done() && watch.ElapsedMilliseconds < 20000)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            Assert.True(done());
         }
 
         [Fact]
@@ -110,7 +89,7 @@ namespace SYREDOR.Tests.MR761
                 form.Show();
                 TabControl tabs = form.Controls.OfType<TabControl>().Single();
                 DataGridView grid = tabs.TabPages.Cast<TabPage>().Last().Controls.OfType<DataGridView>().Single();
-                Pump(() => grid.Rows.Count > 0);
+                StandInLink.Pump(() => grid.Rows.Count > 0);
                 Assert.True(this._device.V2.DiscretV304.Value.DiscretInputs[2]);
                 Assert.True(this._device.V2.DiscretV304.Value.Relays[0]);
             }
@@ -124,7 +103,7 @@ namespace SYREDOR.Tests.MR761
             {
                 form.Show();
                 StatusStrip status = form.Controls.OfType<StatusStrip>().Single();
-                Pump(() => status.Items[0].Text == "Журнал пуст");
+                StandInLink.Pump(() => status.Items[0].Text == "Журнал пуст");
             }
         }
 
@@ -170,14 +149,14 @@ namespace SYREDOR.Tests.MR761
             {
                 form.Show();
                 Control Find(string name) => form.Controls.Find(name, true).Single();
-                Pump(() => Find("_labelStatus").Text == "Эмуляция 1 без блокировки выходных сигналов запущена");
+                StandInLink.Pump(() => Find("_labelStatus").Text == "Эмуляция 1 без блокировки выходных сигналов запущена");
 
                 ((CheckBox)Find("_startTime")).Checked = true;
                 Find("_signal").Text = "7"; // no signal texts in the first commit: the code is typed
                 ((CheckBox)Find("_writeEmulButton")).Checked = true;
 
                 // The time-control word (StatusTime, bit 0) and the signal code arrive at 0x5800.
-                Pump(() => this._slave.Memory.Words[0x5801] == 7);
+                StandInLink.Pump(() => this._slave.Memory.Words[0x5801] == 7);
                 Assert.Equal(1, this._slave.Memory.Words[0x5800]);
             }
         }

@@ -33,37 +33,16 @@ namespace SYREDOR.Tests.MR7LDP
 
         public Mr7LDPTests()
         {
-            this._slave = new Slave(Memory.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/DeviceStandIn/images/MR7LDP.txt")), 0, 1);
-            this._slave.Start();
-            TcpConnection tcp = new TcpConnection("127.0.0.1", this._slave.Port, 1000);
-            tcp.SocketConnection();
-            this._mb.SetNetworkConnection(tcp.Socket, ModbusType.ModbusTcp);
+            this._slave = StandInLink.Slave("MR7LDP.txt");
+            StandInLink.Connect(this._slave, this._mb);
             this._device = new Mr7LDP(this._mb) { DeviceNumber = 1, IsConnect = true, DeviceDlgInfo = new DeviceDlgInfo() };
-            ManualResetEventSlim done = new ManualResetEventSlim();
-            this._device._versionOk += o =>
-            {
-                this._device.InitVersion();
-                done.Set();
-            };
-            this._device.LoadVersion(this._device);
-            Assert.True(done.Wait(10000));
+            StandInLink.LoadVersion(this._device);
         }
 
         public void Dispose()
         {
             StandInLink.Close(this._mb);
             this._slave.Dispose();
-        }
-
-        private static void Pump(Func<bool> done)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done() && watch.ElapsedMilliseconds < 20000)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            Assert.True(done());
         }
 
         [Fact]
@@ -110,7 +89,7 @@ namespace SYREDOR.Tests.MR7LDP
                 form.Show();
                 TabControl tabs = form.Controls.OfType<TabControl>().Single();
                 Func<int, DataGridView> grid = i => tabs.TabPages[i].Controls.OfType<DataGridView>().Single();
-                Pump(() => grid(0).Rows.Count > 0 && grid(1).Rows.Count > 0 && grid(2).Rows.Count > 0);
+                StandInLink.Pump(() => grid(0).Rows.Count > 0 && grid(1).Rows.Count > 0 && grid(2).Rows.Count > 0);
 
                 Assert.Equal("F", grid(0).Rows[0].Cells[0].Value);
                 Assert.StartsWith("50", (string)grid(0).Rows[0].Cells[1].Value);
@@ -133,7 +112,7 @@ namespace SYREDOR.Tests.MR7LDP
                 this._device.ConfigurationZ6.AllWriteOk += o => written = true;
                 this._device.ConfigurationZ6.AllReadOk += o => read = true;
                 this._device.ConfigurationZ6.SaveStruct();
-                Pump(() => written);
+                StandInLink.Pump(() => written);
 
                 string path = Path.Combine(Path.GetTempPath(), "mr801ldp_" + Guid.NewGuid().ToString("N") + ".xml");
                 try
@@ -151,7 +130,7 @@ namespace SYREDOR.Tests.MR7LDP
 
                 this._device.ConfigurationZ6.Value = new ConfigurationStructZ6();
                 form.ReadConfiguration();
-                Pump(() => read);
+                StandInLink.Pump(() => read);
                 Assert.Equal((ushort)7, this._device.ConfigurationZ6.Value.AllGroupSetpointsStruct.Setpoints[3].CheckTt.C);
             }
         }

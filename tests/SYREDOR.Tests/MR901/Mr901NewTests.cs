@@ -30,20 +30,10 @@ namespace SYREDOR.Tests.MR901
 
         public Mr901NewTests()
         {
-            this._slave = new Slave(Memory.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/DeviceStandIn/images/MR901NEW.txt")), 0, 1);
-            this._slave.Start();
-            TcpConnection tcp = new TcpConnection("127.0.0.1", this._slave.Port, 1000);
-            tcp.SocketConnection();
-            this._mb.SetNetworkConnection(tcp.Socket, ModbusType.ModbusTcp);
+            this._slave = StandInLink.Slave("MR901NEW.txt");
+            StandInLink.Connect(this._slave, this._mb);
             this._device = new MR901New(this._mb) { DeviceNumber = 1, IsConnect = true, DeviceDlgInfo = new DeviceDlgInfo() };
-            ManualResetEventSlim done = new ManualResetEventSlim();
-            this._device._versionOk += o =>
-            {
-                this._device.InitVersion();
-                done.Set();
-            };
-            this._device.LoadVersion(this._device);
-            Assert.True(done.Wait(10000));
+            StandInLink.LoadVersion(this._device);
         }
 
         public void Dispose()
@@ -87,7 +77,7 @@ namespace SYREDOR.Tests.MR901
             {
                 form.Show();
                 DataGridView grid = form.Controls.OfType<TabControl>().Single().TabPages[0].Controls.OfType<DataGridView>().Single();
-                Mr901Tests.Pump(() => grid.Rows.Count > 0);
+                StandInLink.Pump(() => grid.Rows.Count > 0);
             }
         }
 
@@ -114,7 +104,7 @@ namespace SYREDOR.Tests.MR901
             CurrentOptionsLoader loader = new CurrentOptionsLoader(this._device);
             loader.LoadOk += () => ok = true;
             loader.StartRead();
-            Mr901Tests.Pump(() => ok);
+            StandInLink.Pump(() => ok);
             Assert.NotNull(loader[1]);
         }
 

@@ -29,37 +29,16 @@ namespace SYREDOR.Tests.MR901
 
         public Mr901Tests()
         {
-            this._slave = new Slave(Memory.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/DeviceStandIn/images/MR901.txt")), 0, 1);
-            this._slave.Start();
-            TcpConnection tcp = new TcpConnection("127.0.0.1", this._slave.Port, 1000);
-            tcp.SocketConnection();
-            this._mb.SetNetworkConnection(tcp.Socket, ModbusType.ModbusTcp);
+            this._slave = StandInLink.Slave("MR901.txt");
+            StandInLink.Connect(this._slave, this._mb);
             this._device = new Mr901Device(this._mb) { DeviceNumber = 1, IsConnect = true, DeviceDlgInfo = new DeviceDlgInfo() };
-            ManualResetEventSlim done = new ManualResetEventSlim();
-            this._device._versionOk += o =>
-            {
-                this._device.InitVersion();
-                done.Set();
-            };
-            this._device.LoadVersion(this._device);
-            Assert.True(done.Wait(10000));
+            StandInLink.LoadVersion(this._device);
         }
 
         public void Dispose()
         {
             StandInLink.Close(this._mb);
             this._slave.Dispose();
-        }
-
-        internal static void Pump(Func<bool> done)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done() && watch.ElapsedMilliseconds < 20000)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            Assert.True(done());
         }
 
         [Fact]
@@ -99,7 +78,7 @@ namespace SYREDOR.Tests.MR901
                 form.Show();
                 TabControl tabs = form.Controls.OfType<TabControl>().Single();
                 Func<int, DataGridView> grid = i => tabs.TabPages[i].Controls.OfType<DataGridView>().Single();
-                Pump(() => grid(0).Rows.Count > 0 && grid(1).Rows.Count > 0);
+                StandInLink.Pump(() => grid(0).Rows.Count > 0 && grid(1).Rows.Count > 0);
             }
             DiscretDataBaseStruct discret = this._device.DiscretDataBase.Value;
             Assert.Equal(new[] { true, false, true }, discret.DiscretInputs.Take(3));
@@ -142,7 +121,7 @@ namespace SYREDOR.Tests.MR901
             bool ok = false;
             this._device.ConfigWriteOk += () => ok = true;
             this._device.ConfirmConstraint();
-            Pump(() => ok);
+            StandInLink.Pump(() => ok);
         }
     }
 }

@@ -69,17 +69,6 @@ namespace SYREDOR.Tests.MR902
             return device;
         }
 
-        private static void Pump(Func<bool> done)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done() && watch.ElapsedMilliseconds < 20000)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            Assert.True(done());
-        }
-
         [Fact]
         public void EachDeviceIdentifiesItselfAndDeviceInfoPicksItsClassByVersion()
         {
@@ -110,7 +99,7 @@ namespace SYREDOR.Tests.MR902
                         form.Show();
                         Assert.Equal(device.GetType(), ((IFormView)form).FormDevice);
                         if (form is global::SYREDOR.Forms.SystemJournal.Mr900SystemJournalBaseForm<global::SYREDOR.MR902.Old.SystemJournal.SystemJournalStruct>)
-                            Pump(() => form.Controls.OfType<StatusStrip>().Single().Items[0].Text == "Журнал пуст");
+                            StandInLink.Pump(() => form.Controls.OfType<StatusStrip>().Single().Items[0].Text == "Журнал пуст");
                     }
                 }
             }
@@ -137,7 +126,7 @@ namespace SYREDOR.Tests.MR902
                 form.Show();
                 TabControl tabs = form.Controls.OfType<TabControl>().Single();
                 Func<int, DataGridView> grid = i => tabs.TabPages[i].Controls.OfType<DataGridView>().Single();
-                Pump(() => grid(0).Rows.Count > 0 && grid(1).Rows.Count > 0);
+                StandInLink.Pump(() => grid(0).Rows.Count > 0 && grid(1).Rows.Count > 0);
             }
         }
 

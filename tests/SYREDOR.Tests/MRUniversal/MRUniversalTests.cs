@@ -40,21 +40,11 @@ namespace SYREDOR.Tests.MRUniversalDevice
 
         public MRUniversalTests()
         {
-            this._slave = new Slave(Memory.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/DeviceStandIn/images/MR771.txt")), 0, 1);
+            this._slave = StandInLink.Slave("MR771.txt");
             this._slave.Files = new FileService(this._folder);
-            this._slave.Start();
-            TcpConnection tcp = new TcpConnection("127.0.0.1", this._slave.Port, 1000);
-            tcp.SocketConnection();
-            this._mb.SetNetworkConnection(tcp.Socket, ModbusType.ModbusTcp);
+            StandInLink.Connect(this._slave, this._mb);
             this._device = new MRUniversal(this._mb) { DeviceNumber = 1, IsConnect = true, DeviceDlgInfo = new DeviceDlgInfo() };
-            ManualResetEventSlim done = new ManualResetEventSlim();
-            this._device._versionOk += o =>
-            {
-                this._device.InitVersion();
-                done.Set();
-            };
-            this._device.LoadVersion(this._device);
-            Assert.True(done.Wait(10000));
+            StandInLink.LoadVersion(this._device);
         }
 
         public void Dispose()
@@ -62,17 +52,6 @@ namespace SYREDOR.Tests.MRUniversalDevice
             StandInLink.Close(this._mb);
             this._slave.Dispose();
             if (Directory.Exists(this._folder)) Directory.Delete(this._folder, true);
-        }
-
-        private static void Pump(Func<bool> done)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done() && watch.ElapsedMilliseconds < 20000)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            Assert.True(done());
         }
 
         [Fact]
@@ -147,7 +126,7 @@ namespace SYREDOR.Tests.MRUniversalDevice
                 ushort[] bin = (ushort[])Field("_binFile").GetValue(form);
                 Call(form, "SaveCompiledProject");
                 string archive = Path.Combine(this._folder, "logarch.zip");
-                Pump(() => File.Exists(archive) && new FileInfo(archive).Length > 0);
+                StandInLink.Pump(() => File.Exists(archive) && new FileInfo(archive).Length > 0);
 
                 // Page 3 was the last page written to 0x4300, then the start word 0xFF (0xE00).
                 Assert.Equal(3, this._slave.Memory.Words[0x4000]);
@@ -175,7 +154,7 @@ namespace SYREDOR.Tests.MRUniversalDevice
                 entity.AllWriteOk += o => written = true;
                 entity.AllReadOk += o => read = true;
                 entity.SaveStruct();
-                Pump(() => written);
+                StandInLink.Pump(() => written);
 
                 string path = Path.Combine(this._folder, "config.xml");
                 Directory.CreateDirectory(this._folder);
@@ -186,7 +165,7 @@ namespace SYREDOR.Tests.MRUniversalDevice
 
                 entity.Value = new ConfigurationStruct771Vers121();
                 page.ReadConfiguration();
-                Pump(() => read);
+                StandInLink.Pump(() => read);
                 Assert.Equal((ushort)168, entity.Value.ConfigIPStruct.Ip1Lo2);
             }
         }
@@ -199,11 +178,11 @@ namespace SYREDOR.Tests.MRUniversalDevice
             this._device.StopSpl.AllWriteOk += o => stopped = true;
             this._device.StartSpl.Value.Word = 0xFF;
             this._device.StartSpl.SaveStruct5();
-            Pump(() => started);
+            StandInLink.Pump(() => started);
             Assert.True(this._slave.Memory.GetBit(3341));
             this._device.StopSpl.Value.Word = 0xFF;
             this._device.StopSpl.SaveStruct5();
-            Pump(() => stopped);
+            StandInLink.Pump(() => stopped);
             Assert.True(this._slave.Memory.GetBit(3340));
         }
 

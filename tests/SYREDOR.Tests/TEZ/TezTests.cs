@@ -26,11 +26,8 @@ namespace SYREDOR.Tests.TEZ
 
         public TezTests()
         {
-            this._slave = new Slave(Memory.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/DeviceStandIn/images/TEZ.txt")), 0, 1);
-            this._slave.Start();
-            TcpConnection tcp = new TcpConnection("127.0.0.1", this._slave.Port, 1000);
-            tcp.SocketConnection();
-            this._mb.SetNetworkConnection(tcp.Socket, ModbusType.ModbusTcp);
+            this._slave = StandInLink.Slave("TEZ.txt");
+            StandInLink.Connect(this._slave, this._mb);
             this._device = new Tez(this._mb) { DeviceNumber = 1, IsConnect = true };
         }
 
@@ -38,17 +35,6 @@ namespace SYREDOR.Tests.TEZ
         {
             StandInLink.Close(this._mb);
             this._slave.Dispose();
-        }
-
-        private static void Pump(Func<bool> done)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done() && watch.ElapsedMilliseconds < 10000)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            Assert.True(done());
         }
 
         private static Control Find(Control control, Func<Control, bool> match) =>
@@ -89,11 +75,11 @@ namespace SYREDOR.Tests.TEZ
                     form.Show();
                     if (type == typeof(SYREDOR.TEZ.POInformation.TezPoInformationForm))
                     {
-                        Pump(() => Find(form, c => c is DataGridView g && g.Rows.Count > 0 && "143".Equals(g[1, 0].Value)) != null);
+                        StandInLink.Pump(() => Find(form, c => c is DataGridView g && g.Rows.Count > 0 && "143".Equals(g[1, 0].Value)) != null);
                     }
                     if (type == typeof(SYREDOR.TEZ.SystemJournal.TezSystemJournalForm))
                     {
-                        Pump(() => Find(form, c => c is StatusStrip s && s.Items[0].Text == "Журнал пуст") != null);
+                        StandInLink.Pump(() => Find(form, c => c is StatusStrip s && s.Items[0].Text == "Журнал пуст") != null);
                     }
                     form.Close();
                 }
