@@ -74,6 +74,8 @@ namespace SYREDOR.Tests
                 }
                 Thread.Sleep(50);
             }
+            // The exchange thread ends once it finds the queue empty; the link closes after it.
+            ((Thread)typeof(Modbus).GetField("exchange", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(mb))?.Join(5000);
             mb.Dispose();
         }
     }

@@ -219,8 +219,8 @@ namespace SYREDOR.Devices.FileOperationsForFileSharing
         }
 
         /// <summary>
-        /// Runs job on a worker thread, then calls the callback it returns in the thread of the form.
-        /// False when another operation is still running.
+        /// Runs job on a worker thread, then calls the callback it returns in the thread of the form (dropped
+        /// when the form has no window any more). False when another operation is still running.
         /// </summary>
         private bool Start(Func<Action> job)
         {
@@ -239,13 +239,13 @@ namespace SYREDOR.Devices.FileOperationsForFileSharing
                 {
                     this._busy = 0;
                 }
-                if (this._form != null && this._form.IsHandleCreated && !this._form.IsDisposed)
-                {
-                    this._form.BeginInvoke(done);
-                }
-                else
+                if (this._form == null)
                 {
                     done();
+                }
+                else if (this._form.IsHandleCreated && !this._form.IsDisposed)
+                {
+                    this._form.BeginInvoke(done);
                 }
             });
             return true;
