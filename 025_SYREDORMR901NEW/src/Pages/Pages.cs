@@ -110,31 +110,15 @@ namespace SYREDOR.MR901NEW.Osc
 
 namespace SYREDOR.MR901NEW.Emulation
 {
-    /// <summary>
-    /// Эмуляция: сигналы эмуляции редактируются и пишутся в устройство (0x5800), "Сбросить" пишет
-    /// нулевые сигналы, время и статус эмуляции читаются из устройства.
-    /// </summary>
-    public class EmulationForm : DevicePageForm
+    /// <summary>Эмуляция: сигналы эмуляции пишутся в устройство (0x5800)</summary>
+    public class EmulationForm : EmulationBaseForm<WriteStructEmul, ReadStructEmul>
     {
         public EmulationForm() { }
 
         public EmulationForm(MR901New device)
-        {
-            this._device = device;
-            MemoryEntity<ReadStructEmul> status = device.ReadStructEmulation;
-            this.SetContent(new PropertyGrid { SelectedObject = device.WriteStructEmulation.Value });
-            device.WriteStructEmulation.AllWriteOk += HandlerHelper.CreateReadArrayHandler(this, () => this._statusLabel.Text = "Сигналы эмуляции записаны");
-            device.WriteStructEmulation.AllWriteFail += HandlerHelper.CreateReadArrayHandler(this, () => this._statusLabel.Text = "Невозможно записать сигналы эмуляции");
-            status.AllReadOk += HandlerHelper.CreateReadArrayHandler(this, () => this._statusLabel.Text = string.Join("; ", StructView.GetRows(status.Value)));
-            this.AddButton("Записать", (s, e) => device.WriteStructEmulation.SaveStruct());
-            this.AddButton("Сбросить", (s, e) => device.WriteStructEmulationNull.SaveStruct());
-            this.AddButton("Прочитать статус", (s, e) => status.LoadStruct());
-            this.SetTitle();
-        }
+            : base(device, device.WriteStructEmulation, device.WriteStructEmulationNull, device.ReadStructEmulation) { }
 
         public override Type FormDevice => typeof(MR901New);
-        public override string NodeName => "Эмуляция";
-        public override Image NodeImage => Resources.emulation.ToBitmap();
     }
 }
 

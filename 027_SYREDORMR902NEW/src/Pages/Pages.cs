@@ -114,31 +114,15 @@ namespace SYREDOR.MR902NEW.Osc
 
 namespace SYREDOR.MR902NEW.Emulation
 {
-    /// <summary>
-    /// Эмуляция: сигналы эмуляции пишутся в устройство (0x5800), "Сбросить" пишет нулевые сигналы,
-    /// время и статус эмуляции читаются из устройства.
-    /// </summary>
-    public class Mr902EmulationForm : DevicePageForm
+    /// <summary>Эмуляция: сигналы эмуляции пишутся в устройство (0x5800)</summary>
+    public class Mr902EmulationForm : EmulationBaseForm<WriteStructEmul, ReadStructEmul>
     {
         public Mr902EmulationForm() { }
 
         public Mr902EmulationForm(Mr902New device)
-        {
-            this._device = device;
-            MemoryEntity<ReadStructEmul> status = device.ReadStructEmulation;
-            this.SetContent(new PropertyGrid { SelectedObject = device.WriteStructEmulation.Value });
-            device.WriteStructEmulation.AllWriteOk += HandlerHelper.CreateReadArrayHandler(this, () => this._statusLabel.Text = "Сигналы эмуляции записаны");
-            device.WriteStructEmulation.AllWriteFail += HandlerHelper.CreateReadArrayHandler(this, () => this._statusLabel.Text = "Невозможно записать сигналы эмуляции");
-            status.AllReadOk += HandlerHelper.CreateReadArrayHandler(this, () => this._statusLabel.Text = string.Join("; ", StructView.GetRows(status.Value)));
-            this.AddButton("Записать", (s, e) => device.WriteStructEmulation.SaveStruct());
-            this.AddButton("Сбросить", (s, e) => device.WriteStructEmulationNull.SaveStruct());
-            this.AddButton("Прочитать статус", (s, e) => status.LoadStruct());
-            this.SetTitle();
-        }
+            : base(device, device.WriteStructEmulation, device.WriteStructEmulationNull, device.ReadStructEmulation) { }
 
         public override Type FormDevice => typeof(Mr902New);
-        public override string NodeName => "Эмуляция";
-        public override Image NodeImage => Resources.emulation.ToBitmap();
     }
 }
 
