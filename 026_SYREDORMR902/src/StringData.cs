@@ -1,10 +1,12 @@
 using System.Collections.Generic;
+using SYREDOR.Devices;
 
 namespace SYREDOR.MR902
 {
     /// <summary>
     /// Списки подписей МР902. The first commit names these lists and not their texts: the current
-    /// names are the ones CountingListBig uses, the others are empty until filled.
+    /// names are the ones CountingListBig uses; SignalSrab, which the oscillogram's channel codes index,
+    /// has an entry named by its number for every 16-bit code; the others are empty until filled.
     /// </summary>
     public static class StringData
     {
@@ -16,7 +18,7 @@ namespace SYREDOR.MR902
 
         public static Dictionary<ushort, string> RelaySignalsBig = new Dictionary<ushort, string>();
 
-        public static List<string> SignalSrab = new List<string>();
+        public static List<string> SignalSrab = NumberedTexts.List(ushort.MaxValue + 1);
 
         public static List<string> AddingCurrentsNames = new List<string>
         {

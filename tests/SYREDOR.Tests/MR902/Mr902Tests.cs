@@ -11,12 +11,14 @@ using SYREDOR.Forms.DevicePages;
 using SYREDOR.Interfaces;
 using SYREDOR.MBServer;
 using SYREDOR.MR902;
+using SYREDOR.MR902.Big.Configuration;
 using SYREDOR.MR902.Big.Configuration.Structures.Osc;
 using SYREDOR.MR902.Big.Configuration.Structures.Vls;
 using SYREDOR.MR902.Big.Osc;
 using SYREDOR.MR902.Big.Osc.Structures;
 using SYREDOR.MR902.Old.Configuration.Structures.Primary;
 using SYREDOR.MR902.Old.HelpClasses.Oscilloscope;
+using SYREDOR.MR902.Old.Osc;
 using SYREDOR.MR902.Old.Structures.JournalStructures;
 using SYREDOR.MR902NEW;
 using SYREDOR.MR902NEW.Configuration.Structures.Osc;
@@ -38,6 +40,9 @@ namespace SYREDOR.Tests.MR902
     {
         private readonly List<Action> _open = new List<Action>();
 
+        /// <summary>The stand-in that Connect started last</summary>
+        private Slave _slave;
+
         public void Dispose()
         {
             this._open.ForEach(d => d());
@@ -48,6 +53,7 @@ namespace SYREDOR.Tests.MR902
         {
             Slave slave = new Slave(Memory.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/DeviceStandIn/images/" + image)), 0, 1);
             slave.Start();
+            this._slave = slave;
             MBServer.Modbus mb = new MBServer.Modbus();
             this._open.Add(mb.Dispose);
             this._open.Add(slave.Dispose);
@@ -220,7 +226,6 @@ namespace SYREDOR.Tests.MR902
         public void OldOscillogramIsSavedAndLoaded()
         {
             CurrentConverter.Factors = new ushort[] { 40, 40, 40, 40, 40, 40 };
-            StringData.SignalSrab.AddRange(Enumerable.Repeat("НЕТ", 8 - StringData.SignalSrab.Count));
             ushort[] pages = Enumerable.Range(0, 4 * 18).Select(i => (ushort)(i * 7919 + 13)).ToArray();
             OscJournalStruct journal = new OscJournalStruct { Len = 4, After = 1, Stage = "Iд>", GetDate = "05.03.2024", GetTime = "14:07:09.450" };
             string path = Path.Combine(Path.GetTempPath(), "mr902old_" + Guid.NewGuid().ToString("N") + ".cfg");
@@ -230,6 +235,65 @@ namespace SYREDOR.Tests.MR902
                 CountingList loaded = CountingList.Load(path, out OscilloscopeSettingsStruct settings);
                 Assert.Equal(new ushort[] { 1, 2, 3, 4, 5, 6, 7, 0 }, settings.Kanal);
                 Assert.Equal(4, loaded.Count);
+            }
+            finally
+            {
+                foreach (string ext in new[] { "cfg", "hdr", "dat" }) File.Delete(Path.ChangeExtension(path, ext));
+            }
+        }
+
+        [Fact]
+        public void ConfigurationOf213ReadsTheImageIntoItsBlockAndWritesItBack()
+        {
+            Mr902 device = this.Connect("MR902.txt", mb => new Mr902(mb));
+            Assert.Contains(typeof(Mr902ConfigurationFormV213), device.Forms);
+            using (Mr902ConfigurationFormV213 form = new Mr902ConfigurationFormV213(device))
+            {
+                Func<string> status = () => form.Controls.OfType<StatusStrip>().Single().Items[0].Text;
+                form.Show();
+                StandInLink.Pump(() => status() == "Конфигурация прочитана");
+                Assert.Equal(1.5, device.ConfigurationBigV213.Value.AllUrovConnection.Rows[0].UrovJoinI);
+                this._slave.Memory.Words[0x1000] = 0;
+                form.WriteConfiguration();
+                StandInLink.Pump(() => status() == "Конфигурация записана");
+                Assert.Equal(0x0180, this._slave.Memory.Words[0x1000]);
+            }
+        }
+
+        [Fact]
+        public void OscillogramJournalIsReadThroughItsLoaderAfterTheOptions()
+        {
+            Mr902 device = this.Connect("MR902.txt", mb => new Mr902(mb));
+            this._slave.Memory.Words[0x800] = 7;
+            using (Mr902OscilloscopeForm form = new Mr902OscilloscopeForm(device))
+            {
+                form.Show();
+                // The record holds no words in this part: the journal ends at once, after the
+                // options were read and the journal refreshed.
+                StandInLink.Pump(() => form.Controls.OfType<StatusStrip>().Single().Items[0].Text == "Журнал пуст");
+                Assert.Equal(128, device.OscOptions.Value.FullOscSizeInPages);
+                Assert.Equal(0, this._slave.Memory.Words[0x800]);
+            }
+        }
+
+        [Fact]
+        public void OscillogramIsReadByPagesAndSaved()
+        {
+            Mr902 device = this.Connect("MR902.txt", mb => new Mr902(mb));
+            this._slave.Memory.Words[0x901] = 0x0123;
+            // 60 samples of 18 words from word 1 of page 0: two pages.
+            OscJournalStruct record = new OscJournalStruct { Len = 60, After = 60, SizeReference = 18, Point = 1, Begin = 1, Stage = "Iд>", GetDate = "05.03.2024", GetTime = "14:07:09.450" };
+            OscPageLoader loader = new OscPageLoader(device.SetOscStartPage, device.OscPage);
+            ManualResetEventSlim done = new ManualResetEventSlim();
+            loader.OscReadSuccessful += done.Set;
+            loader.StartRead(record, device.OscOptions.Value);
+            Assert.True(done.Wait(20000));
+            string path = Path.Combine(Path.GetTempPath(), "mr902osc_" + Guid.NewGuid().ToString("N") + ".cfg");
+            try
+            {
+                loader.CountingList.Save(path, new OscilloscopeSettingsStruct());
+                Assert.Equal(60, loader.CountingList.Count);
+                Assert.Equal("291", File.ReadAllLines(Path.ChangeExtension(path, "dat"))[0].Split(',')[2]);
             }
             finally
             {
