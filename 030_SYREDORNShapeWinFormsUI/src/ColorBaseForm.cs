@@ -27,6 +27,12 @@ namespace SYREDOR.NShape.WinFormsUI
         public ColorBaseForm()
         {
             this.InitializeComponent();
+            // The swatches start in the grey (240, 240, 240) that _baseComboBox_SelectedIndexChanged
+            // skips; a read-only box under Mono has another colour, which would overwrite palette 1.
+            foreach (TextBox swatch in new[] { this._colorBackground, this._colorLine, this._colorText, this._colorOff, this._colorOn, this._colorInterPos })
+            {
+                swatch.BackColor = Color.FromArgb(240, 240, 240);
+            }
 
             this.FillListColors();
         }

@@ -1,6 +1,8 @@
 // Written for the build: the signal lists of the display editor's dialogs (ListForm, CommandsPropsForm)
 // and of the graphics-scheme structures (028 ElementsGE). Only Bases is known from the first commit; the
-// device's signal names that fill the other lists are not in it, so they start empty.
+// device's signal names that fill the other lists are not in it, and the dialogs select entry 0 of them,
+// so their entries are named by their number: 64 per base (ElementsGE holds 64 discrete inputs) and 24
+// analog signals (its 24 analog inputs).
 using System.Collections.Generic;
 using SYREDOR.Devices;
 
@@ -15,15 +17,15 @@ namespace SYREDOR.NShape.WinFormsUI
     {
         public static List<string> Bases { get; } = new List<string> { "Битовых величин", "Неисправностей", "Параметров", "Входных GOOSE" };
 
-        public static List<string> RelaysSignals { get; } = new List<string>();
+        public static List<string> RelaysSignals { get; } = NumberedTexts.List(64);
 
-        public static List<string> Faults { get; } = new List<string>();
+        public static List<string> Faults { get; } = NumberedTexts.List(64);
 
-        public static List<string> Parameters { get; } = new List<string>();
+        public static List<string> Parameters { get; } = NumberedTexts.List(64);
 
-        public static List<string> Gooses { get; } = new List<string>();
+        public static List<string> Gooses { get; } = NumberedTexts.List(64);
 
-        public static List<string> AnalogSignals { get; } = new List<string>();
+        public static List<string> AnalogSignals { get; } = NumberedTexts.List(24);
 
         /// <summary>
         /// Device whose lists these are; set by the device before its pages are built.

@@ -100,6 +100,7 @@ namespace SYREDOR.MRUNIVERSAL.GraphicalMenu
             AddValueInDicAndListImage();
             DrawGrid();
             _workZonePanel.AllowDrop = true;
+            _workZonePanel.Paint += this.WorkZonePanelOnPaint;
             _workZonePanel.DragEnter += this.OnPanelDragEnter;
             _workZonePanel.DragDrop += this.OnPanelDragDrop;
             _workZonePanel.MouseDown += this.OnPanelMouseDown;         
