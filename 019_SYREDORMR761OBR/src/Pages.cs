@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using SYREDOR.Devices;
 using SYREDOR.Devices.MemoryEntityClasses;
@@ -102,6 +103,13 @@ namespace SYREDOR.MR761Obr.SystemJournal
     /// <summary>Журнал системы: номер записи пишется в 0x600, затем читается запись</summary>
     public class SystemJournalForm : JournalBaseForm<SystemJournalStruct>
     {
+        /// <summary>
+        /// Сообщения логической программы (коды от 500). Их тексты задаёт логика устройства, в этой части их нет:
+        /// записи названы кодами, по одной на каждую из 100 записей журнала, которые предлагает блок
+        /// "Запись в журнал" МР761ОБР (InOutProps.InitJournalOutput)
+        /// </summary>
+        private readonly List<string> _messagesList = NumberedTexts.List(100, 500);
+
         public SystemJournalForm() { }
 
         public SystemJournalForm(Mr761ObrDevice device) : base(device, device.SystemJournal)
@@ -110,7 +118,15 @@ namespace SYREDOR.MR761Obr.SystemJournal
         }
 
         protected override string[] GetColumns() => new[] { "№", "Дата/Время", "Сообщение" };
-        protected override object[] GetRow(int n, SystemJournalStruct r) => new object[] { n, r.GetRecordTime, r.GetRecordMessage };
+        /// <summary>
+        /// Запись получает список сообщений логики, как записи 3.xx от JournalLoader
+        /// </summary>
+        protected override object[] GetRow(int n, SystemJournalStruct r)
+        {
+            r.MessagesList = this._messagesList;
+            return new object[] { n, r.GetRecordTime, r.GetRecordMessage };
+        }
+
         public override Type FormDevice => typeof(Mr761ObrDevice);
         public override string NodeName => "Журнал системы";
     }

@@ -137,11 +137,12 @@ namespace SYREDOR.MR761Obr.OBRNEW.Configuration
 namespace SYREDOR.MR761Obr.SystemJournal
 {
     /// <summary>
-    /// Тексты журнала системы (до 3.xx). Ни один файл их не приводит, поэтому таблица пуста: коды
-    /// показываются пустой строкой, коды от 500 - из MessagesList.
+    /// Тексты журнала системы (до 3.xx). Ни один файл их не приводит, поэтому записи названы своими кодами
+    /// (NumberedTexts), столько, сколько индексирует SystemJournalStruct без проверки границы: коды ошибок
+    /// модулей 7-15. Прочие коды до 499 показываются пустой строкой, коды от 500 - из MessagesList.
     /// </summary>
     public static class StringsSj
     {
-        public static List<string> Message { get; } = new List<string>();
+        public static List<string> Message { get; } = SYREDOR.Devices.NumberedTexts.List(16);
     }
 }

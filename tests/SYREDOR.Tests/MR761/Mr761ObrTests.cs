@@ -12,6 +12,7 @@ using SYREDOR.Interfaces;
 using SYREDOR.MR761Obr;
 using SYREDOR.MR761Obr.OBRNEW.Configuration.Structures.RelayInd;
 using SYREDOR.MR761Obr.OldClasses;
+using SYREDOR.MR761Obr.SystemJournal;
 using SYREDOR.MR761Obr.SystemJournal.Structures;
 using SYREDOR.Tests.Structures;
 using Unicon.Common.Connection;
@@ -86,6 +87,33 @@ namespace SYREDOR.Tests.MR761
             Assert.Equal("СПЛ 4", record.GetRecordMessage);
             Assert.False(record.IsEmpty);
             Assert.Equal(words, record.GetValues());
+        }
+
+        [Fact]
+        public void Firmware1SystemJournalShowsModuleErrorsAndLogicMessagesByTheirCodes()
+        {
+            this._device.Info.Version = "1.00";
+            Assert.Contains(typeof(SystemJournalForm), this._device.Forms);
+            using (JournalForm form = new JournalForm(this._device))
+            {
+                form.Show(Words.Decode<SystemJournalStruct>(new ushort[] { 24, 3, 5, 14, 7, 9, 3, 0x1A, 7 }),
+                    Words.Decode<SystemJournalStruct>(new ushort[] { 24, 3, 5, 14, 7, 10, 0, 0, 500 }));
+
+                Assert.Equal(new object[] { "1", "05.03.24 14:07:09,03", "7 (1A)" }, form.Table.Rows[0].ItemArray);
+                Assert.Equal("500", form.Table.Rows[1][2]);
+                Assert.Equal("Прочитано записей: 2", form.Status);
+            }
+        }
+
+        private class JournalForm : SystemJournalForm
+        {
+            public JournalForm(Mr761ObrDevice device) : base(device) { }
+
+            public System.Data.DataTable Table => this._dataTable;
+
+            public string Status => this._statusLabel.Text;
+
+            public void Show(params SystemJournalStruct[] records) => this.ShowRecords(records);
         }
 
         private static void Raise(StObj obj, string handler) =>
