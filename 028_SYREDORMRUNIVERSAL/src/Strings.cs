@@ -54,7 +54,8 @@ namespace SYREDOR.MRUNIVERSAL
         /// <summary>Базы каналов осциллографа и сигналы каждой базы</summary>
         public static List<string> OscBases { get; } = new List<string>();
         public static List<Dictionary<ushort, string>> OscChannelSignals { get; } = Enumerable.Range(0, 4).Select(b => new Dictionary<ushort, string>()).ToList();
-        public static List<string> ArcSensorDiscretsList { get; } = new List<string>();
+        /// <summary>Имена восьми дискретов датчика дуги: тексты DiscretsBox (006)</summary>
+        public static List<string> ArcSensorDiscretsList => SYREDOR.Forms.Components.DiscretsBox.ArcSensorDiscretsList;
 
         public static List<string> ListCommands { get; } = new List<string>();
         public static List<string> Polar { get; } = new List<string>();

@@ -74,6 +74,23 @@ namespace SYREDOR.Tests.MRUniversalDevice
         }
 
         [Fact]
+        public void EmulationPageOfAnArcSensorPlantNamesTheArcSensorDiscrets()
+        {
+            this._device.DeviceDlgInfo.IsConnectionMode = true;
+            using (SYREDOR.MRUNIVERSAL.Emulation.EmulationForm form = new SYREDOR.MRUNIVERSAL.Emulation.EmulationForm(this._device))
+            {
+                // The page builds its discrete boxes again for the plant with an arc sensor (its constructor would
+                // show a failure in a message box, which no test can close).
+                this._device.Info.ArcSensor = true;
+                Type page = typeof(SYREDOR.MRUNIVERSAL.Emulation.EmulationForm);
+                List<CheckBox> discrets = (List<CheckBox>)page.GetField("_listDiscretsControls", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                discrets.Clear();
+                page.GetMethod("InitCheckBoxDiskrets", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { 42 });
+                Assert.Equal(new[] { "ДОК1", "Неис.ДОК1" }, discrets.Take(2).Select(c => c.Text));
+            }
+        }
+
+        [Fact]
         public void EachPageOfTheFormsListOpensWithTheDevice()
         {
             // As DllLoader does: every node type of the plug-in is made without the device for its name and image.
