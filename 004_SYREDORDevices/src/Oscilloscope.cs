@@ -72,6 +72,11 @@ namespace SYREDOR.Devices
 
         public int OscilloscopeSize => this._oscilloscopeSize;
 
+        /// <summary>
+        /// Запись журнала, которую построил CreateJournal (ключ - название поля)
+        /// </summary>
+        public Dictionary<string, string> Journal => this._journal;
+
         public int PointCount
         {
             get { return this._pointCount; }

@@ -1,19 +1,31 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Xml.Serialization;
 using SYREDOR.Devices;
+using SYREDOR.Forms.Properties;
+using SYREDOR.Interfaces;
 
 namespace SYREDOR.TZL
 {
     /// <summary>
-    /// Устройство ТЗЛ, только члены, которые вызывают его файлы (TzlOscilloscope): коэффициенты
-    /// трансформаторов и журнал аварий. Адреса входных сигналов и тексты сообщений аварий ТЗЛ в
-    /// первом коммите не показаны.
+    /// Устройство ТЗЛ (МР741 до версии 3.09, DeviceInfo.GetDeviceType): узел дерева, его версии и
+    /// страница осциллографа (TzlOscilloscopeForm), и члены, которые вызывает TzlOscilloscope:
+    /// коэффициенты трансформаторов и журнал аварий. Адреса входных сигналов и тексты сообщений
+    /// аварий ТЗЛ в первом коммите не показаны.
     /// </summary>
-    public class TZL : Device
+    public class TZL : Device, IDeviceView, INodeView, IDeviceVersion
     {
-        public TZL() { }
+        public TZL()
+        {
+            this.HaveVersion = true;
+        }
 
         public TZL(SYREDOR.MBServer.Modbus mb)
         {
             this.MB = mb;
+            this.HaveVersion = true;
         }
 
         /// <summary>Коэффициенты ТТ и ТТНП</summary>
@@ -52,5 +64,39 @@ namespace SYREDOR.TZL
             /// <summary>The TZL message texts are not in the first commit: the code is shown as its number</summary>
             public string GetMessageOsc(int code) => code.ToString();
         }
+
+        #region [IDeviceVersion Members]
+
+        public Type[] Forms => new[] { typeof(TzlOscilloscopeForm) };
+
+        /// <summary>
+        /// Версии, на которых меняются тексты ТЗЛ (Strings, StringsSj), и последняя до 3.09, с которой
+        /// МР741 - универсальное устройство
+        /// </summary>
+        public List<string> Versions => new List<string> { "1.19", "2.02", "3.01", "3.03", "3.08" };
+
+        #endregion [IDeviceVersion Members]
+
+        #region [INodeView Members]
+
+        [XmlIgnore, Browsable(false)]
+        public Type ClassType => typeof(TZL);
+
+        [XmlIgnore, Browsable(false)]
+        public bool ForceShow => false;
+
+        [XmlIgnore, Browsable(false)]
+        public Image NodeImage => Resources.mr741;
+
+        [Browsable(false)]
+        public string NodeName => "МР741";
+
+        [XmlIgnore, Browsable(false)]
+        public INodeView[] ChildNodes => new INodeView[0];
+
+        [XmlIgnore, Browsable(false)]
+        public bool Deletable => true;
+
+        #endregion [INodeView Members]
     }
 }

@@ -53,6 +53,9 @@ namespace SYREDOR.TZL
             // The journal slot spans 0x3800 to 0x3818, which is 24 words and matches
             // _journalLength.
             this._oscJournal = new Device.slot(0x3800, 0x3818);
+            // CreateJournal builds the entry from _oscSettings; the one record the TZL reads is the
+            // journal record of this slot (message, date and time words), so the two are one slot.
+            this._oscSettings = this._oscJournal;
             this._journalLength = 24;
             AnalogChannels.Add("Ia");
             AnalogChannels.Add("Ib");

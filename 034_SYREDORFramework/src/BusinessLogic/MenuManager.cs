@@ -398,11 +398,12 @@ namespace SYREDOR.Framework.BusinessLogic
             try
             {
                 // The concrete type comes from the detected or chosen Info; a null type shows a
-                // message and returns without raising DeviceAddEnd.
+                // message and ends the add as failed.
                 Type type = oldDevice.Info.GetDeviceType();
                 if (type == null)
                 {
                     MessageBox.Show("Тип устройства не определен.");
+                    DeviceAddEnd?.Invoke(new DeviceAddEventArgs(null, oldDevice.DeviceType, false));
                     return;
                 }
                 // The new device is built with the old one's dialog settings and Modbus link, so

@@ -1,11 +1,6 @@
 using System;
-using System.Drawing;
-using System.Windows.Forms;
+using System.Collections.Generic;
 using SYREDOR.Forms.DevicePages;
-using SYREDOR.Forms.Properties;
-using SYREDOR.MBServer;
-using Unicon.Common.Connection;
-using Unicon.Common.Connection.Queries;
 using Oscilloscope = SYREDOR.MR600.Old.HelpClasses.Oscilloscope;
 
 namespace SYREDOR.MR600.Old.Osc
@@ -16,66 +11,24 @@ namespace SYREDOR.MR600.Old.Osc
     /// neither the address of the oscillogram settings that CreateJournal reads (_oscSettings) nor
     /// that of the recording that PrepareData decodes, so the page goes no further than the record.
     /// </summary>
-    public class Mr600OscilloscopeForm : DevicePageForm
+    public class Mr600OscilloscopeForm : OscilloscopeRecordForm
     {
-        private readonly Oscilloscope _oscilloscope;
-        private readonly ListBox _words = new ListBox();
-
         public Mr600OscilloscopeForm()
         {
         }
 
-        public Mr600OscilloscopeForm(MR600 device)
+        public Mr600OscilloscopeForm(MR600 device) : base(device, new Oscilloscope(device))
         {
-            this._device = device;
-            this._oscilloscope = new Oscilloscope(device);
-            this._oscilloscope.Initialize();
-            this.SetContent(this._words);
-            this.AddButton("Прочитать журнал осциллографа", (s, e) => this.ReadJournal());
-            this.SetTitle();
-            CompleteExchangeHandler exchange = this.OnExchange;
-            this.Load += (s, e) =>
-            {
-                device.MB.CompleteExchange += exchange;
-                if (this.CanExchange) this.ReadJournal();
-            };
-            this.FormClosed += (s, e) => device.MB.CompleteExchange -= exchange;
         }
 
-        private void ReadJournal()
+        protected override IEnumerable<string> GetLines(ushort[] words)
         {
-            this._statusLabel.Text = "Идёт чтение журнала осциллографа";
-            this._oscilloscope.LoadOscilloscopeSettings();
-        }
-
-        private void OnExchange(object sender, Query query)
-        {
-            if (query.deviceObj != this._oscilloscope) return;
-            this._oscilloscope.OnMbCompleteExchange(sender, query);
-            Action show = () =>
+            for (int i = 0; i < words.Length; i++)
             {
-                this._words.Items.Clear();
-                if (query.fail != 0)
-                {
-                    this._statusLabel.Text = "Невозможно прочитать журнал осциллографа";
-                    return;
-                }
-                ushort[] words = Common.TOWORDS(query.readBuffer, true);
-                for (int i = 0; i < words.Length; i++)
-                {
-                    this._words.Items.Add(string.Format("Слово {0}: 0x{1:X4}", i, words[i]));
-                }
-                this._statusLabel.Text = "Журнал осциллографа прочитан";
-            };
-            if (this.IsDisposed) return;
-            if (this.InvokeRequired) this.BeginInvoke(show);
-            else show();
+                yield return string.Format("Слово {0}: 0x{1:X4}", i, words[i]);
+            }
         }
 
         public override Type FormDevice => typeof(MR600);
-
-        public override string NodeName => "Осциллограф";
-
-        public override Image NodeImage => Resources.oscilloscope.ToBitmap();
     }
 }
