@@ -11,6 +11,7 @@ using SYREDOR.Devices.Structures;
 using SYREDOR.Devices.Structures.FreeLogicStructures;
 using SYREDOR.Forms.DevicePages;
 using Unicon.Common.Connection;
+using VELLATEC.MR771;
 using VELLATEC.СompilationScheme.Compilers;
 
 namespace VELLATEC.Forms
@@ -20,16 +21,27 @@ namespace VELLATEC.Forms
     /// устройства компилируются компилятором дискретной логики. С областями программы устройства страница
     /// хранит проект в файле (*.prj), пишет программу, после записи - слово запуска, затем эмулирует:
     /// читает переменные программы в цикле на схему. Без них - только компилирует листы и подаёт команды
-    /// запуска и остановки логики. Лежит в 001, а не в редакторе схем (002): компилятор ссылается на 002.
+    /// запуска и остановки логики. Программа в несколько страниц (WriteByPages) пишется по странице
+    /// в 1024 слова и компилируется NewLogicCompiler. Лежит в 001, а не в редакторе схем (002): компилятор
+    /// ссылается на 002.
     /// </summary>
     public class LogicProgramBaseForm : DevicePageForm
     {
         private readonly string _compilerName;
         private readonly Crownwood.Magic.Controls.TabControl _filler;
-        private readonly MemoryEntity<SourceProgramStruct> _sourceProgram;
-        private readonly MemoryEntity<StartStruct> _programStart;
-        private readonly MemoryEntity<ProgramSignalsStruct> _programSignals;
-        private Compiler _compiler;
+        private MemoryEntity<SourceProgramStruct> _sourceProgram;
+        private MemoryEntity<StartStruct> _programStart;
+        private MemoryEntity<OneWordStruct> _programPage;
+        private Action<int> _readSignals;
+        private Func<ushort[]> _signalValues;
+        private Action _stopSignals;
+        private Func<int> _ramRequired;
+        private Action<ushort[]> _updateValues;
+        /// <summary>
+        /// Программа последней компиляции и номер страницы её записи
+        /// </summary>
+        private ushort[] _bin;
+        private int _pageIndex;
 
         public LogicProgramBaseForm() { }
 
@@ -44,6 +56,9 @@ namespace VELLATEC.Forms
             library.BringToFront();
             this._filler.BringToFront();
             this.AddButton("Новый лист", (s, e) => this.NewSheet());
+            this.AddButton("Открыть проект", (s, e) => ShowFileDialog(new OpenFileDialog(), this.OpenProject));
+            this.AddButton("Сохранить проект", (s, e) => ShowFileDialog(new SaveFileDialog(), this.SaveProject));
+            this._filler.ClosePressed += (s, e) => this.CloseSheet();
             if (compile) this.AddButton("Компилировать", (s, e) => this.Compile());
             this.SetTitle();
         }
@@ -63,7 +78,13 @@ namespace VELLATEC.Forms
             this.AddButton("Остановить программу", (s, e) => Command(stop));
             this.OnWrite(start, () => this._statusLabel.Text = "Выполнение свободно программируемой логики запущено", "Невозможно выполнить команду");
             this.OnWrite(stop, () => this._statusLabel.Text = "Выполнение свободно программируемой логики остановлено", "Невозможно выполнить команду");
+            this.JoinProgramAreas();
         }
+
+        /// <summary>
+        /// Страница устройства, у которого есть области программы, соединяет их здесь (WriteByPages)
+        /// </summary>
+        protected virtual void JoinProgramAreas() { }
 
         /// <summary>
         /// Страница, которая пишет программу в sourceProgram, слово запуска в programStart и читает переменные
@@ -73,14 +94,37 @@ namespace VELLATEC.Forms
             MemoryEntity<StartStruct> programStart, MemoryEntity<ProgramSignalsStruct> programSignals)
             : this(device, compilerName, blockLib, false)
         {
+            this.JoinProgram(sourceProgram, programStart, programSignals);
+        }
+
+        /// <summary>
+        /// Программа пишется страницами по 1024 слова: номер страницы в programPage, затем страница в
+        /// sourceProgram; после последней - слово запуска в programStart. Переменные - из programSignals.
+        /// </summary>
+        protected void WriteByPages(MemoryEntity<OneWordStruct> programPage, MemoryEntity<SourceProgramStruct> sourceProgram,
+            MemoryEntity<StartStruct> programStart, MemoryEntity<LogicProgramSignals> programSignals)
+        {
+            this._programPage = programPage;
+            this.OnWrite(programPage, this.WriteSource, "Ошибка обмена с устройством.");
+            this.JoinProgram(sourceProgram, programStart, programSignals);
+        }
+
+        private void JoinProgram<T>(MemoryEntity<SourceProgramStruct> sourceProgram, MemoryEntity<StartStruct> programStart, MemoryEntity<T> programSignals)
+            where T : StructBase
+        {
             this._sourceProgram = sourceProgram;
             this._programStart = programStart;
-            this._programSignals = programSignals;
-            this.AddButton("Открыть проект", (s, e) => ShowFileDialog(new OpenFileDialog(), this.OpenProject));
-            this.AddButton("Сохранить проект", (s, e) => ShowFileDialog(new SaveFileDialog(), this.SaveProject));
+            this._signalValues = () => programSignals.Values;
+            this._stopSignals = programSignals.RemoveStructQueries;
+            this._readSignals = count =>
+            {
+                programSignals.Values = new ushort[count];
+                programSignals.Slots = HelperFunctions.SetSlots(programSignals.Values, programSignals.StartAddress, 64);
+                programSignals.LoadStructCycle();
+            };
             this.AddButton("Записать в устройство", (s, e) => this.WriteProgram());
             this.AddButton("Остановить эмуляцию", (s, e) => this.StopEmulation());
-            this.OnWrite(sourceProgram, this.StartProgram, "Ошибка обмена с устройством.");
+            this.OnWrite(sourceProgram, this.SourceWritten, "Ошибка обмена с устройством.");
             this.OnWrite(programStart, this.StartEmulation, "Ошибка обмена с устройством.");
             Handler signalsOk = HandlerHelper.CreateReadArrayHandler(this, this.ShowSignals);
             programSignals.AllReadOk += signalsOk;
@@ -123,6 +167,17 @@ namespace VELLATEC.Forms
             this._filler.TabPages.Add(tab);
             tab.Selected = true;
             return tab;
+        }
+
+        /// <summary>
+        /// Кнопка закрытия на ярлыках закрывает выбранный лист
+        /// </summary>
+        private void CloseSheet()
+        {
+            if (!(this._filler.SelectedTab is BSBGLTab tab)) return;
+            this._filler.TabPages.Remove(tab);
+            tab.RemoveDeletedBlocksFromLists();
+            tab.Dispose();
         }
 
         private void NewSheet()
@@ -171,13 +226,28 @@ namespace VELLATEC.Forms
         public ushort[] Compile()
         {
             if (!Checking.Check(true, this._filler)) return null;
-            this._compiler = new Compiler(this._compilerName);
-            foreach (BSBGLTab tab in this._filler.TabPages.OfType<BSBGLTab>())
+            BSBGLTab[] tabs = this._filler.TabPages.OfType<BSBGLTab>().ToArray();
+            ushort[] bin;
+            int size;
+            if (this._programPage == null)
             {
-                this._compiler.AddSource(tab.TabName, tab.Schematic);
+                Compiler compiler = new Compiler(this._compilerName);
+                foreach (BSBGLTab tab in tabs) compiler.AddSource(tab.TabName, tab.Schematic);
+                bin = compiler.Make();
+                size = compiler.Binarysize;
+                this._ramRequired = compiler.GetRamRequired;
+                this._updateValues = compiler.DiskretUpdateVol;
             }
-            ushort[] bin = this._compiler.Make();
-            this._statusLabel.Text = bin.Length == 0 ? "Программа не помещается в устройство" : "Размер программы: " + this._compiler.Binarysize + " слов";
+            else
+            {
+                NewLogicCompiler compiler = new NewLogicCompiler(this._compilerName);
+                foreach (BSBGLTab tab in tabs) compiler.AddSource(tab.TabName, tab.Schematic);
+                bin = compiler.Make(this._compilerName, Common.VersionConverter(this._device.DeviceVersion));
+                size = compiler.Binarysize;
+                this._ramRequired = compiler.GetRamRequired;
+                this._updateValues = compiler.UpdateVol;
+            }
+            this._statusLabel.Text = bin.Length == 0 ? "Программа не помещается в устройство" : "Размер программы: " + size + " слов";
             return bin;
         }
 
@@ -190,9 +260,36 @@ namespace VELLATEC.Forms
             this.StopEmulation();
             ushort[] bin = this.Compile();
             if (bin == null || bin.Length == 0) return;
-            this._sourceProgram.Value.InitStruct(Common.TOBYTES(bin, false));
-            this._sourceProgram.SaveStruct();
+            this._bin = bin;
+            this._pageIndex = 0;
+            if (this._programPage == null) this.WriteSource(); else this.WritePage();
             this._statusLabel.Text = "Запись логической программы в устройство.";
+        }
+
+        private void WritePage()
+        {
+            this._programPage.Value.Word = (ushort)this._pageIndex;
+            this._programPage.SaveStruct();
+        }
+
+        /// <summary>
+        /// Страница программы: 1024 слова с номера _pageIndex * 1024
+        /// </summary>
+        private void WriteSource()
+        {
+            ushort[] page = new ushort[1024];
+            Array.Copy(this._bin, this._pageIndex * 1024, page, 0, 1024);
+            this._sourceProgram.Value.InitStruct(Common.TOBYTES(page, false));
+            this._sourceProgram.SaveStruct();
+        }
+
+        /// <summary>
+        /// После страницы - следующая, после последней - слово запуска
+        /// </summary>
+        private void SourceWritten()
+        {
+            this._pageIndex++;
+            if (this._pageIndex * 1024 < this._bin.Length) this.WritePage(); else this.StartProgram();
         }
 
         private void StartProgram()
@@ -207,18 +304,16 @@ namespace VELLATEC.Forms
         private void StartEmulation()
         {
             this._statusLabel.Text = "Логическая программа записана. Эмулятор запущен.";
-            this._programSignals.Values = new ushort[this._compiler.GetRamRequired()];
-            this._programSignals.Slots = HelperFunctions.SetSlots(this._programSignals.Values, this._programSignals.StartAddress, 64);
             foreach (BSBGLTab tab in this._filler.TabPages.OfType<BSBGLTab>())
             {
                 tab.Schematic.StartDebugMode();
             }
-            this._programSignals.LoadStructCycle();
+            this._readSignals(this._ramRequired());
         }
 
         private void ShowSignals()
         {
-            this._compiler.DiskretUpdateVol(this._programSignals.Values.ToArray());
+            this._updateValues(this._signalValues().ToArray());
             foreach (BSBGLTab tab in this._filler.TabPages.OfType<BSBGLTab>())
             {
                 tab.Schematic.RedrawSchematic();
@@ -227,7 +322,7 @@ namespace VELLATEC.Forms
 
         private void StopEmulation()
         {
-            this._programSignals.RemoveStructQueries();
+            this._stopSignals();
             foreach (BSBGLTab tab in this._filler.TabPages.OfType<BSBGLTab>())
             {
                 tab.Schematic.StopDebugEvent();

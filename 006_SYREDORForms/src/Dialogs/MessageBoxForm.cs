@@ -116,11 +116,12 @@ namespace SYREDOR.Forms
         }
 
         /// <summary>
-        /// The window is reused: closing only hides it.
+        /// The window is reused: closing a window shown without blocking only hides it; a modal one
+        /// closes, so that ShowDialog returns and the owner windows are enabled again.
         /// </summary>
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
-            if (e.CloseReason == CloseReason.UserClosing)
+            if (e.CloseReason == CloseReason.UserClosing && !this.Modal)
             {
                 e.Cancel = true;
                 this.Hide();

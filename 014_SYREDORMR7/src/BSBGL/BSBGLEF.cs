@@ -4,9 +4,9 @@ using VELLATEC.Forms;
 namespace SYREDOR.MR7.BSBGL
 {
     /// <summary>
-    /// Логическая программа МР801: листы схемы (BSBGLTab) компилируются в программу устройства;
-    /// программа запускается и останавливается командами 0x0D0D и 0x0D0C. The first commit creates
-    /// no entity for the program pages of this device, so the page does not write the program itself.
+    /// Логическая программа МР801: листы схемы (BSBGLTab) компилируются в программу устройства и
+    /// пишутся страницами (номер страницы 0x4000, страница 0x4300, запуск 0x0E00, переменные 0x4100);
+    /// программа запускается и останавливается командами 0x0D0D и 0x0D0C.
     /// </summary>
     public class BSBGLEF : LogicProgramBaseForm
     {
@@ -15,5 +15,11 @@ namespace SYREDOR.MR7.BSBGL
         public BSBGLEF(Mr7 device) : base(device, device.DeviceType, null, device.StartSpl, device.StopSpl) { }
 
         public override Type FormDevice => typeof(Mr7);
+
+        protected override void JoinProgramAreas()
+        {
+            Mr7 device = (Mr7)this._device;
+            this.WriteByPages(device.ProgramPageStruct, device.SourceProgramStruct, device.ProgramStartStruct, device.ProgramSignalsStruct);
+        }
     }
 }

@@ -988,12 +988,17 @@ namespace SYREDOR.MRUNIVERSAL.BSBGL
                     ImageTransparentColor = Color.Magenta
                 };
                 // The preview's first tool strip item is replaced by a button that opens the
-                // printer dialog before printing. This relies on the strip being Controls[1] of
-                // the preview. Each call removes item 0, so only one replacement button remains.
+                // printer dialog before printing. The strip is found by its type: Mono's preview
+                // has a ToolBar instead, whose own print button is then kept. Each call removes
+                // item 0, so only one replacement button remains.
                 printButton.Click += this.SelectPrinterAfterPreview;
                 //
-                ((ToolStrip)this.printPreviewDialog.Controls[1]).Items.RemoveAt(0);
-                ((ToolStrip)this.printPreviewDialog.Controls[1]).Items.Insert(0, printButton);
+                ToolStrip previewStrip = this.printPreviewDialog.Controls.OfType<ToolStrip>().FirstOrDefault();
+                if (previewStrip != null)
+                {
+                    previewStrip.Items.RemoveAt(0);
+                    previewStrip.Items.Insert(0, printButton);
+                }
                 this.printPreviewDialog.ShowDialog();
             }
         }

@@ -1,15 +1,21 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml;
 using DeviceStandIn;
+using SchemeEditorSystem;
 using SYREDOR.Devices;
 using SYREDOR.Interfaces;
 using SYREDOR.MBServer;
 using SYREDOR.Forms.BinFileGraphics;
 using SYREDOR.MR7;
+using SYREDOR.MR7.BSBGL;
 using SYREDOR.MR7.GraphSchemeEditor;
 using SYREDOR.MR7.Configuration;
 using SYREDOR.MR7.Configuration.Structures.MeasuringTransformer;
@@ -18,8 +24,10 @@ using SYREDOR.MR7.Measuring;
 using SYREDOR.MR7.Measuring.Structures;
 using SYREDOR.MR7.Osc.HelpClasses;
 using SYREDOR.MR7.Osc.Structures;
+using SYREDOR.Tests.Logic;
 using SYREDOR.Tests.Structures;
 using Unicon.Common.Connection;
+using VELLATEC.MR771;
 using Xunit;
 
 namespace SYREDOR.Tests.MR7
@@ -121,6 +129,70 @@ namespace SYREDOR.Tests.MR7
                 Assert.True(file != null, form.Controls.OfType<StatusStrip>().Single().Items[0].Text);
                 Assert.Equal(2, file.Info.TextBase.Count);
             }
+        }
+
+        /// <summary>A scheme project of the test scheme on each named sheet</summary>
+        private static string Project(params string[] sheets)
+        {
+            string path = Path.GetTempFileName();
+            using (XmlTextWriter writer = new XmlTextWriter(path, Encoding.UTF8))
+            {
+                writer.WriteStartElement("BSBGL_ProjectFile");
+                foreach (string sheet in sheets)
+                {
+                    writer.WriteStartElement("Source");
+                    writer.WriteAttributeString("name", sheet);
+                    SchemeBuilder.Build().WriteXml(writer, "MR801");
+                    writer.WriteEndElement();
+                }
+                writer.WriteEndElement();
+            }
+            return path;
+        }
+
+        [Fact]
+        public void LogicPageWritesTheCompiledProgramPageByPageAndStartsIt()
+        {
+            string project = Project("Схема");
+            NewLogicCompiler compiler = new NewLogicCompiler("MR801");
+            compiler.AddSource("Схема", SchemeBuilder.Build());
+            ushort[] image = compiler.Make("MR801", 3.05);
+            // The entities are made by Forms, which the tree reads before any page opens.
+            Assert.Contains(typeof(BSBGLEF), this._device.Forms);
+            // Each page lands at 0x4300 after its number is written at 0x4000.
+            List<ushort[]> pages = new List<ushort[]>();
+            this._device.SourceProgramStruct.AllWriteOk += o => pages.Add(this._slave.Memory.Words.Skip(0x4300).Take(1024).ToArray());
+
+            using (BSBGLEF form = new BSBGLEF(this._device))
+            {
+                IntPtr handle = form.Handle;
+                form.OpenProject(project);
+                form.WriteProgram();
+                StandInLink.Pump(() => this._slave.Memory.GetBit(0x0E00));
+            }
+
+            Assert.Equal(image, pages.SelectMany(p => p));
+            Assert.Equal(3, this._slave.Memory.Words[0x4000]);
+            File.Delete(project);
+        }
+
+        [Fact]
+        public void TheCloseButtonOfTheSheetTabsClosesTheSelectedSheet()
+        {
+            string project = Project("Лист1", "Лист2");
+            Type[] forms = this._device.Forms;
+            using (BSBGLEF form = new BSBGLEF(this._device))
+            {
+                form.Show();
+                form.OpenProject(project);
+                Crownwood.Magic.Controls.TabControl sheets = form.Controls.OfType<Crownwood.Magic.Controls.TabControl>().Single();
+                // A click on the cross at the right end of the tab strip.
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(sheets, new object[] { new MouseEventArgs(MouseButtons.Left, 1, sheets.Width - 10, 10, 0) });
+
+                Assert.Equal(new[] { "Лист1" }, sheets.TabPages.OfType<BSBGLTab>().Select(t => t.TabName));
+            }
+            File.Delete(project);
         }
 
         [Fact]
