@@ -97,7 +97,7 @@ namespace SYREDOR.Devices.FileOperationsForFileSharing
             {
                 int result = this.Run(text, null, false, out string answer, out _);
                 return () => callback(answer, this.Message(result));
-            });
+            }, m => callback(string.Empty, m));
         }
 
         public bool ReadFile(Action<byte[], string> callback, string path)
@@ -122,7 +122,7 @@ namespace SYREDOR.Devices.FileOperationsForFileSharing
                 } while (portion.Length != 0 && file.Count < size);
                 byte[] bytes = result == OK ? file.ToArray() : new byte[0];
                 return () => callback(bytes, this.Message(result));
-            });
+            }, m => callback(new byte[0], m));
         }
 
         public bool WriteFile(Action<bool, string> callback, byte[] bytes, string path)
@@ -145,7 +145,7 @@ namespace SYREDOR.Devices.FileOperationsForFileSharing
                     this.DataOk?.Invoke();
                 } while (offset < bytes.Length);
                 return () => callback(result == OK, this.Message(result));
-            });
+            }, m => callback(false, m));
         }
 
         public bool DeleteFile(Action<bool, string> callback, string path)
@@ -155,7 +155,7 @@ namespace SYREDOR.Devices.FileOperationsForFileSharing
             {
                 int result = this.Run(text, null, false, out _, out _);
                 return () => callback(result == OK, this.Message(result));
-            });
+            }, m => callback(false, m));
         }
 
         public bool CloseAll(Action<bool, string> callback)
@@ -164,7 +164,7 @@ namespace SYREDOR.Devices.FileOperationsForFileSharing
             {
                 int result = this.Run("CLOSEALL", null, false, out _, out _);
                 return () => callback(result == OK, this.Message(result));
-            });
+            }, m => callback(false, m));
         }
 
         /// <summary>
@@ -178,7 +178,7 @@ namespace SYREDOR.Devices.FileOperationsForFileSharing
                 int result = this.Run("CLOSEALL", null, false, out _, out _);
                 Action<string> repeat = this._repeat;
                 return () => repeat?.Invoke(result == OK ? FILES_CLOSED : this.Message(result));
-            });
+            }, m => this._repeat?.Invoke(m));
         }
 
         private bool List(Action<List<string>, string> callback, string command, bool deep)
@@ -210,7 +210,7 @@ namespace SYREDOR.Devices.FileOperationsForFileSharing
                     }
                 }
                 return () => callback(list, this.Message(result));
-            });
+            }, m => callback(new List<string>(), m));
         }
 
         private string Message(int result)
@@ -220,9 +220,10 @@ namespace SYREDOR.Devices.FileOperationsForFileSharing
 
         /// <summary>
         /// Runs job on a worker thread, then calls the callback it returns in the thread of the form (dropped
-        /// when the form has no window any more). False when another operation is still running.
+        /// when the form has no window any more); when that callback fails, fail hands its failure text to the
+        /// operation's callback as the result. False when another operation is still running.
         /// </summary>
-        private bool Start(Func<Action> job)
+        private bool Start(Func<Action> job, Action<string> fail)
         {
             if (Interlocked.Exchange(ref this._busy, 1) == 1)
             {
@@ -239,13 +240,24 @@ namespace SYREDOR.Devices.FileOperationsForFileSharing
                 {
                     this._busy = 0;
                 }
+                Action report = () =>
+                {
+                    try
+                    {
+                        done();
+                    }
+                    catch (Exception e)
+                    {
+                        fail(e.Message);
+                    }
+                };
                 if (this._form == null)
                 {
-                    done();
+                    report();
                 }
                 else if (this._form.IsHandleCreated && !this._form.IsDisposed)
                 {
-                    this._form.BeginInvoke(done);
+                    this._form.BeginInvoke(report);
                 }
             });
             return true;

@@ -33,10 +33,10 @@ namespace SYREDOR.Forms.FileSharing
         private int _totalSize;
         private int _freeSize;
         /// <summary>
-        /// This is a relative file name, so FileStream resolves it against the process's current
-        /// directory, not the application folder.
+        /// The device's loader, looked for beside the program. This part of the program holds
+        /// none: without it the firmware write ends with the failure to read it.
         /// </summary>
-        private string _progFile = "progMod.obj";
+        private string _progFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "progMod.obj");
 
         #endregion
 
@@ -429,7 +429,7 @@ namespace SYREDOR.Forms.FileSharing
                     else
                     {
                         MessageBox.Show("Удаление успешно завершено!", "Удаление каталога", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                        this._filesInDeviceTreeView.Nodes.Remove(_selectedNodeData.Node);
+                        this._selectedNodeData.Node.Remove();
                         this._filesInDeviceTreeView.Refresh();
                         // After Remove, SelectedNode may point elsewhere or be null. GetAllData
                         // refreshes the cached paths from it.
@@ -443,7 +443,7 @@ namespace SYREDOR.Forms.FileSharing
                 else
                 {
                     MessageBox.Show("Удаление успешно завершено!", "Удаление каталога", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                    this._filesInDeviceTreeView.Nodes.Remove(_selectedNodeData.Node);
+                    this._selectedNodeData.Node.Remove();
                     this._filesInDeviceTreeView.Refresh();
                     this._selectedNodeData.Node = this._filesInDeviceTreeView.SelectedNode;
                     this._selectedNodeData.GetAllData();
@@ -467,7 +467,7 @@ namespace SYREDOR.Forms.FileSharing
             {
                 case "Операция успешно выполнена":
                     System.Windows.Forms.MessageBox.Show("Удаление файла прошло успешно.", "Удаление файла", MessageBoxButtons.OK);
-                    this._filesInDeviceTreeView.Nodes.Remove(_selectedNodeData.Node);
+                    this._selectedNodeData.Node.Remove();
                     this._filesInDeviceTreeView.Refresh();
                     this._selectedNodeData.Node = this._filesInDeviceTreeView.SelectedNode;
                     this._selectedNodeData.GetAllData();
