@@ -105,17 +105,17 @@ namespace SYREDOR.Devices.MemoryEntityClasses
 
         public void LoadStruct()
         {
-            this.Load((s, name) => this._device.LoadSlot(this._device.DeviceNumber, s, name, this), false);
+            this.Load((s, name) => this._device.LoadSlot(this._device.DeviceNumber, s, name, this._device), false);
         }
 
         public void LoadStruct(TimeSpan span)
         {
-            this.Load((s, name) => this._device.LoadSlot(this._device.DeviceNumber, s, name, this, span), false);
+            this.Load((s, name) => this._device.LoadSlot(this._device.DeviceNumber, s, name, this._device, span), false);
         }
 
         public void LoadStructCycle(TimeSpan span = default(TimeSpan))
         {
-            this.Load((s, name) => this._device.LoadSlotCycle(this._device.DeviceNumber, s, name, span, 10, this), true);
+            this.Load((s, name) => this._device.LoadSlotCycle(this._device.DeviceNumber, s, name, span, 10, this._device), true);
         }
 
         /// <summary>
@@ -129,17 +129,17 @@ namespace SYREDOR.Devices.MemoryEntityClasses
 
         public void SaveStruct(TimeSpan span = default(TimeSpan))
         {
-            this.Save((s, name) => this._device.SaveSlot(this._device.DeviceNumber, s, name, this, span));
+            this.Save((s, name) => this._device.SaveSlot(this._device.DeviceNumber, s, name, this._device, span));
         }
 
         public void SaveStruct6()
         {
-            this.Save((s, name) => this._device.SaveSlot6(this._device.DeviceNumber, s, name, this));
+            this.Save((s, name) => this._device.SaveSlot6(this._device.DeviceNumber, s, name, this._device));
         }
 
         public void SaveStruct5()
         {
-            this.Save((s, name) => this._device.SaveSlot5(this._device.DeviceNumber, s, name, this));
+            this.Save((s, name) => this._device.SaveSlot5(this._device.DeviceNumber, s, name, this._device));
         }
 
         public void RemoveStructQueries()
@@ -232,7 +232,8 @@ namespace SYREDOR.Devices.MemoryEntityClasses
 
         private void OnCompleteExchange(object sender, Query query)
         {
-            if (query.deviceObj != this)
+            // Запрос несёт устройство (журнал обмена пишет его номер, порт и подпись); свои запросы сущность узнаёт по имени
+            if (query.deviceObj != this._device)
             {
                 return;
             }

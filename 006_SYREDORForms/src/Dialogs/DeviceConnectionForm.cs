@@ -106,7 +106,8 @@ namespace SYREDOR.Forms.DeviceConnectionForm
             {
                 IsOkPressed = this.ShowDialog() == DialogResult.OK,
                 IsConnectionMode = this._connectionRadio.Checked,
-                DeviceNumber = (byte)this._deviceNumber.Value,
+                // The number shown: Mono's box does not always take a number typed over a selection into Value.
+                DeviceNumber = byte.TryParse(this._deviceNumber.Text, out byte shown) && shown <= this._deviceNumber.Maximum ? shown : (byte)this._deviceNumber.Value,
                 ModbusType = LinkTypes[Math.Max(0, this._linkCombo.SelectedIndex)],
                 PortNumber = this._portCombo.SelectedItem is int port ? port : info.PortNumber,
                 Ip = this._ipBox.Text.Trim(),

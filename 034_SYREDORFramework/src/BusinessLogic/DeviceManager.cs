@@ -56,10 +56,13 @@ namespace SYREDOR.Framework.BusinessLogic
         }
 
         /// <summary>
-        /// Создаёт устройство типа deviceType через диалог подключения; null при отмене
+        /// Создаёт устройство типа deviceType через диалог подключения; null при отмене. Пункт меню
+        /// устройства, которого нет среди загруженных (его Tag пуст), не добавляет ничего.
         /// </summary>
         public static Device CreateDevice(Type deviceType)
         {
+            if (deviceType == null)
+                throw new InvalidOperationException("Устройство не добавлено: его модуль не найден в папке Devices");
             DllLoader.DeviceNameHash.TryGetValue(deviceType, out string name);
             DeviceDlgInfo dlg = ShowConnectionDlg(name);
             if (dlg == null)
@@ -87,8 +90,8 @@ namespace SYREDOR.Framework.BusinessLogic
         {
             device.DeviceDlgInfo = deviceDlgInfo;
             device.DeviceNumber = deviceDlgInfo.DeviceNumber;
-            // Connected only in connection mode and when the port opened or the socket connected.
-            device.IsConnect = deviceDlgInfo.IsConnectionMode && (device.MB.NetworkEnabled || !device.MB.IsPortInvalid);
+            // Connected only in connection mode and when the port is open or the socket connected (a closed link keeps NetworkEnabled).
+            device.IsConnect = deviceDlgInfo.IsConnectionMode && (device.MB.NetworkEnabled ? device.MB.Socket != null : !device.MB.IsPortInvalid);
             device._portOk += TreeManager.OnPortLoadOk;
             return device;
         }

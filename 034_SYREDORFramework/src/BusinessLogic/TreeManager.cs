@@ -186,7 +186,7 @@ namespace SYREDOR.Framework.BusinessLogic
                         }
                     }
                 }
-                else if (device.MB.ModbusType == ModbusType.ModbusTcp && device.MB.NetworkEnabled)
+                else if ((device.MB.ModbusType == ModbusType.ModbusTcp || device.MB.ModbusType == ModbusType.ModbusOnTcp) && device.MB.NetworkEnabled)
                 {
                     if (
                         device.Info.Version.IndexOf("МЛК", StringComparison.Ordinal) !=

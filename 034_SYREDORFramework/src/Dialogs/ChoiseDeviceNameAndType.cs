@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using System.Windows.Forms;
 using SYREDOR.Devices;
 
@@ -18,15 +20,16 @@ namespace SYREDOR.Framework
         };
 
         private readonly ComboBox _name;
-        private readonly TextBox _version;
+        private readonly ComboBox _version;
         private readonly TextBox _plant;
 
         public ChoiseDeviceNameAndType() : base("Выбор устройства")
         {
             _name = AddField("Устройство", new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList });
             _name.Items.AddRange(Names);
+            _version = AddField("Версия", new ComboBox());
+            _name.SelectedIndexChanged += (sender, e) => FillVersions();
             _name.SelectedIndex = 0;
-            _version = AddField("Версия", new TextBox());
             _plant = AddField("Конфигурация", new TextBox());
         }
 
@@ -38,6 +41,21 @@ namespace SYREDOR.Framework
             }
             _version.Text = device.Info.Version;
             _plant.Text = device.Info.Plant;
+        }
+
+        /// <summary>
+        /// Предлагает версии из Versions типов, которые DeviceInfo.GetDeviceType находит для выбранного имени с этой версией
+        /// </summary>
+        private void FillVersions()
+        {
+            string name = (string)_name.SelectedItem;
+            _version.Items.Clear();
+            foreach (Type type in DllLoader.DeviceTypes.Where(t => typeof(IDeviceVersion).IsAssignableFrom(t)))
+            {
+                _version.Items.AddRange(((IDeviceVersion)Activator.CreateInstance(type)).Versions
+                    .Where(v => new DeviceInfo { Name = name, Version = v }.GetDeviceType() == type).ToArray<object>());
+            }
+            _version.SelectedIndex = _version.Items.Count - 1;
         }
 
         /// <summary>

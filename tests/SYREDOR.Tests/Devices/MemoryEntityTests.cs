@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using DeviceStandIn;
 using SYREDOR.Devices;
@@ -74,6 +76,20 @@ namespace SYREDOR.Tests.Devices
             subscribe(o => done.Set());
             start();
             Assert.True(done.Wait(10000));
+        }
+
+        [Fact]
+        public void QueriesOfAStructureAreLoggedWithTheDevicesNumber()
+        {
+            List<string> log = (List<string>)typeof(Logger).GetField("_buffer", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            log.Clear();
+            this._mb.Logging = true;
+            MemoryEntity<RecordStruct> record = new MemoryEntity<RecordStruct>("Запись", this._device, 0x100);
+
+            Wait(h => record.AllReadOk += h, record.LoadStruct);
+            this._mb.Logging = false;
+
+            Assert.Contains(log.ToArray(), line => line.StartsWith("Ответ\tНомер устройства:1 "));
         }
 
         [Fact]

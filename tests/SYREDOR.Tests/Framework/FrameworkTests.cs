@@ -4,10 +4,14 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Reflection;
+using DeviceStandIn;
 using Microsoft.CSharp;
 using SYREDOR.Devices;
 using SYREDOR.Framework.BusinessLogic;
 using SYREDOR.MBServer;
+using SYREDOR.MR5;
+using Unicon.Common.Connection;
 using Xunit;
 
 namespace SYREDOR.Tests.Framework
@@ -174,6 +178,73 @@ namespace FrameworkTestPlugin {
             Assert.Equal(new Rectangle(40, 30, 320, 240), page.Bounds);
             FormManager.Close(device);
             Assert.Null(FormManager.GetForm(device, pageType));
+        }
+
+        [Fact]
+        public void DeviceAddedOfflineAfterItsLinkClosedIsNotConnected()
+        {
+            Slave slave = new Slave(new Memory(), 0, 1);
+            slave.Start();
+            DeviceDlgInfo dlg = new DeviceDlgInfo { IsConnectionMode = true, ModbusType = ModbusType.ModbusTcp, Ip = "127.0.0.1", TcpPort = slave.Port, ReceiveTimeout = 1000, DeviceNumber = 2 };
+            Device detection = DeviceManager.CreateDevice(dlg);
+            Assert.True(detection.IsConnect);
+
+            // As MrClick after a failed detection: the link is closed, then the chosen type is added on it.
+            TreeManager.CloseModbus(detection);
+            Device device = DeviceManager.CreateDeviceMR(DeviceType, detection.DeviceDlgInfo, detection.MB);
+            slave.Dispose();
+
+            Assert.False(device.IsConnect);
+        }
+
+        [Fact]
+        public void RtuOverTcpDeviceNodeShowsItsVersion()
+        {
+            Slave slave = new Slave(new Memory(), 0, 1);
+            Modbus mb = new Modbus();
+            slave.Start();
+            TcpConnection tcp = new TcpConnection("127.0.0.1", slave.Port, 1000);
+            tcp.SocketConnection();
+            mb.SetNetworkConnection(tcp.Socket, ModbusType.ModbusOnTcp);
+            Device device = DeviceManager.CreateDeviceMR(DeviceType, new DeviceDlgInfo { IsConnectionMode = true, DeviceNumber = 1 }, mb);
+            device.HaveVersion = true;
+            device.Info.Version = "3.03";
+            TreeManager.AddDeviceNode(device, null, false);
+            Assert.NotEqual(IntPtr.Zero, TreeManager.Tree.Handle);
+
+            TreeManager.ReplaceText(TreeManager.GetDeviceNode(device), device);
+            StandInLink.Close(mb);
+            slave.Dispose();
+
+            Assert.EndsWith("ver.3.03 (TCP))", TreeManager.GetDeviceNode(device).Text);
+        }
+
+        [Fact]
+        public void FixedMenuItemOfADeviceNotLoadedTellsOnlyThatItIsNotAdded()
+        {
+            InvalidOperationException e = Assert.Throws<InvalidOperationException>(() => DeviceManager.CreateDevice((Type)null));
+            Assert.StartsWith("Устройство не добавлено", e.Message);
+        }
+
+        [Fact]
+        public void OfflineChoiceOffersTheVersionsOfTheChosenType()
+        {
+            DllLoader.DeviceTypes.Add(typeof(MR5Device));
+            try
+            {
+                SYREDOR.Framework.ChoiseDeviceNameAndType choice = new SYREDOR.Framework.ChoiseDeviceNameAndType();
+                ComboBox name = (ComboBox)typeof(SYREDOR.Framework.ChoiseDeviceNameAndType).GetField("_name", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(choice);
+                ComboBox version = (ComboBox)typeof(SYREDOR.Framework.ChoiseDeviceNameAndType).GetField("_version", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(choice);
+
+                name.SelectedItem = "MR5";
+
+                Assert.Equal(new MR5Device().Versions, version.Items.Cast<string>());
+                Assert.Equal(new MR5Device().Versions.Last(), choice.Info.Version);
+            }
+            finally
+            {
+                DllLoader.DeviceTypes.Remove(typeof(MR5Device));
+            }
         }
     }
 }
