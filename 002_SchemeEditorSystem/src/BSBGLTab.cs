@@ -170,31 +170,52 @@ namespace SchemeEditorSystem
 
     /// <summary>
     /// Библиотека блоков: описания блоков (элементы Block библиотеки устройства) перетаскиваются на
-    /// лист.
+    /// лист. Страница без своей библиотеки (null или пустая строка) получает общую (BlockLib.xml).
     /// </summary>
     public class LibraryBox : UserControl
     {
         private readonly ListBox _list = new ListBox { Dock = DockStyle.Fill };
-        private readonly List<BlockDesc> _blocks = new List<BlockDesc>();
+        private readonly List<BlockDesc> _blocks;
 
         public LibraryBox(string blockLib, SYREDOR.Devices.DeviceInfo info)
         {
             this.Controls.Add(this._list);
-            if (!string.IsNullOrEmpty(blockLib))
-            {
-                using (XmlTextReader reader = new XmlTextReader(new StringReader(blockLib)) { WhitespaceHandling = WhitespaceHandling.None })
-                {
-                    while (reader.Read())
-                    {
-                        if (reader.NodeType != XmlNodeType.Element || reader.Name != "Block") continue;
-                        BlockDesc desc = new BlockDesc();
-                        desc.PropertiesFromXML(reader);
-                        this._blocks.Add(desc);
-                    }
-                }
-            }
+            this._blocks = ReadBlocks(blockLib);
             this._list.Items.AddRange(this._blocks.Select(b => (object)(b.group.Length != 0 ? b.group + ": " + b.description : b.description)).ToArray());
             this._list.MouseDown += this.ListMouseDown;
+        }
+
+        /// <summary>
+        /// Общая библиотека блоков: по блоку на каждый тип, который читают компиляторы.
+        /// </summary>
+        public static string SharedLibrary
+        {
+            get
+            {
+                using (StreamReader reader = new StreamReader(typeof(LibraryBox).Assembly.GetManifestResourceStream("SchemeEditorSystem.BlockLib.xml")))
+                {
+                    return reader.ReadToEnd();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Описания блоков библиотеки в том виде, в каком их получает лист.
+        /// </summary>
+        public static List<BlockDesc> ReadBlocks(string blockLib)
+        {
+            List<BlockDesc> blocks = new List<BlockDesc>();
+            using (XmlTextReader reader = new XmlTextReader(new StringReader(string.IsNullOrEmpty(blockLib) ? SharedLibrary : blockLib)) { WhitespaceHandling = WhitespaceHandling.None })
+            {
+                while (reader.Read())
+                {
+                    if (reader.NodeType != XmlNodeType.Element || reader.Name != "Block") continue;
+                    BlockDesc desc = new BlockDesc();
+                    desc.PropertiesFromXML(reader);
+                    blocks.Add(desc);
+                }
+            }
+            return blocks;
         }
 
         private void ListMouseDown(object sender, MouseEventArgs e)

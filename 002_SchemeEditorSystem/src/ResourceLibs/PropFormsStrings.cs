@@ -9,8 +9,10 @@ namespace SchemeEditorSystem.ResourceLibs
     /// Списки сигналов для окон свойств блоков входов, выходов и журналов, и общие списки подписей
     /// журналов по устройствам.
     /// The signal names of the device lists are not in the first commit (no device folder holds a
-    /// table for them that this assembly can read), so each device list is given here empty, in the
-    /// shape its callers use: a list is indexed by combo position, a dictionary by the signal key.
+    /// table for them that this assembly can read), so each list the dialogs offer for a device with
+    /// a logic page names its entries by their number (NumberedTexts), in the shape its callers use:
+    /// a list is indexed by combo position, a dictionary by the signal key. Lists of devices without
+    /// a logic page stay empty.
     /// </summary>
     public static class PropFormsStrings
     {
@@ -97,7 +99,7 @@ namespace SchemeEditorSystem.ResourceLibs
 
         public static Dictionary<int, string> MRUniversalSignalsDefault()
         {
-            return new Dictionary<int, string>();
+            return Keyed(BitsUniversal);
         }
 
         /// <summary>
@@ -112,79 +114,105 @@ namespace SchemeEditorSystem.ResourceLibs
             }
             return result;
         }
+        /// <summary>
+        /// Размеры списков - сколько бит в соответствующей части дискретной базы данных устройства
+        /// (слов * 16): база битовых величин, неисправностей (16 слов) и параметров (16 слов), биты
+        /// сигналов управления и входных GOOSE, как их показывают структуры дискретной БД в папках
+        /// устройств. Discrete devices (МР5, МР550, МР600) show no words of their base: their lists
+        /// hold the 96 signals of one input set of the discrete compiler (opcode 2 below 96, 3 from
+        /// 96), МР5 one set per base and МР550/МР600 both sets in one list. The universal family
+        /// (МР771, МР76x от 3.09) shows no words either: its lists take the sizes of МР761 в.3.xx.
+        /// </summary>
+        private const int Set = 96;
+        private const int AlarmBits = 16 * 16;
+        private const int ParamBits = 16 * 16;
+        private const int Bits801 = 32 * 16;
+        private const int Bits801Ldp = 34 * 16;
+        private const int Bits901 = 18 * 16;
+        private const int Bits90xNew = 32 * 16;
+        private const int Bits902V303 = 34 * 16;
+        private const int BitsUniversal = 24 * 16;
+        private const int Control801 = 15;
+        private const int Control90x = 10;
+        private const int ControlUniversal = 15;
+        private const int GooseBits = 18 * 16;
+
+        private static List<string> Texts(int count) => NumberedTexts.List(count);
+        private static Dictionary<int, string> Keyed(int count) => NumberedTexts.Dictionary(count);
+
         public static List<string> KL27Signals => new List<string>();
         public static List<string> MR500Signals => new List<string>();
-        public static List<string> MR600SignalsBeforeV3_02 => new List<string>();
-        public static List<string> MR600SignalsAfterV3_02 => new List<string>();
+        public static List<string> MR600SignalsBeforeV3_02 => Texts(2 * Set);
+        public static List<string> MR600SignalsAfterV3_02 => Texts(2 * Set);
         public static List<string> MR700Signals => new List<string>();
         public static List<string> MR750Signals => new List<string>();
         public static List<string> MR761Bits => new List<string>();
         public static List<string> MR761BitsV2 => new List<string>();
         public static List<string> MR761BitsV204 => new List<string>();
-        public static List<string> MR761ControlSignals => new List<string>();
+        public static List<string> MR761ControlSignals => Texts(ControlUniversal);
         public static List<string> MR761Neispr => new List<string>();
         public static List<string> MR761OBRBits => new List<string>();
         public static List<string> MR761OBRNeispr => new List<string>();
-        public static List<string> MR761Params => new List<string>();
-        public static List<string> MR762Params => new List<string>();
-        public static List<string> MR763Params => new List<string>();
-        public static List<string> MR76xGooseSignals => new List<string>();
-        public static List<string> MR76xNeispr => new List<string>();
-        public static List<string> MR771ControlSignals => new List<string>();
-        public static List<string> MR771GooseSignals => new List<string>();
-        public static List<string> MR771Neispr => new List<string>();
+        public static List<string> MR761Params => Texts(ParamBits);
+        public static List<string> MR762Params => Texts(ParamBits);
+        public static List<string> MR763Params => Texts(ParamBits);
+        public static List<string> MR76xGooseSignals => Texts(GooseBits);
+        public static List<string> MR76xNeispr => Texts(AlarmBits);
+        public static List<string> MR771ControlSignals => Texts(ControlUniversal);
+        public static List<string> MR771GooseSignals => Texts(GooseBits);
+        public static List<string> MR771Neispr => Texts(AlarmBits);
         public static List<string> MR801DvgAlarm => new List<string>();
         public static List<string> MR801DvgParams => new List<string>();
-        public static List<string> MR801LDPParams => new List<string>();
-        public static List<string> MR801Params => new List<string>();
-        public static List<string> MR902Neispr => new List<string>();
-        public static List<string> MR902NeisprV203 => new List<string>();
-        public static List<string> MR902Params => new List<string>();
-        public static List<string> MRUniversalNeispr => new List<string>();
-        public static List<string> Mr550Signals => new List<string>();
-        public static List<string> Mr5SignalsBase1V55 => new List<string>();
-        public static List<string> Mr5SignalsBase1V75_01 => new List<string>();
-        public static List<string> Mr5SignalsBase1V75 => new List<string>();
-        public static List<string> Mr5SignalsBase2V55 => new List<string>();
-        public static List<string> Mr5SignalsBase2V60 => new List<string>();
-        public static List<string> Mr5SignalsBase2V70 => new List<string>();
-        public static List<string> Mr5SignalsBase2V73 => new List<string>();
-        public static List<string> Mr5SignalsBase2V75 => new List<string>();
-        public static List<string> Mr5SignalsV60 => new List<string>();
-        public static List<string> Mr5SygnalsV73 => new List<string>();
+        public static List<string> MR801LDPParams => Texts(ParamBits);
+        public static List<string> MR801Params => Texts(ParamBits);
+        public static List<string> MR902Neispr => Texts(AlarmBits);
+        public static List<string> MR902NeisprV203 => Texts(AlarmBits);
+        public static List<string> MR902Params => Texts(ParamBits);
+        public static List<string> MRUniversalNeispr => Texts(AlarmBits);
+        public static List<string> Mr550Signals => Texts(2 * Set);
+        public static List<string> Mr5SignalsBase1V55 => Texts(Set);
+        public static List<string> Mr5SignalsBase1V75_01 => Texts(Set);
+        public static List<string> Mr5SignalsBase1V75 => Texts(Set);
+        public static List<string> Mr5SignalsBase2V55 => Texts(Set);
+        public static List<string> Mr5SignalsBase2V60 => Texts(Set);
+        public static List<string> Mr5SignalsBase2V70 => Texts(Set);
+        public static List<string> Mr5SignalsBase2V73 => Texts(Set);
+        public static List<string> Mr5SignalsBase2V75 => Texts(Set);
+        public static List<string> Mr5SignalsV60 => Texts(Set);
+        public static List<string> Mr5SygnalsV73 => Texts(Set);
         public static List<string> Mr801DvgSignals => new List<string>();
-        public static List<string> Mr902NewParams => new List<string>();
+        public static List<string> Mr902NewParams => Texts(ParamBits);
         public static List<string> TZLSignals => new List<string>();
-        public static List<string> UDZTNeispr => new List<string>();
-        public static List<string> UDZTParams => new List<string>();
-        public static List<string> DZHNeispr => new List<string>();
-        public static Dictionary<int, string> DZHParams => new Dictionary<int, string>();
-        public static Dictionary<int, string> MR761ObrNewFault => new Dictionary<int, string>();
-        public static List<string> MR761BitsV3(double deviceVersion) => new List<string>();
+        public static List<string> UDZTNeispr => Texts(AlarmBits);
+        public static List<string> UDZTParams => Texts(ParamBits);
+        public static List<string> DZHNeispr => Texts(AlarmBits);
+        public static Dictionary<int, string> DZHParams => Keyed(ParamBits);
+        public static Dictionary<int, string> MR761ObrNewFault => Keyed(AlarmBits);
+        public static List<string> MR761BitsV3(double deviceVersion) => Texts(BitsUniversal);
         public static List<string> MR761Foult4T4H(string devicePlant) => new List<string>();
-        public static List<string> MR771Bits(double deviceVersion) => new List<string>();
-        public static List<string> MR771Params(double deviceVersion) => new List<string>();
-        public static List<string> MR801Neispr(double deviceVersion) => new List<string>();
-        public static List<string> MR801LDPNeispr(DeviceInfo deviceInfo) => new List<string>();
-        public static List<string> UDZTBits(double deviceVersion) => new List<string>();
-        public static List<string> DZHBits(double deviceVersion) => new List<string>();
-        public static List<string> DZHNeisprV203(string devicePlant) => new List<string>();
-        public static List<string> Mr901NewNeispr(string devicePlant) => new List<string>();
-        public static List<string> MR902Bits(double deviceVersion) => new List<string>();
-        public static List<string> Mr902NewNeispr(string devicePlant) => new List<string>();
-        public static List<string> MRUniversalControlSignals() => new List<string>();
-        public static Dictionary<int, string> Mr5SignalsV50(double deviceVersion) => new Dictionary<int, string>();
-        public static Dictionary<int, string> Mr5SignalsBase2V50(double deviceVersion) => new Dictionary<int, string>();
-        public static Dictionary<int, string> Mr5SygnalsV70(double deviceVersion) => new Dictionary<int, string>();
-        public static Dictionary<int, string> MR801BitSignals(string devicePlant, double deviceVersion) => new Dictionary<int, string>();
-        public static Dictionary<int, string> MR801ControlSignalsNEW(string devicePlant, double deviceVersion) => new Dictionary<int, string>();
-        public static Dictionary<int, string> MR801LDPBitSignals(DeviceInfo deviceInfo) => new Dictionary<int, string>();
-        public static Dictionary<int, string> MR801LDPControlSignals(DeviceInfo deviceInfo) => new Dictionary<int, string>();
-        public static Dictionary<int, string> MR901SignalsBig(string devicePlant) => new Dictionary<int, string>();
-        public static Dictionary<int, string> Mr901NewSignals(DeviceInfo deviceInfo, string devicePlant) => new Dictionary<int, string>();
-        public static Dictionary<int, string> MR902SignalsBig(string devicePlant) => new Dictionary<int, string>();
-        public static Dictionary<int, string> Mr902NewSignals(DeviceInfo deviceInfo) => new Dictionary<int, string>();
-        public static Dictionary<int, string> MR761OBRNewBits(string devicePlant) => new Dictionary<int, string>();
-        public static Dictionary<int, string> MR90xControlSignalsNEW() => new Dictionary<int, string>();
+        public static List<string> MR771Bits(double deviceVersion) => Texts(BitsUniversal);
+        public static List<string> MR771Params(double deviceVersion) => Texts(ParamBits);
+        public static List<string> MR801Neispr(double deviceVersion) => Texts(AlarmBits);
+        public static List<string> MR801LDPNeispr(DeviceInfo deviceInfo) => Texts(AlarmBits);
+        public static List<string> UDZTBits(double deviceVersion) => Texts(Bits801);
+        public static List<string> DZHBits(double deviceVersion) => Texts(Bits901);
+        public static List<string> DZHNeisprV203(string devicePlant) => Texts(AlarmBits);
+        public static List<string> Mr901NewNeispr(string devicePlant) => Texts(AlarmBits);
+        public static List<string> MR902Bits(double deviceVersion) => Texts(Bits90xNew);
+        public static List<string> Mr902NewNeispr(string devicePlant) => Texts(AlarmBits);
+        public static List<string> MRUniversalControlSignals() => Texts(ControlUniversal);
+        public static Dictionary<int, string> Mr5SignalsV50(double deviceVersion) => Keyed(Set);
+        public static Dictionary<int, string> Mr5SignalsBase2V50(double deviceVersion) => Keyed(Set);
+        public static Dictionary<int, string> Mr5SygnalsV70(double deviceVersion) => Keyed(Set);
+        public static Dictionary<int, string> MR801BitSignals(string devicePlant, double deviceVersion) => Keyed(Bits801);
+        public static Dictionary<int, string> MR801ControlSignalsNEW(string devicePlant, double deviceVersion) => Keyed(Control801);
+        public static Dictionary<int, string> MR801LDPBitSignals(DeviceInfo deviceInfo) => Keyed(Bits801Ldp);
+        public static Dictionary<int, string> MR801LDPControlSignals(DeviceInfo deviceInfo) => Keyed(Control801);
+        public static Dictionary<int, string> MR901SignalsBig(string devicePlant) => Keyed(Bits901);
+        public static Dictionary<int, string> Mr901NewSignals(DeviceInfo deviceInfo, string devicePlant) => Keyed(Bits90xNew);
+        public static Dictionary<int, string> MR902SignalsBig(string devicePlant) => Keyed(Bits90xNew);
+        public static Dictionary<int, string> Mr902NewSignals(DeviceInfo deviceInfo) => Keyed(deviceInfo.VersionDouble >= 3.03 ? Bits902V303 : Bits90xNew);
+        public static Dictionary<int, string> MR761OBRNewBits(string devicePlant) => Keyed(BitsUniversal);
+        public static Dictionary<int, string> MR90xControlSignalsNEW() => Keyed(Control90x);
     }
 }

@@ -6,7 +6,7 @@ namespace SYREDOR.MRUNIVERSAL.Properties
     /// <summary>
     /// Ресурсы МР7хх. The first commit has no resource file for this assembly; its images are the
     /// ones 006 holds under the same (or the nearest) name. The block library (BlockLib) is not in
-    /// the first commit, so the logic editor's library starts empty.
+    /// the first commit: null gives the logic editor the shared library of 002 (LibraryBox).
     /// </summary>
     internal static class Resources
     {

@@ -935,14 +935,15 @@ namespace SchemeEditorSystem.ResourceLibs.PropForms
             catch
             {
                 // If the saved base or signal no longer fits the lists, the dialog falls back to
-                // the first base and the first signal instead of failing on open.
+                // the first base and the first signal (none of an empty list) instead of failing on
+                // open.
                 if (this.baseComboBox.Visible)
                 {
                     this._preIndBase = 0;
                     this.baseComboBox.SelectedIndex = 0;
                 }
                 this._preIndType = 0;
-                this.comboBoxType.SelectedIndex = 0;
+                this.comboBoxType.SelectedIndex = Math.Min(0, this.comboBoxType.Items.Count - 1);
             }
         }
         /// <summary>
@@ -1058,7 +1059,7 @@ namespace SchemeEditorSystem.ResourceLibs.PropForms
         }
         /// <summary>
         /// Builds _typeList for the block kind and refills comboBoxType. For inputs, CheckBaseIndex
-        /// may reset the base and type and call this method again.
+        /// may reset the base and type and rebuild the input list.
         /// </summary>
         private void ChooseList()
         {
@@ -1087,7 +1088,7 @@ namespace SchemeEditorSystem.ResourceLibs.PropForms
         /// <summary>
         /// If the stored signal lies at or past the end of the list for the stored base, the type
         /// is reset to 0. For MR5, MR801 and OBR the base is reset to 0 as well. Then baseNum is
-        /// written and the lists are rebuilt, which runs this check once more.
+        /// written and the lists are rebuilt once.
         /// </summary>
         private void CheckBaseIndex()
         {
@@ -1101,9 +1102,12 @@ namespace SchemeEditorSystem.ResourceLibs.PropForms
                 if (!PropFormDescriptor.userData.ContainsKey("baseNum")) // Если нет userData, добавляем его (все EL, кроме MR5(UDZT) и МР801, который имеют выбор базы). Было выбрано 0
                     PropFormDescriptor.userData.Add("baseNum", this._preIndType.ToString(CultureInfo.CurrentCulture));
                 else this.PropFormDescriptor.userData["baseNum"] = this._preIndBase.ToString(CultureInfo.CurrentCulture); //есть - перезаполняем ( у MR5(UDZT) база не 0, а, например, 2)
-                // baseNum is written before ChooseList because InitInput rereads _preIndBase from
-                // userData; otherwise the rebuild would use the old base again.
-                this.ChooseList();
+                // baseNum is written before the rebuild because InitInput rereads _preIndBase from
+                // userData; otherwise the rebuild would use the old base again. The rebuild does not
+                // check again: signal 0 is past the end only of an empty list, which stays empty.
+                this.InitInput();
+                this.comboBoxType.Items.Clear();
+                this.comboBoxType.Items.AddRange(this._typeList.ToArray());
             }
         }
         /// <summary>
