@@ -11,6 +11,7 @@ using SchemeEditorSystem.BlockS;
 using SchemeEditorSystem.compiler;
 using SchemeEditorSystem.descriptors;
 using SchemeEditorSystem.LineS;
+using SchemeEditorSystem.ResourceLibs;
 using SYREDOR.Devices;
 
 namespace SchemeEditorSystem
@@ -58,6 +59,10 @@ namespace SchemeEditorSystem
             if (device != null)
             {
                 this.Schematic.BlockManager.SetDeviceToPropManager(device);
+                // Окно свойств журнала пишет подписи в списки устройства: страница, что их не
+                // завела, получает пустые.
+                if (!PropFormsStrings.JournalDictionary.ContainsKey(device)) PropFormsStrings.JournalDictionary.Add(device, PropFormsStrings.GetNewJournalList());
+                if (!PropFormsStrings.AlarmDictionary.ContainsKey(device)) PropFormsStrings.AlarmDictionary.Add(device, PropFormsStrings.GetNewAlarmList());
             }
             else
             {

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using SchemeEditorSystem;
 using SchemeEditorSystem.descriptors;
 using SchemeEditorSystem.managers;
+using SchemeEditorSystem.ResourceLibs;
 using SYREDOR.Devices;
 using VELLATEC.HelperClasses;
 using VELLATEC.MR771;
@@ -75,36 +76,51 @@ namespace SYREDOR.Tests.Logic
         }
 
         /// <summary>
-        /// Opens the properties of a library input block on the device's page, picks the signal at
-        /// position pick (if the list offers it) and returns the offered signals.
+        /// A sheet of the device's logic page with one library block of the type dropped on it.
         /// </summary>
-        private static List<string> PickInputSignal(string device, string version, int pick, out BlockDesc desc)
+        private static BSBGLTab SheetWith(Device device, string type)
         {
-            desc = LibraryBox.ReadBlocks(null).First(b => b.TypeElem == "in");
-            var manager = new PropertiesManager(new Device { Info = new DeviceInfo { Name = device, Version = version } });
-            Form form = manager.GetPropForm(desc);
-            var offered = new List<string>();
-            form.Shown += (s, e) =>
-            {
-                var signals = (ComboBox)form.Controls["comboBoxType"];
-                offered.AddRange(signals.Items.Cast<string>());
-                if (pick >= offered.Count)
-                {
-                    form.Close();
-                    return;
-                }
-                signals.SelectedIndex = pick;
-                ((Button)form.Controls["Ok"]).PerformClick();
-            };
-            manager.OpenPropertyForm(desc);
-            return offered;
+            var tab = new BSBGLTab();
+            tab.InitializeBSBGLSheet("Схема1", SheetFormat.New, device, null);
+            BlockDesc desc = LibraryBox.ReadBlocks(null).First(b => b.TypeElem == type);
+            desc.posX = desc.posY = 20;
+            tab.Schematic.BlockManager.AddInOutBlock(desc);
+            return tab;
+        }
+
+        private static Device Device(string name, string version)
+        {
+            return new Device { Info = new DeviceInfo { Name = name, Version = version } };
+        }
+
+        /// <summary>
+        /// Opens the block's properties as a double click does; user acts on the shown dialog.
+        /// Returns the block's description after the dialog.
+        /// </summary>
+        private static BlockDesc OpenProperties(BSBGLTab tab, System.Action<Form> user)
+        {
+            BlockManager blocks = tab.Schematic.BlockManager;
+            Form form = blocks.GetpropertyManager.GetPropForm(blocks.GetBlockList()[0].GetDescription());
+            form.Shown += (s, e) => user(form);
+            blocks.OpenProperties(30, 30);
+            return blocks.GetBlockList()[0].GetDescription();
+        }
+
+        private static void Pick(Form form, string combo, int index)
+        {
+            ((ComboBox)form.Controls[combo]).SelectedIndex = index;
         }
 
         [Fact]
         public void InputDialogOffersTheNumberedSignalsOfTheDevice()
         {
-            BlockDesc desc;
-            List<string> offered = PickInputSignal("MR801", "3.05", 7, out desc);
+            var offered = new List<string>();
+            BlockDesc desc = OpenProperties(SheetWith(Device("MR801", "3.05"), "in"), form =>
+            {
+                offered.AddRange(((ComboBox)form.Controls["comboBoxType"]).Items.Cast<string>());
+                Pick(form, "comboBoxType", 7);
+                ((Button)form.Controls["Ok"]).PerformClick();
+            });
 
             Assert.Equal(512, offered.Count);
             Assert.Equal("7", desc.userData["inOutType"]);
@@ -114,9 +130,29 @@ namespace SYREDOR.Tests.Logic
         [Fact]
         public void InputDialogOpensOnAnEmptyListWithoutLooping()
         {
-            BlockDesc desc;
-            Assert.Empty(PickInputSignal("KL27", "1.00", 0, out desc));
-            Assert.Equal("0", desc.userData["inOutType"]);
+            int offered = -1;
+            OpenProperties(SheetWith(Device("KL27", "1.00"), "in"), form =>
+            {
+                offered = ((ComboBox)form.Controls["comboBoxType"]).Items.Count;
+                ((Button)form.Controls["Cancel"]).PerformClick();
+            });
+
+            Assert.Equal(0, offered);
+        }
+
+        [Fact]
+        public void JournalCaptionOfAPageGoesToTheDevicesList()
+        {
+            Device device = Device("MR801", "3.05");
+            BlockDesc desc = OpenProperties(SheetWith(device, "journal"), form =>
+            {
+                Pick(form, "comboBoxType", 2);
+                form.Controls["captionOfSygnal"].Text = "Пуск";
+                ((Button)form.Controls["Ok"]).PerformClick();
+            });
+
+            Assert.Equal("2", desc.userData["inOutType"]);
+            Assert.Equal("Пуск", PropFormsStrings.JournalDictionary[device][2].Trim());
         }
     }
 }
