@@ -18,6 +18,7 @@ namespace SYREDOR.Devices.Structures
     /// её образ, массив - Count элементов подряд. Поля Ignore занимают своё место в образе.
     /// </summary>
     [Serializable]
+    [TypeConverter(typeof(RussianExpandableObjectConverter))]
     public class StructBase : IStruct, IStructInit
     {
         private static readonly ConcurrentDictionary<Type, LayoutField[]> Layouts = new ConcurrentDictionary<Type, LayoutField[]>();

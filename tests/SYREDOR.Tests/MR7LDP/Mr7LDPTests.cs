@@ -135,6 +135,31 @@ namespace SYREDOR.Tests.MR7LDP
             }
         }
 
+        [Fact]
+        public void AGroupValueEditedOnThePageIsWrittenToItsAddress()
+        {
+            using (Mr7LDPConfigurationForm form = new Mr7LDPConfigurationForm(this._device))
+            {
+                IntPtr handle = form.Handle;
+                // As the user opens it: the blocks, the groups and the group's CheckTt in the page's property grid.
+                GridItem item = form.Controls.OfType<PropertyGrid>().Single().SelectedGridItem;
+                for (; item.Parent != null; item = item.Parent) { }
+                foreach (string label in new[] { "Misc", "AllGroupSetpointsStruct", "Setpoints", "[3]", "CheckTt", "C" })
+                {
+                    item = item.GridItems.Cast<GridItem>().Single(i => i.Label == label);
+                }
+                item.PropertyDescriptor.SetValue(item.Parent.Value, (ushort)7);
+                bool written = false;
+                this._device.ConfigurationZ6.AllWriteOk += o => written = true;
+                form.WriteConfiguration();
+                StandInLink.Pump(() => written);
+            }
+
+            ConfigurationStructZ6 read = new ConfigurationStructZ6();
+            read.InitStruct(Common.TOBYTES(this._slave.Memory.Words.Skip(0x1000).Take(read.GetSize()).ToArray(), false));
+            Assert.Equal((ushort)7, read.AllGroupSetpointsStruct.Setpoints[3].CheckTt.C);
+        }
+
         /// <summary>
         /// An oscillogram of the T12N6D58R51 plant: 2 currents, 1 voltage, 56 discretes and 40 channels
         /// in 9 words per sample (56 discretes end half way through word 6, whose high byte starts the channels).

@@ -21,16 +21,11 @@ namespace SYREDOR.MR7LDP.Configuration.Structures
         [XmlElement(ElementName = "Группы")]
         public GroupSetpointStructZ6[] Setpoints
         {
-            // Each group is cloned, so callers get copies and editing them does not touch the
-            // stored setpoints.
+            // The stored groups themselves, so that a group edited on the configuration page is
+            // kept.
             get
             {
-                GroupSetpointStructZ6[] _groups = new GroupSetpointStructZ6[GROUP_COUNT];
-                for (int i = 0; i < GROUP_COUNT; i++)
-                {
-                    _groups[i] = _groupSetpoints[i].Clone<GroupSetpointStructZ6>();
-                }
-                return _groups;
+                return _groupSetpoints;
             }
             // Assigns references directly. The array passed in must hold at least four items, or
             // IndexOutOfRangeException is thrown.
