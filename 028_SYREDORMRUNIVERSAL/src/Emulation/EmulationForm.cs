@@ -1989,14 +1989,17 @@ namespace SYREDOR.MRUNIVERSAL.Emulation
         }
 
         /// <summary>
-        /// Loads the write structure and the scene list from an XML file written by ToXML. Only the
-        /// entity value and the controls change; nothing is sent to the device here. Any failure
-        /// ends in one generic error box.
+        /// Loads the write structure and the scene list from an XML file written by ToXML. Writing
+        /// is held while the controls are filled, so no control change writes (and reads back) a
+        /// half-loaded structure; with writing on, the whole loaded state is then written once.
+        /// Any failure ends in one generic error box.
         /// </summary>
         private void FromXml(string path)
         {
+            bool isWrite = this.IsWrite;
             try
             {
+                this.IsWrite = false;
                 // The combo box is emptied before parsing. After a failed load it stays empty,
                 // while _emulationScene keeps the scenes it had.
                 this._sceneComboBox.Items.Clear();
@@ -2029,11 +2032,17 @@ namespace SYREDOR.MRUNIVERSAL.Emulation
                 // overwrites the controls just filled from WriteStruct with scene 0's values.
                 if (this._sceneComboBox.Items.Count != 0) this._sceneComboBox.SelectedIndex = 0;
                 this.HideShowSceneElements(this._emulationScene.Count != 0);
+                this.IsWrite = isWrite;
+                if (isWrite)
+                {
+                    this.WriteEmulation();
+                }
                 MessageBox.Show("Загрузка данных из файла прошла успешно!", "Загрузка из файла",
                     MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             catch (Exception)
             {
+                this.IsWrite = isWrite;
                 MessageBox.Show("Ошибка загрузки файла!", "Ошибка!", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 

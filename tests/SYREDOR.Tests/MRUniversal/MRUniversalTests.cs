@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
+using System.Xml.Serialization;
 using DeviceStandIn;
 using SchemeEditorSystem;
 using SYREDOR.Devices;
@@ -20,6 +21,8 @@ using SYREDOR.MRUNIVERSAL.Configuration.Structures;
 using SYREDOR.MRUNIVERSAL.Configuration.Structures.Defenses.Ls;
 using SYREDOR.MRUNIVERSAL.Configuration.Structures.MeasuringTransformer;
 using SYREDOR.MRUNIVERSAL.Configuration.Structures.Oscope;
+using SYREDOR.MRUNIVERSAL.Emulation;
+using SYREDOR.MRUNIVERSAL.Emulation.Structures;
 using SYREDOR.MRUNIVERSAL.GraphSchemeEditor.Structures;
 using SYREDOR.MRUNIVERSAL.Osc.HelpClasses;
 using SYREDOR.MRUNIVERSAL.Osc.Structures;
@@ -238,6 +241,42 @@ namespace SYREDOR.Tests.MRUniversalDevice
             Assert.Equal(saved._discrets, loaded._discrets);
             Assert.Equal(saved._channels, loaded._channels);
             Assert.Equal(saved._currents[0].Select(v => Math.Round(v, 6)), loaded._currents[0].Select(v => Math.Round(v, 6)));
+        }
+
+        [Fact]
+        public void AnEmulationFileWithTwoRelaysLoadsBothWhileWriting()
+        {
+            WriteStructEmul saved = new WriteStructEmul();
+            saved.RelaysSignals.R1 = saved.RelaysSignals.R28 = true;
+            string path = Path.Combine(Path.GetTempPath(), "emul_" + Guid.NewGuid().ToString("N") + ".xml");
+            using (StreamWriter writer = new StreamWriter(path))
+            {
+                new XmlSerializer(typeof(ForSaveEmulClass)).Serialize(writer, new ForSaveEmulClass { WriteStruct = saved, EmulScene = new List<EmulScene>() });
+            }
+
+            using (EmulationForm form = new EmulationForm(this._device))
+            {
+                form.Show();
+                Func<string, object> field = name => typeof(EmulationForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                // Each write is read back; the page is left to settle after each step.
+                Action settle = () => { Stopwatch watch = Stopwatch.StartNew(); StandInLink.Pump(() => watch.ElapsedMilliseconds > 2000); };
+                ((CheckBox)field("_writeEmulButton")).Checked = true;
+                settle();
+                // The message box that reports the load is closed as soon as it shows.
+                System.Windows.Forms.Timer close = new System.Windows.Forms.Timer { Interval = 100 };
+                close.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f != form && f.Modal).ToList().ForEach(f => f.Close());
+                close.Start();
+                typeof(EmulationForm).GetMethod("FromXml", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { path });
+                close.Stop();
+                settle();
+
+                List<CheckBox> relays = (List<CheckBox>)field("_listRelesControls");
+                Assert.Equal(new[] { 0, 27 }, Enumerable.Range(0, relays.Count).Where(i => relays[i].Checked));
+            }
+            File.Delete(path);
+            WriteStructEmul device = new WriteStructEmul();
+            device.InitStruct(Common.TOBYTES(this._slave.Memory.Words.Skip(0x5800).Take(device.GetSize()).ToArray(), false));
+            Assert.True(device.RelaysSignals.R1 && device.RelaysSignals.R28);
         }
 
         private static IEnumerable<Control> All(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => All(c).Prepend(c));
