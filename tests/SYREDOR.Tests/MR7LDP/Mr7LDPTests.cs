@@ -148,7 +148,8 @@ namespace SYREDOR.Tests.MR7LDP
                 {
                     item = item.GridItems.Cast<GridItem>().Single(i => i.Label == label);
                 }
-                item.PropertyDescriptor.SetValue(item.Parent.Value, (ushort)7);
+                // Typed in as the grid takes it (Mono's grid entry).
+                Assert.True((bool)item.GetType().GetMethod("SetValue").Invoke(item, new object[] { "7", null }));
                 bool written = false;
                 this._device.ConfigurationZ6.AllWriteOk += o => written = true;
                 form.WriteConfiguration();

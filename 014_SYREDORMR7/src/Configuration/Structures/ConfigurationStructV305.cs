@@ -314,14 +314,9 @@ namespace SYREDOR.MR7.Configuration.Structures
         {
             get
             {
-                // Returns clones, so changing an element of the returned array leaves the stored
-                // groups unchanged; only assigning the whole property writes back.
-                GroupSetpointStructV305[] sp = new GroupSetpointStructV305[GROUP_COUNT];
-                for (int i = 0; i < GROUP_COUNT; i++)
-                {
-                    sp[i] = this._groupSetpoints[i].Clone<GroupSetpointStructV305>();
-                }
-                return sp;
+                // The stored groups themselves, so that a group edited on the configuration page is
+                // kept.
+                return this._groupSetpoints;
             }
             // Reads exactly GROUP_COUNT items, so a shorter array throws IndexOutOfRangeException
             // and any extra items are dropped. Elements are stored as given, with no copy.

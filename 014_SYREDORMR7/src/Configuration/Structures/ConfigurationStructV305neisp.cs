@@ -348,14 +348,9 @@ namespace SYREDOR.MR7.Configuration.Structures
         {
             get
             {
-                // Clones are returned here as well, so only assigning the property changes the
-                // stored groups.
-                GroupSetpointStruct[] sp = new GroupSetpointStruct[GROUP_COUNT];
-                for (int i = 0; i < GROUP_COUNT; i++)
-                {
-                    sp[i] = this._groupSetpoints[i].Clone<GroupSetpointStruct>();
-                }
-                return sp;
+                // The stored groups themselves, so that a group edited on the configuration page is
+                // kept.
+                return this._groupSetpoints;
             }
             set
             {

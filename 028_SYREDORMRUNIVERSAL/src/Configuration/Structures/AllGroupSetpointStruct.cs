@@ -23,14 +23,9 @@ namespace SYREDOR.MRUNIVERSAL.Configuration.Structures
         {
             get
             {
-                // The getter returns clones, so editing the returned array does not change the
-                // stored groups.
-                GroupSetpoint[] tt = new GroupSetpoint[GROUP_COUNT];
-                for (int i = 0; i < GROUP_COUNT; i++)
-                {
-                    tt[i] = this._groupSetpoints[i].Clone<GroupSetpoint>();
-                }
-                return tt;
+                // The stored groups themselves, so that a group edited on the configuration page is
+                // kept.
+                return this._groupSetpoints;
             }
             set
             {

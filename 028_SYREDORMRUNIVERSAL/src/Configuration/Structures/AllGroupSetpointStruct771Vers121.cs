@@ -25,16 +25,9 @@ namespace SYREDOR.MRUNIVERSAL.Configuration.Structures
         {
             get
             {
-                // The getter hands out clones, so editing the returned groups never changes this
-                // structure until they are assigned back.
-                GroupSetpoint771Vers121[] result = new GroupSetpoint771Vers121[GROUP_COUNT];
-
-                for (int i = 0; i < GROUP_COUNT; i++)
-                {
-                    result[i] = _groupSetpoints[i].Clone<GroupSetpoint771Vers121>();
-                }
-
-                return result;
+                // The stored groups themselves, so that a group edited on the configuration page is
+                // kept.
+                return _groupSetpoints;
             }
 
             // The value must hold at least six groups or this throws. Elements are stored as
