@@ -11,7 +11,8 @@ namespace SYREDOR.Forms.Old
     /// The collection editor of the property grid with a Russian caption. It takes the items by
     /// enumerating the collection (the device collections leave ICollection.CopyTo empty) and puts
     /// them back only into a list that can take them; the items themselves are edited in place.
-    /// An item is listed by its text (its ToString, "Выходное реле"), as .NET's editor lists it.
+    /// An item is listed by its text (its ToString, "Выходное реле"), as .NET's editor lists it, and
+    /// the words of an array are edited as its element type.
     /// </summary>
     public class RussianCollectionEditor : CollectionEditor
     {
@@ -24,6 +25,11 @@ namespace SYREDOR.Forms.Old
             CollectionForm form = base.CreateCollectionForm();
             form.Text = "Редактор значений";
             return form;
+        }
+
+        protected override Type CreateCollectionItemType()
+        {
+            return this.CollectionType.IsArray ? this.CollectionType.GetElementType() : base.CreateCollectionItemType();
         }
 
         protected override string GetDisplayText(object value)
