@@ -175,6 +175,25 @@ namespace SYREDOR.Tests.MR600
         }
 
         [Fact]
+        public void AlarmRelayTypedOnThePageIsWritten()
+        {
+            using (ConfigurationForm form = new ConfigurationForm(this._device))
+            {
+                IntPtr handle = form.Handle;
+                GridItem item = form.Controls.OfType<PropertyGrid>().Single().SelectedGridItem;
+                for (; item.Parent != null; item = item.Parent) { }
+                item = item.GridItems.Cast<GridItem>().Single(i => i.Label == "Выходные сигналы").GridItems.Cast<GridItem>().Single(i => i.Label == "Реле авария");
+                // Typed in as the grid takes it (Mono's grid entry).
+                Assert.True((bool)item.GetType().GetMethod("SetValue").Invoke(item, new object[] { "Резерв", null }));
+                bool written = false;
+                this._device.OutputSignalsSaveOK += o => written = true;
+                this._device.SaveOutputSignals();
+                StandInLink.Pump(() => written);
+            }
+            Assert.Equal(SYREDOR.MR600.Old.HelpClasses.Strings.All.IndexOf("Резерв"), this._slave.Memory.Words[0x1198 + 4]);
+        }
+
+        [Fact]
         public void OutOfRangeSignalsReadAsTheLastEntryOfTheirList()
         {
             // TN fault 20 is past the discrete list; relay signal 202 is one past the list of all signals.
