@@ -1,8 +1,5 @@
-using System.Threading;
 using DeviceStandIn;
 using SYREDOR.Devices;
-using SYREDOR.MBServer;
-using Unicon.Common.Connection;
 using Xunit;
 
 namespace SYREDOR.Tests.Devices
@@ -15,22 +12,12 @@ namespace SYREDOR.Tests.Devices
             Memory image = Memory.Parse("0500: \"MR 761 AB 1 3.08 X T4N5D18R19\"\n");
             using (Slave slave = new Slave(image, 0, 1))
             {
-                slave.Start();
-                TcpConnection tcp = new TcpConnection("127.0.0.1", slave.Port, 1000);
-                tcp.SocketConnection();
                 MBServer.Modbus mb = new MBServer.Modbus();
-                mb.SetNetworkConnection(tcp.Socket, ModbusType.ModbusTcp);
+                StandInLink.Connect(slave, mb);
                 Device device = new Device(mb) { DeviceNumber = 1 };
-                ManualResetEventSlim done = new ManualResetEventSlim();
-                device._versionOk += o =>
-                {
-                    device.InitVersion();
-                    done.Set();
-                };
 
-                device.LoadVersion(device);
+                StandInLink.LoadVersion(device);
 
-                Assert.True(done.Wait(10000));
                 mb.Dispose();
                 Assert.Equal("MR761", device.DeviceType);
                 Assert.Equal("3.08", device.DeviceVersion);

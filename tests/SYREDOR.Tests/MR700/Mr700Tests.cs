@@ -48,18 +48,6 @@ namespace SYREDOR.Tests.MR700
 
         private static string Status(Form form) => form.Controls.OfType<StatusStrip>().Single().Items[0].Text;
 
-        private static void Identify(global::SYREDOR.Devices.Device device)
-        {
-            ManualResetEventSlim done = new ManualResetEventSlim();
-            device._versionOk += o =>
-            {
-                device.InitVersion();
-                done.Set();
-            };
-            device.LoadVersion(device);
-            Assert.True(done.Wait(10000));
-        }
-
         private static void OpenEach(global::SYREDOR.Devices.Device device, Type[] forms)
         {
             foreach (Type type in forms)
@@ -81,7 +69,7 @@ namespace SYREDOR.Tests.MR700
         public void Mr700IdentifiesItselfAndEachPageOfBothVersionsOpens()
         {
             var device = this.Connect<SYREDOR.MR700.MR700>("MR700.txt");
-            Identify(device);
+            StandInLink.LoadVersion(device);
             Assert.Equal("MR700", device.DeviceType);
             Assert.Equal("1.17", device.DeviceVersion);
             Assert.Contains(typeof(SYREDOR.MR700.Version1.ConfigurationForm), device.Forms);
@@ -169,7 +157,7 @@ namespace SYREDOR.Tests.MR700
         public void Mr730JournalsConfigurationAndPagesWorkAgainstTheStandIn()
         {
             var device = this.Connect<SYREDOR.MR730.MR730>("MR730.txt");
-            Identify(device);
+            StandInLink.LoadVersion(device);
             Assert.Equal("MR730", device.DeviceType);
             using (var form = new SYREDOR.MR730.SystemJournalForm(device))
             {

@@ -51,27 +51,17 @@ namespace SYREDOR.Tests.MR902
         /// <summary>Connects a device to the stand-in with the image and reads its version, as DeviceManager does.</summary>
         private T Connect<T>(string image, Func<MBServer.Modbus, T> create) where T : Device
         {
-            Slave slave = new Slave(Memory.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/DeviceStandIn/images/" + image)), 0, 1);
-            slave.Start();
+            Slave slave = StandInLink.Slave(image);
             this._slave = slave;
             MBServer.Modbus mb = new MBServer.Modbus();
             this._open.Add(mb.Dispose);
             this._open.Add(slave.Dispose);
-            TcpConnection tcp = new TcpConnection("127.0.0.1", slave.Port, 1000);
-            tcp.SocketConnection();
-            mb.SetNetworkConnection(tcp.Socket, ModbusType.ModbusTcp);
+            StandInLink.Connect(slave, mb);
             T device = create(mb);
             device.DeviceNumber = 1;
             device.IsConnect = true;
             device.DeviceDlgInfo = new DeviceDlgInfo();
-            ManualResetEventSlim done = new ManualResetEventSlim();
-            device._versionOk += o =>
-            {
-                device.InitVersion();
-                done.Set();
-            };
-            device.LoadVersion(device);
-            Assert.True(done.Wait(10000));
+            StandInLink.LoadVersion(device);
             return device;
         }
 
