@@ -71,6 +71,9 @@ namespace SYREDOR.Tests.Forms
                     // The open forms changed while they were looked through: try again on the next tick.
                 }
             };
+            // Mono's file dialog opens on the desktop when the folder it last used is gone, and
+            // then answers every click with "does not exist" if the desktop folder is missing too.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             timer.Start();
             Click(form, handler);
             timer.Dispose();
