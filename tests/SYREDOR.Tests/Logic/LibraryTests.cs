@@ -97,13 +97,14 @@ namespace SYREDOR.Tests.Logic
         /// Opens the block's properties as a double click does; user acts on the shown dialog.
         /// Returns the block's description after the dialog.
         /// </summary>
-        private static BlockDesc OpenProperties(BSBGLTab tab, System.Action<Form> user)
+        internal static BlockDesc OpenProperties(BSBGLTab tab, System.Action<Form> user, int block = 0)
         {
             BlockManager blocks = tab.Schematic.BlockManager;
-            Form form = blocks.GetpropertyManager.GetPropForm(blocks.GetBlockList()[0].GetDescription());
+            BlockDesc desc = blocks.GetBlockList()[block].GetDescription();
+            Form form = blocks.GetpropertyManager.GetPropForm(desc);
             form.Shown += (s, e) => user(form);
-            blocks.OpenProperties(30, 30);
-            return blocks.GetBlockList()[0].GetDescription();
+            blocks.OpenProperties(desc.posX + 10, desc.posY + 10);
+            return blocks.GetBlockList()[block].GetDescription();
         }
 
         private static void Pick(Form form, string combo, int index)

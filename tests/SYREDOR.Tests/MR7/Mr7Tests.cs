@@ -10,6 +10,8 @@ using System.Windows.Forms;
 using System.Xml;
 using DeviceStandIn;
 using SchemeEditorSystem;
+using SchemeEditorSystem.descriptors;
+using SchemeEditorSystem.ResourceLibs;
 using SYREDOR.Devices;
 using SYREDOR.Interfaces;
 using SYREDOR.MBServer;
@@ -193,6 +195,57 @@ namespace SYREDOR.Tests.MR7
                 Assert.Equal(new[] { "Лист1" }, sheets.TabPages.OfType<BSBGLTab>().Select(t => t.TabName));
             }
             File.Delete(project);
+        }
+
+        [Fact]
+        public void JournalCaptionTypedIntoTheBlockDialogIsSavedWithTheProject()
+        {
+            string project = Project("Схема");
+            Type[] forms = this._device.Forms;
+            string typed = null;
+            BlockDesc desc;
+            using (BSBGLEF form = new BSBGLEF(this._device))
+            {
+                IntPtr handle = form.Handle;
+                form.OpenProject(project);
+                BSBGLTab sheet = form.Controls.OfType<Crownwood.Magic.Controls.TabControl>().Single().TabPages.OfType<BSBGLTab>().Single();
+                // A journal block dropped below the test scheme's seven blocks.
+                BlockDesc journal = LibraryBox.ReadBlocks(null).First(b => b.TypeElem == "journal");
+                journal.posX = 20;
+                journal.posY = 300;
+                sheet.Schematic.BlockManager.AddInOutBlock(journal);
+                desc = LibraryTests.OpenProperties(sheet, dialog =>
+                {
+                    Control box = dialog.Controls["captionOfSygnal"];
+                    KeyIn(box, "Пуск 1");
+                    typed = box.Text;
+                    ((Button)dialog.Controls["Ok"]).PerformClick();
+                }, 7);
+                form.SaveProject(project);
+            }
+
+            Assert.Equal("Пуск 1", typed);
+            Assert.EndsWith("[ Пуск 1]", desc.name);
+            Assert.Contains("Пуск 1", File.ReadAllText(project));
+            File.Delete(project);
+        }
+
+        /// <summary>
+        /// Each character goes to the box's KeyPress handlers as a key press does, and the box takes
+        /// it when they leave it unhandled (Mono's masked box does not raise KeyPress itself).
+        /// </summary>
+        private static void KeyIn(Control box, string text)
+        {
+            var handlers = (System.ComponentModel.EventHandlerList)typeof(System.ComponentModel.Component)
+                .GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+            object keyPress = typeof(Control).GetField("KeyPressEvent", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            string kept = box.Text;
+            foreach (char c in text)
+            {
+                var e = new KeyPressEventArgs(c);
+                ((KeyPressEventHandler)handlers[keyPress])(box, e);
+                if (!e.Handled) box.Text = kept += c;
+            }
         }
 
         [Fact]

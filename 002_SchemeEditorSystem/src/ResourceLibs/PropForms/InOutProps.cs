@@ -1483,7 +1483,9 @@ namespace SchemeEditorSystem.ResourceLibs.PropForms
                 this._comandFlag = false;
                 return;
             }
-            e.Handled = this.IsValidKey(e.KeyChar);
+            // An accepted character is typed; any other is typed and then removed by the Backspace
+            // that IsValidKey queues.
+            this.IsValidKey(e.KeyChar);
         }
         /// <summary>
         /// Accepts Cyrillic А–Я and а–я, Latin letters, digits, space and period. Ё and ё lie
