@@ -209,10 +209,11 @@ namespace SYREDOR.Tests.MR7
                 IntPtr handle = form.Handle;
                 form.OpenProject(project);
                 BSBGLTab sheet = form.Controls.OfType<Crownwood.Magic.Controls.TabControl>().Single().TabPages.OfType<BSBGLTab>().Single();
-                // A journal block dropped below the test scheme's seven blocks.
+                // A journal block dropped below the test scheme's blocks.
                 BlockDesc journal = LibraryBox.ReadBlocks(null).First(b => b.TypeElem == "journal");
                 journal.posX = 20;
                 journal.posY = 300;
+                int index = sheet.Schematic.BlockManager.GetBlockList().Count;
                 sheet.Schematic.BlockManager.AddInOutBlock(journal);
                 desc = LibraryTests.OpenProperties(sheet, dialog =>
                 {
@@ -220,7 +221,7 @@ namespace SYREDOR.Tests.MR7
                     KeyIn(box, "Пуск 1");
                     typed = box.Text;
                     ((Button)dialog.Controls["Ok"]).PerformClick();
-                }, 7);
+                }, index);
                 form.SaveProject(project);
             }
 
