@@ -55,7 +55,7 @@ namespace VELLATEC.MR771
             ushort[] retBuf = _project.GenerateBin(_memManager);
             _binarysize = _project.GetBinSize(); 
 
-            if (retBuf.Length > buff.Length)
+            if (retBuf.Length >= buff.Length)
             {
                 return new ushort[0];
             }
