@@ -48,7 +48,7 @@ namespace VELLATEC.MR771
 
             // Time is stored in hundredths, so 1.5 becomes 150; values above 655.35 do not fit one
             // word.
-            bcode[3] = (ushort)(Unicon.Common.Connection.Common.ToDouble(_userData["time"]) * 100.0);
+            bcode[3] = System.Convert.ToUInt16(System.Math.Round(Unicon.Common.Connection.Common.ToDouble(_userData["time"]) * 100.0, System.MidpointRounding.AwayFromZero));
             bcode[4] = 0x0000;
             //комментарий
             bcode[5] = 0;
