@@ -56,9 +56,9 @@ namespace VELLATEC.СompilationScheme.Compilers
             }
             
 
-            // A program larger than the fixed buffer cannot be sealed; an empty array signals the
-            // failure to the caller.
-            if (bin.Length > binBuf.Length)
+            // A program that leaves no room for the checksum cell cannot be sealed; an empty array
+            // signals the failure to the caller.
+            if (bin.Length > binBuf.Length - 1)
                 return new ushort[0];
 
             bin.CopyTo(binBuf, 0);
