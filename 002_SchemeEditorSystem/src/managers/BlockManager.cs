@@ -533,10 +533,10 @@ namespace SchemeEditorSystem.managers
                                 return false;
                             }
                         }
-                        // The code is looked up by the name with its brackets removed; an
+                        // The code is looked up by the text between the brackets of the name; an
                         // unmatched lookup yields the default pair whose key is 0, which is
                         // treated as failure.
-                        var fixCode = PropFormsStrings.MRUniversalSignals.FirstOrDefault(i => i.Value == description.name.Replace("[", "").Replace("]", "").Trim()).Key.ToString();
+                        var fixCode = PropFormsStrings.MRUniversalSignals.FirstOrDefault(i => i.Value == description.name.Split(new []{'[', ']'})[1].Trim()).Key.ToString();
                         if (fixCode == "0")
                         {
                             MessageBox.Show("Не удалось исправить список. Проверьте блок " + description.name);
