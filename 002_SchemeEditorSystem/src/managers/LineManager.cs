@@ -318,10 +318,9 @@ namespace SchemeEditorSystem.managers
 
         public void DrawDebug(Graphics gr)
         {
-            foreach (Connection con in _connList)
+            foreach (Connection con in _connList.ToList())
             {
-                // Removing from _connList inside this foreach throws InvalidOperationException
-                // when a line is removed.
+                // The loop runs over a copy, so removing from _connList here is safe.
                 if (con.LnkPointList.Count < 2 && !_lineCreation)
                 {
                     _connList.Remove(con);
@@ -395,13 +394,14 @@ namespace SchemeEditorSystem.managers
                         .Select(point => new LnkPoint(point.X, point.Y, _allign, _scale) {AddingPoint = false}).ToList();
                 Connection edit = new Connection(_allign, _scale, "var" + (_connList.Count + 1));
                 edit.AddNextDot(pin.X, pin.Y, false, false);
+                LnkPoint startDot = edit.LnkPointList[edit.LnkPointList.Count - 1];
 
                 foreach (LnkPoint pt in lnkPoints)
                 {
                     // Every left pin joins the single right pin directly, building a star-shaped
                     // link list.
-                    pin.NearDotsList.Add(pt);
-                    pt.NearDotsList.Add(pin);
+                    startDot.NearDotsList.Add(pt);
+                    pt.NearDotsList.Add(startDot);
                     edit.LnkPointList.Add(pt);
                 }
 
