@@ -478,7 +478,7 @@ namespace SYREDOR.CS
             Array.ConstrainedCopy(rele.Value, 0, rels, 0, 6);
             values.AddRange(rels);
             var kiss = new ushort[0x20];
-            Array.ConstrainedCopy(kisConfig.Value, 0, kiss, 0, 0x20);
+            Array.ConstrainedCopy(kisConfig.Value, 0, kiss, 0, Math.Min(kisConfig.Value.Length, 0x20));
             values.AddRange(kiss);
 
             var kom = new ushort[40];
