@@ -362,9 +362,9 @@ namespace SYREDOR.Devices
                 this.Version = parts[4];
             }
 
-            // This indexes parts[1], parts[3] and parts[4] for every device, so any reply with
-            // fewer than five tokens throws here.
-            if ((parts[1] == "801" && parts[3] == "CAZ") || (parts[4] == "CAZ"))
+            // This checks parts[1], parts[3] and parts[4] only when the reply has that many
+            // tokens.
+            if ((parts.Length > 3 && parts[1] == "801" && parts[3] == "CAZ") || (parts.Length > 4 && parts[4] == "CAZ"))
             {
                 IsAz = true;
                 this.Name = parts[0] + parts[1];
@@ -509,7 +509,7 @@ namespace SYREDOR.Devices
                         }
                         catch (Exception)
                         {
-                            this.Version = Char.IsDigit(parts[5][0]) ? parts[5] : parts[4];
+                            this.Version = parts.Length > 5 && Char.IsDigit(parts[5][0]) ? parts[5] : parts[4];
                         }
 
                         this.Plant = OptimizeDeviceConfigString(parts.Last());
