@@ -31,10 +31,11 @@ namespace SYREDOR.Forms
 
             try
             {
-                FileXml = new XmlDocument();
+                var xml = new XmlDocument();
                 // If Load throws, FromDevice, DialogResult and the last-choice button keep their
                 // previous state.
-                FileXml.Load(ofd.FileName);
+                xml.Load(ofd.FileName);
+                FileXml = xml;
                 FromDevice = false;
                 DialogResult = DialogResult.OK;
                 _lastChoiceBtn.Enabled = true;
