@@ -133,21 +133,14 @@ namespace SYREDOR.Forms.Export
 
         /// <summary>
         /// Decodes the _xHHHH_ escapes made by XmlConvert.EncodeName, for column headers only.
-        /// Splitting on "_x" and "_" leaves pieces alternating text, hex code, text. For example,
-        /// "Ток_x0020_А" gives "Ток", "0020", "А", which becomes "Ток А". This holds only if every
-        /// underscore in the name belongs to such an escape.
+        /// For example, "Ток_x0020_А" becomes "Ток А". Underscores that are not part of such an
+        /// escape are kept as they are.
         /// </summary>
         private static string ReplaceSpecialSymbols(string input)
         {
             if (input.Contains("_x"))
             {
-                string[] array = input.Split(new string[] { "_x", "_" }, StringSplitOptions.None);
-                string result = array[0];
-                for (int i = 1; i < array.Length; i += 2)
-                {
-                    ushort code = UInt16.Parse(array[i], System.Globalization.NumberStyles.AllowHexSpecifier);
-                    result += ((Char)code).ToString() + array[i + 1];
-                }
+                string result = XmlConvert.DecodeName(input);
                 return result;
             }
             else return input;
