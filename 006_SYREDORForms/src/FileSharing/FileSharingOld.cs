@@ -163,7 +163,7 @@ namespace SYREDOR.Forms.FileSharing
 
         private void AllReadFileOk()
         {
-            string data = "";
+            List<byte> data = new List<byte>();
             List<ushort> tempData = this._fileStorage.Value.FileStorage.ToList();
             // Zero words are removed before decoding. This strips the zero padding, and it also
             // removes any zero word inside the stored data.
@@ -171,14 +171,14 @@ namespace SYREDOR.Forms.FileSharing
             for (int i = 0; i < tempData.Count; i++)
             {
                 byte[] temp = Common.TOBYTE(tempData[i], true);
-                data += Encoding.UTF8.GetString(temp);
+                data.AddRange(temp);
             }
             if (this._saveFileDialog.ShowDialog() == DialogResult.OK)
             {
-                using (StreamWriter readCFGFile = new StreamWriter(this._saveFileDialog.FileName))
+                using (FileStream readCFGFile = new FileStream(this._saveFileDialog.FileName, FileMode.Create))
                 {
-                    // WriteLine adds a line break after the data.
-                    readCFGFile.WriteLine(data);
+                    // The bytes are written as they were read, without any text decoding.
+                    readCFGFile.Write(data.ToArray(), 0, data.Count);
                 }
                 this._statusText.Text = "Файл сохранен!";
                 this._exchangeProgressBar.Value = this._exchangeProgressBar.Maximum;
