@@ -378,9 +378,9 @@ namespace SYREDOR.Forms
                     doc.AppendChild(elmRoot);
                     doc.Save(saveDialog.FileName);
                 }
-                catch (Exception)
+                catch (Exception error)
                 {
-                    ;
+                    MessageBox.Show(error.Message);
                 }
             }
         }
@@ -413,7 +413,7 @@ namespace SYREDOR.Forms
                         this.indicatorsLists[i].Settings.FontItalic = bool.Parse(elm.Attributes["fontItalic"].Value);
                         // A type 0 sheet takes its font settings from the file but skips reading
                         // indicator names.
-                        if (this.indicatorsLists[i].Type == 0) { continue; }
+                        if (this.indicatorsLists[i].Type == 0) { this.indicatorsLists[i].Indicators = null; continue; }
                         this.indicatorsLists[i].Indicators = new List<string>();
                         for (int j = 0; j < elm.ChildNodes.Count; j++)
                         {
@@ -544,9 +544,11 @@ namespace SYREDOR.Forms
         private void UnpackData(IndicatorsList obj)
         {
             // Setting the device fires UpadteFormList, which rebuilds an empty grid first. The
-            // names are then cut to the limit in force before SetSettings below restores this
-            // sheet's font size.
+            // names are then cut to the limit of this sheet's font size, which SetSettings
+            // restores first.
             this._deviceCombo.SelectedIndex = obj.Type;
+            this.SetSettings(obj.Settings);
+            this.IndicatorLengthChange();
             if (obj.Indicators != null)
             {
                 // Stored lists hold one entry per grid row, so half the count rebuilds the same
@@ -562,7 +564,6 @@ namespace SYREDOR.Forms
             {
                 this._indicatorsGridView.Rows.Clear();
             }
-            this.SetSettings(obj.Settings);
         }
 
         private IndicatorsList PackData()
