@@ -484,15 +484,15 @@ namespace SYREDOR.Forms
             // characters than the new limit allows.
             for (int i = 0; i < this._indicatorsGridView.Rows.Count; i++)
             {
-                this._indicatorsGridView.Rows[i].Cells[1].Value = this.NameCheck((string)this._indicatorsGridView.Rows[i].Cells[1].Value, this._indicatorTextLenth);
+                this._indicatorsGridView.Rows[i].Cells[1].Value = this.NameCheck(Convert.ToString(this._indicatorsGridView.Rows[i].Cells[1].Value), this._indicatorTextLenth);
                 ((DataGridViewTextBoxColumn)this._indicatorsGridView.Columns[1]).MaxInputLength = this._indicatorTextLenth;
             }
             this._indicatorTextLengthLabel.Text = this._indicatorTextLenth.ToString();
 
             for (int i = 0; i < this._funcButtonsGridView.Rows.Count; i++)
             {
-                this._funcButtonsGridView.Rows[i].Cells[1].Value = this.NameCheck((string)this._funcButtonsGridView.Rows[i].Cells[1].Value, this._funcButtonsLineLenth);
-                ((DataGridViewTextBoxColumn)this._funcButtonsGridView.Columns[1]).MaxInputLength = this._funcButtonsLineLenth;
+                this._funcButtonsGridView.Rows[i].Cells[1].Value = this.NameCheck(Convert.ToString(this._funcButtonsGridView.Rows[i].Cells[1].Value), this._funcButtonsTextLenth);
+                ((DataGridViewTextBoxColumn)this._funcButtonsGridView.Columns[1]).MaxInputLength = this._funcButtonsTextLenth;
             }
             this._funcButtonsTextLengthLabel.Text = this._funcButtonsTextLenth.ToString();
         }
@@ -558,12 +558,14 @@ namespace SYREDOR.Forms
                         list.AppendChild(xmlButtons);
                     }
 
-                    // An exception while building or saving the file ends the handler without a
-                    // message.
+                    // An exception while building or saving the file ends the handler with an
+                    // error message.
                     xmlDoc.Save(saveDialog.FileName);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    MessageBox.Show("Не удалось сохранить файл: " + ex.Message, "Ошибка сохранения",
+                        MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
         }
