@@ -502,8 +502,8 @@ namespace SYREDOR.Forms.ValidatingClasses.New.Validators
                         case ColumnsType.MULTI_COMBO:
                             {
                                 ComboBox[] combos = (ComboBox[])this._controlInfos[counter].CurrentControl;
-                                // This branch reads the boxes on screen, not the values in data.
-                                string[] values = combos.Select(combo => (String)combo.SelectedItem).ToArray();
+                                // This branch reads the values in data; the boxes only show where an error is.
+                                string[] values = (String[])keyValuePair.Value.GetValue(data, null);
                                 for (int i = 0; i < values.Length; i++)
                                 {
                                     if (values[i] == "XXXXX")
@@ -517,8 +517,8 @@ namespace SYREDOR.Forms.ValidatingClasses.New.Validators
                         case ColumnsType.VALIDATOR:
                             {
                                 IValidator validator = (IValidator)this._controlInfos[counter].CurrentControl;
-                                // The nested value is taken from _currentStruct, not from data.
-                                bool isValid = validator.CheckStruct(keyValuePair.Value.GetValue(this._currentStruct, null), write, visible);
+                                // The nested value is taken from data.
+                                bool isValid = validator.CheckStruct(keyValuePair.Value.GetValue(data, null), write, visible);
                                 if (!isValid)
                                 {
                                     return false;
