@@ -82,6 +82,7 @@ namespace SYREDOR.MBServer
             {
                 var path = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
                 path = path + SaveDirectory + FileName;
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
                 File.AppendAllText(path, $"{error}, {error.Message}");
             }
             catch (Exception)
