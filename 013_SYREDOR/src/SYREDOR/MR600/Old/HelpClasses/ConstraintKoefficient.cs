@@ -16,7 +16,7 @@ namespace SYREDOR.MR600.Old.HelpClasses
         /// <summary>
         /// 4000
         /// </summary>
-        K_4000 = 4002,
+        K_4000 = 4000,
         /// <summary>
         /// 500
         /// </summary>
