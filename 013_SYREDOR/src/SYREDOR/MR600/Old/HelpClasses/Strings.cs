@@ -503,8 +503,8 @@ namespace SYREDOR.MR600.Old.HelpClasses
                 
                 data0 = BitConverter.ToUInt16(data, i * 10 + 6);
                 this.ComTradeData[i][p++] = data0;
-                this.ComTradeDataCfg[o][0] = (base.KoefShkaliU / 32768);
-                this.ComTradeDataCfg[o++][1] = (-1) * base.KoefShkaliU;
+                this.ComTradeDataCfg[o][0] = (5 * ttnnp * 1.41 / 32768);
+                this.ComTradeDataCfg[o++][1] = (-1) * 5 * ttnnp * 1.41;
                 // The fourth channel scales by TNNP, 5 and 1.41 rather than by KoefShkaliU, so it
                 // has its own full scale.
                 this._analogUData[d][i] = (data0 - 32768) / 32768 * 5 * ttnnp * 1.41;
