@@ -77,11 +77,11 @@ namespace SYREDOR.MR7.Configuration.Structures
         [XmlElement(ElementName = "Номер_устройства")]
         public string DeviceNumber { get; set; }
         /// <summary>
-        /// Fixed device type for the saved file; it has no setter, so loading a file never changes
+        /// Fixed device type for the saved file; its setter ignores the value, so loading a file never changes
         /// it and the root element name stays in step with it.
         /// </summary>
         [XmlElement(ElementName = "Тип_устройства")]
-        public string DeviceType => "МР801";
+        public string DeviceType { get => "МР801"; set { } }
         [XmlElement(ElementName = "Количество_токов")]
         public int CurrentsCount { get; set; }
         [XmlElement(ElementName = "Количество_напряжений")]
