@@ -79,7 +79,11 @@ namespace SYREDOR.MR7.Configuration.Structures
         [XmlElement(ElementName = "Номер_устройства")]
         public string DeviceNumber { get; set; }
         [XmlElement(ElementName = "Тип_устройства")]
-        public string DeviceType => "МР801";
+        public string DeviceType
+        {
+            get => "МР801";
+            set { }
+        }
         [XmlElement(ElementName = "Количество_токов")]
         public int CurrentsCount { get; set; }
         [XmlElement(ElementName = "Количество_напряжений")]
