@@ -47,7 +47,7 @@ namespace SYREDOR.MR700
                         val = Measuring.GetI(damageWord, _device.TTNP, false);
                         break;
                     case "Un":
-                        val = Math.Round(Measuring.GetU(damageWord, _device.TN), 1);
+                        val = Math.Round(Measuring.GetU(damageWord, _device.TNNP), 1);
                         break;
                     case "Pn":
                         // The product is cast to ushort, so a product above 65535 wraps around
