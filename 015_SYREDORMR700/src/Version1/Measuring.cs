@@ -228,7 +228,7 @@ namespace SYREDOR.MR700.Version1
             {
                 try
                 {
-                    double version_num = Convert.ToDouble(v);
+                    double version_num = Convert.ToDouble(v.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                     if (version_num > 1.11)
                     {
                         // Values of 128 and above are taken as amperes. They are scaled to kA and
