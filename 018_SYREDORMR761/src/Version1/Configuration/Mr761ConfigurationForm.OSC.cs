@@ -111,11 +111,13 @@ namespace SYREDOR.MR761.Version1.Configuration
             bool ret = true;
             try
             {
-                // The boolean results of both writes are ignored, so a failed field conversion
-                // still lets the structure be stored in the memory map.
-                this.WriteOSC();
-                this.WriteOSCCHANNELS();
-                this._device.MemoryMap["Осциллограмма"].StructObj = this._device.sOsc;
+                // Both writes run, and the structure is stored in the memory map only when
+                // both succeed.
+                ret = this.WriteOSC() & this.WriteOSCCHANNELS();
+                if (ret)
+                {
+                    this._device.MemoryMap["Осциллограмма"].StructObj = this._device.sOsc;
+                }
             }
             catch (Exception e)
             {
