@@ -188,7 +188,7 @@ namespace SYREDOR.MR7LDP.Osc.HelpClasses
                     ushort[][] array = DiscretArrayInit(_countingArray[_currentsCount + _voltagesCount + increment++]);
                     channles.AddRange(array.Skip(8));
                 }
-                else if (isNeedEnd && i < count - 1)
+                else if (isNeedEnd && i == count - 1)
                 {
                     ushort[][] array = DiscretArrayInit(_countingArray[_currentsCount + _voltagesCount + increment]);
                     channles.AddRange(array.Take(8));
@@ -525,7 +525,7 @@ namespace SYREDOR.MR7LDP.Osc.HelpClasses
             for (int i = 0; i < _channelsCount; i++)
             {
                 // Line "K3 = 12, 1" gives Channel 12 and Base 1. A missing base reads as 0.
-                var channelLine = hdrContents[1 + i].Split(new[] { '=', ' ' }, StringSplitOptions.RemoveEmptyEntries)[1].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                var channelLine = hdrContents[1 + i].Split(new[] { '=' }, StringSplitOptions.RemoveEmptyEntries)[1].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 countChannles[i] = new ChannelWithBaseStruct {Channel = Convert.ToUInt16(channelLine[0]), Base = channelLine.Length > 1 ? Convert.ToByte(channelLine[1]) : (byte)0};
             }
 
