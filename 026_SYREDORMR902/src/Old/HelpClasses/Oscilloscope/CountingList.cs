@@ -62,6 +62,11 @@ namespace SYREDOR.MR902.Old.HelpClasses.Oscilloscope
             // Spreads the interleaved stream into rows: word n goes to row n % 18, point n / 18.
             foreach (ushort pageValueWord in pageValue)
             {
+                if (currentPoint == this.Count)
+                {
+                    break;
+                }
+
                 this._countingArray[currentSignal][currentPoint] = pageValueWord;
                 currentSignal++;
                 if (currentSignal == COUNTING_SIZE)
