@@ -1013,7 +1013,8 @@ namespace SYREDOR.MR902NEW.BSBGL
         }
 
         /// <summary>
-        /// Returns the user's choice. OpenFromDeviceBtnClick goes on unless the result is Cancel.
+        /// Returns the user's choice, or Cancel when the save does not complete.
+        /// OpenFromDeviceBtnClick goes on unless the result is Cancel.
         /// </summary>
         private System.Windows.Forms.DialogResult FileCloseProject()
         {
@@ -1021,7 +1022,7 @@ namespace SYREDOR.MR902NEW.BSBGL
                 switch (dr)
                 {
                     case DialogResult.Yes:
-                        SaveProject();
+                        if (!SaveProject()) return DialogResult.Cancel;
                         foreach (BSBGLTab tab in this._filler.TabPages)
                         {
                             tab.Dispose();
