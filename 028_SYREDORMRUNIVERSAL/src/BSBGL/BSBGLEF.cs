@@ -1289,7 +1289,7 @@ namespace SYREDOR.MRUNIVERSAL.BSBGL
             {
 
                 case DialogResult.Yes:
-                    this.SaveProjectDoc();
+                    if (!this.SaveProjectDoc()) return DialogResult.Cancel;
                     foreach (BSBGLTab tabSource in this._filler.TabPages)
                     {
                         tabSource.Dispose();
@@ -1624,6 +1624,7 @@ namespace SYREDOR.MRUNIVERSAL.BSBGL
                         break;
                 }
             }
+            this._isSaveToPDF = false;
         }
         /// <summary>
         /// Сохранение документа
