@@ -55,7 +55,7 @@ namespace SYREDOR.MRUNIVERSAL.Configuration
 
         public double Parse(string value)
         {
-            return double.Parse(value);
+            return double.Parse(this.PrepareString(value));
         }
 
         public double Min { get; set; }
