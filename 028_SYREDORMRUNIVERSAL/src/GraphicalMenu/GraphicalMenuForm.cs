@@ -318,7 +318,7 @@ namespace SYREDOR.MRUNIVERSAL.GraphicalMenu
         {
             object oxy = e.Data.GetData(typeof(ElementControl).ToString(), true);
             ElementControl element = oxy as ElementControl;
-            Point pointForPict = this._workZonePanel.PointToClient(Cursor.Position);
+            Point pointForPict = ((Control)sender).PointToClient(Cursor.Position);
             PictureBox pictureBox = new PictureBox();
             pictureBox.Tag = Convert.ToInt32(element?.ElementName);
             // Keys 772 and 773 are placed at 60x60 and stretched. Other keys start at 45x25, and
@@ -337,7 +337,7 @@ namespace SYREDOR.MRUNIVERSAL.GraphicalMenu
             pictureBox.MouseDown += this.OnPictureBoxMouseDown;
             pictureBox.MouseUp += this.OnPictureBoxMouseUp;
             pictureBox.MouseMove += this.OnPictureBoxMouseMove;
-            this._workZonePanel.Controls.Add(pictureBox);
+            ((Control)sender).Controls.Add(pictureBox);
         }
 
         private void OnPictureBoxMouseMove(object sender, MouseEventArgs e)
@@ -365,7 +365,10 @@ namespace SYREDOR.MRUNIVERSAL.GraphicalMenu
         private void OnPictureBoxMouseDown(object sender, MouseEventArgs e)
         {
             if ((e.Button & MouseButtons.Right) != 0)
-                this._workZonePanel.Controls.Remove(_pictureBoxForDrag);
+            {
+                this._pictureBoxForDrag?.Parent?.Controls.Remove(_pictureBoxForDrag);
+                return;
+            }
             this._isDragging = true;
             // Stores the press point inside the box, which the move handler uses as its offset.
             this._currentX = e.X;
