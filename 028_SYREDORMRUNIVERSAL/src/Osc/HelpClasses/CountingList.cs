@@ -242,7 +242,7 @@ namespace SYREDOR.MRUNIVERSAL.Osc.HelpClasses
                     var r = DiscretArrayInit(this._countingArray[this._currentsCount + this._voltagesCount + increment++]);
                     countChnl.AddRange(r.Skip(8));
                 }
-                else if (b1 && j < (i - 1))
+                else if (b1 && j == (i - 1))
                 {
                     var r = DiscretArrayInit(this._countingArray[this._currentsCount + this._voltagesCount + increment]);
                     countChnl.AddRange(r.Take(8));
@@ -369,9 +369,9 @@ namespace SYREDOR.MRUNIVERSAL.Osc.HelpClasses
             using (StreamWriter writerHdr = new StreamWriter(hdrPath))
             {
                 writerHdr.WriteLine(this._hdrString);
-                // _channelsWithBase must not be null here. When it is missing in the constructor
-                // that uses the default, this loop throws.
-                for (int i = 0; i < _channelsWithBase.Length; i++)
+                // _channelsWithBase may be null when it is missing in the constructor that uses the
+                // default; then no channel lines are written.
+                for (int i = 0; _channelsWithBase != null && i < _channelsWithBase.Length; i++)
                 {
                     writerHdr.WriteLine("K{0} = {1}, {2}", i + 1, _channelsWithBase[i].Channel, _channelsWithBase[i].Base);
                 }
