@@ -22,7 +22,7 @@ namespace SYREDOR.NShape.WinFormsUI
 		int tempIndex = 0;
 
         /// <summary>
-        /// Palettes are only read here, so ListColors stays empty when the file is missing.
+        /// Palettes are read here; when the file is missing, ListColors gets blank palettes.
         /// </summary>
         public ColorBaseForm()
         {
@@ -58,12 +58,18 @@ namespace SYREDOR.NShape.WinFormsUI
                     }
                 }
             }
+            else
+            {
+                this.ListColors.Clear();
+                for (int i = 0; i < 8; i++)
+                    this.ListColors.Add(i, new List<int>(new int[8]));
+            }
         }
 
         private void Ok_Click(object sender, EventArgs e)
         {
-	        // Without the file, nothing is saved and the dialog stays open.
-	        if (!File.Exists(this.FilePath)) return;
+	        // Without all palettes, nothing is saved and the dialog stays open.
+	        if (this.ListColors.Count < 8) return;
 	        using (StreamWriter stream = new StreamWriter(this.FilePath, false, Encoding.Default))
 	        {
 		        // Writes the same 64-line layout that FillListColors reads.
@@ -194,12 +200,20 @@ namespace SYREDOR.NShape.WinFormsUI
 		{
 			// Setting the index fires SelectedIndexChanged, which loads palette 0. This needs
 			// ListColors to hold that palette.
+			if (!File.Exists(this.FilePath))
+			{
+				for (int i = 0; i < 8; i++)
+				{
+					this._baseComboBox.SelectedIndex = i;
+					this._defaultButton_Click(sender, e);
+				}
+			}
 			this._baseComboBox.SelectedIndex = 0;
 		}
 
 		private void _defaultButton_Click(object sender, EventArgs e)
 		{
-			if (!File.Exists(this.FilePath)) return;
+			if (this.ListColors.Count < 8) return;
 
 			int index = this._baseComboBox.SelectedIndex;
 			int cur = 0;
