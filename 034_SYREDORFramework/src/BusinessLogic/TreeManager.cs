@@ -352,9 +352,8 @@ namespace SYREDOR.Framework.BusinessLogic
                 // то устройство добавляется в конец дерева
                 if (parentNode == null)
                 {
-                    // TopNode is the first visible node, which is the project node only while the
-                    // tree is not scrolled.
-                    parentNode = Tree.TopNode;
+                    // The first root node is the project node.
+                    parentNode = Tree.Nodes[0];
                 }
                 parentNode.Nodes.Add(deviceNode);
                 device.DeviceNumberChanged += DeviceManager.OnDeviceNumberChanged;
@@ -424,8 +423,8 @@ namespace SYREDOR.Framework.BusinessLogic
         }
 
         /// <summary>
-        /// Called when the connection state changes; a lost connection disposes the Modbus link
-        /// before the label is redrawn.
+        /// Called when the connection state changes; a lost connection releases the Modbus link
+        /// through CloseModbus before the label is redrawn.
         /// </summary>
         public static void DeviceConnectStateChanged(Device device)
         {
@@ -433,7 +432,7 @@ namespace SYREDOR.Framework.BusinessLogic
 
             if (!device.IsConnect)
             {
-                device.MB.Dispose();
+                CloseModbus(device);
             }
             ReplaceText(node, device);
         }
@@ -759,6 +758,7 @@ namespace SYREDOR.Framework.BusinessLogic
                     Logger.SaveLog();
                 }
                 CloseModbus(device);
+                _devices.Remove(device);
             }
 
             // Removing a child shifts the next one down to index 0, so i is stepped back to keep
@@ -817,8 +817,8 @@ namespace SYREDOR.Framework.BusinessLogic
         public static void CloseModbus(Device device)
         {
             // A serial link is disposed only when no other listed device has the same port number;
-            // network links, or devices with no RTU connection, are always disposed. The device
-            // itself is never taken out of _devices.
+            // network links, or devices with no RTU connection, are always disposed. This method
+            // itself does not take the device out of _devices.
             if (device.MB.RtuConnection == null || !_devices.Any(d => d.PortNum == device.PortNum && d != device) || device.MB.NetworkEnabled)
                 device.MB.Dispose();
 
