@@ -470,11 +470,11 @@ namespace VELLATEC.СompilationScheme.Instructions
             // The time is tried with a comma decimal culture first, then a point decimal one, then
             // the current culture; the stored value is hundredths, so 1,5 gives 150.
             if (Double.TryParse(timeStr, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.GetCultureInfo("ru-RU"), out double value))
-                bin[3] = (ushort)((float)value * 100);
+                bin[3] = Convert.ToUInt16(Math.Round(value * 100));
             else if (Double.TryParse(timeStr, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.GetCultureInfo("en-US"), out value))
-                bin[3] = (ushort)((float)value * 100);
+                bin[3] = Convert.ToUInt16(Math.Round(value * 100));
             else
-                bin[3] = (ushort)((float)Convert.ToDouble(_userData["time"]) * 100);
+                bin[3] = Convert.ToUInt16(Math.Round(Convert.ToDouble(_userData["time"]) * 100));
             bin[4] = 0;
             bin[5] = 0;
 
