@@ -816,11 +816,11 @@ namespace SYREDOR.MR902NEW.Osc
             }
 
             ChannelWithBase[] channelWithBases = new ChannelWithBase[this._channelsCount];
-            // Each header line "Kn = channel, base" is split on '=' and space, and its second part
+            // Each header line "Kn = channel, base" is split on '=', and its second part
             // on ','. A missing base is read as 0.
             for (int i = 0; i < this._channelsCount; i++)
             {
-                string[] splitted = hdrStrings[1 + i].Split(new[] { '=', ' ' },
+                string[] splitted = hdrStrings[1 + i].Split(new[] { '=' },
                                                           StringSplitOptions.RemoveEmptyEntries)[1].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 channelWithBases[i] = new ChannelWithBase
                 {

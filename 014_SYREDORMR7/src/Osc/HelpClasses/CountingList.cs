@@ -539,9 +539,9 @@ namespace SYREDOR.MR7.Osc.HelpClasses
             var channelsWithBase = new ChannelWithBaseStruct[this._channelsCount];
             for (int ch= 0; ch < this._channelsCount; ch++)
             {
-                // A line "K1 = 5, 2" split on '=' and space gives "K1", "5,", "2". Element 1 is
-                // then split on ',' to get the channel number.
-                var chTemp = hdrReaded[1+ch].Split(new char[] {'=', ' '}, StringSplitOptions.RemoveEmptyEntries)[1].Split(new char[]{','}, StringSplitOptions.RemoveEmptyEntries);
+                // A line "K1 = 5, 2" split on '=' gives "K1 " and " 5, 2". Element 1 is then
+                // split on ',' to get the channel number and the base.
+                var chTemp = hdrReaded[1+ch].Split(new char[] {'='}, StringSplitOptions.RemoveEmptyEntries)[1].Split(new char[]{','}, StringSplitOptions.RemoveEmptyEntries);
                 channelsWithBase[ch] = new ChannelWithBaseStruct() {Channel = Convert.ToUInt16(chTemp[0]), Base = chTemp.Length > 1 ? Convert.ToByte(chTemp[1]) : (byte)0};
             }
             // This skips 2 header lines, one line per analog and digital channel, and then the

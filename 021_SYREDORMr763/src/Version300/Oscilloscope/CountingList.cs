@@ -416,10 +416,10 @@ namespace SYREDOR.Mr763.Version300.Oscilloscope
             var channels = new ChannelWithBase[CHANNELS_COUNT];
             for (int i = 0; i < CHANNELS_COUNT ; i++)
             {
-                // Parses "K{n} = {channel}, {base}": after splitting on '=' and spaces the second
-                // token is "channel,"; if the base is missing it is taken as 0. Assumes the hdr
+                // Parses "K{n} = {channel}, {base}": after splitting on '=' the second token is
+                // " channel, base"; if the base is missing it is taken as 0. Assumes the hdr
                 // has at least CHANNELS_COUNT channel lines.
-                string[] textArray = hdrText[i + 1].Split(new[] {'=', ' '}, StringSplitOptions.RemoveEmptyEntries)[1].Split(new []{','}, StringSplitOptions.RemoveEmptyEntries);
+                string[] textArray = hdrText[i + 1].Split(new[] {'='}, StringSplitOptions.RemoveEmptyEntries)[1].Split(new []{','}, StringSplitOptions.RemoveEmptyEntries);
                 if (textArray.Length > 1)
                 {
                     channels[i] = new ChannelWithBase()

@@ -583,7 +583,7 @@ namespace SYREDOR.MR901NEW.Osc.HelpClasses
             {
                 // Each channel line looks like "K1 = channel, base"; the part after '=' is split
                 // on commas, and a missing base becomes 0.
-                string[] s = hdrStrings[1 + i].Split(new[] { '=', ' ' }, StringSplitOptions.RemoveEmptyEntries)[1].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] s = hdrStrings[1 + i].Split(new[] { '=' }, StringSplitOptions.RemoveEmptyEntries)[1].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 channelsWithBase[i] = new ChannelWithBase
                 {
                     Channel = Convert.ToUInt16(s[0]),

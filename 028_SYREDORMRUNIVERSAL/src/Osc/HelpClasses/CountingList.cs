@@ -565,7 +565,7 @@ namespace SYREDOR.MRUNIVERSAL.Osc.HelpClasses
                 {
                     // This parses "K<n> = channel, base", where the base is optional and defaults
                     // to 0.
-                    string[] ts = lines2[i + 1].Split(new[] { '=', ' ' }, StringSplitOptions.RemoveEmptyEntries)[1].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] ts = lines2[i + 1].Split(new[] { '=' }, StringSplitOptions.RemoveEmptyEntries)[1].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                     channelsWithBase[i] = new ChannelWithBase { Channel = Convert.ToUInt16(ts[0]), Base = ts.Length > 1 ? Convert.ToByte(ts[1]) : (byte)0 };
                 }
 
