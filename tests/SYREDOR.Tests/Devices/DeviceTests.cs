@@ -28,6 +28,15 @@ namespace SYREDOR.Tests.Devices
         }
 
         [Fact]
+        public void AReplyOfFourWordsIsIdentified()
+        {
+            DeviceInfo info = new DeviceInfo();
+            info.InitVersion(System.Text.Encoding.ASCII.GetBytes("LM65 A 0 1.02".PadRight(64)));
+            Assert.Equal("LM65", info.Name);
+            Assert.Equal("1.02", info.Version);
+        }
+
+        [Fact]
         public void CorrectPlantUndoesTheArcSensorAlias()
         {
             DeviceInfo info = new DeviceInfo { Name = "MR761", Version = "3.08", Plant = "T4N5D26R19", ArcSensor = true };

@@ -60,6 +60,18 @@ namespace SYREDOR.Tests.Logic
         }
 
         [Fact]
+        public void TimerTimeIsRoundedToHundredths()
+        {
+            var compiler = new NewLogicCompiler("MR771");
+            compiler.AddSource("Схема", SchemeBuilder.Build("0.29"));
+            Assert.Equal(29, compiler.Make("MR771", 1.10)[52]);
+
+            var discrete = new Compiler("MR700");
+            discrete.AddSource("Схема", SchemeBuilder.Build("0,53"));
+            Assert.Equal(53, discrete.Make()[20]);
+        }
+
+        [Fact]
         public void UpdateVolPutsDeviceValuesOnTheSchemeVariables()
         {
             SchematicSystem scheme = SchemeBuilder.Build();
