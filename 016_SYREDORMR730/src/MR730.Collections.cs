@@ -12,7 +12,7 @@ using Unicon.Common.Connection;
 
 namespace SYREDOR.MR730
 {
-    // Written from МР700 (015 MR700.3.cs), which holds the method half of the same CAlarmJournal
+    // Written from МР700 (015 MR700.Collections.cs), which holds the method half of the same CAlarmJournal
     // and the collection classes МР730 uses.
     public partial class MR730
     {
