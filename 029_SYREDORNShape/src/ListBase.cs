@@ -214,8 +214,10 @@ namespace SYREDOR.NShape
                 this.ListCount = listbase.ListCount;
                 this.MaxLength = listbase.MaxLength;
                 this.BitCount = listbase.BitCount;
-                // Entries are appended to the existing lists, which are then replaced by the
-                // source's entries, so a shape copied into twice holds only the latest set.
+                // The lists are emptied first, so a shape copied into twice holds only the latest set.
+                this.Bases.Clear();
+                this.Signals.Clear();
+                this.OurList.Clear();
                 foreach (string str in listbase.Bases)
                 {
                     this.Bases.Add(str);
@@ -230,9 +232,9 @@ namespace SYREDOR.NShape
                 }
                 // Empty strings, including the padding written by SaveFieldsCore, are removed
                 // after copying.
-                Bases = listbase.Bases.Where(command => command.Length > 0).ToList();
-                Signals = listbase.Signals.Where(command => command.Length > 0).ToList();
-                OurList = listbase.OurList.Where(command => command.Length > 0).ToList();
+                Bases = Bases.Where(command => command.Length > 0).ToList();
+                Signals = Signals.Where(command => command.Length > 0).ToList();
+                OurList = OurList.Where(command => command.Length > 0).ToList();
             }
         }
         protected override void LoadFieldsCore(IRepositoryReader reader, int version)
