@@ -67,11 +67,11 @@ namespace SYREDOR.MR600.New.HelpClasses.Osc
             this._startWordIndex = this._journalStruct.Point % PAGE_SIZE;
             this._resultLenInWords = this._journalStruct.Len * this._journalStruct.SizeReference;
             double t = this._resultLenInWords + this._startWordIndex;
-            this._pageCount = (int) Math.Ceiling(t / 1024);
+            this._pageCount = (int) Math.Ceiling(t / PAGE_SIZE);
             if (this._startPage + this._pageCount > FULL_OSC_SIZE_IN_PAGES - 1)
             {
                 // The last ring page holds three words fewer, so they are counted in when it is crossed.
-                this._pageCount = (int) Math.Ceiling((t + 3) / 1024);
+                this._pageCount = (int) Math.Ceiling((t + 3) / PAGE_SIZE);
             }
             this._endPage = this._startPage + this._pageCount;
 
