@@ -316,8 +316,7 @@ namespace SYREDOR.MRUNIVERSAL.GraphicalMenu
 
         private void OnPanelDragDrop(object sender, DragEventArgs e)
         {
-            object oxy = e.Data.GetData(typeof(ElementControl).ToString(), true);
-            ElementControl element = oxy as ElementControl;
+            ElementControl element = e.Data.GetData(typeof(ElementControl).ToString(), true) as ElementControl;
             Point pointForPict = ((Control)sender).PointToClient(Cursor.Position);
             PictureBox pictureBox = new PictureBox();
             pictureBox.Tag = Convert.ToInt32(element?.ElementName);
