@@ -68,8 +68,6 @@ namespace SYREDOR.NShape.WinFormsUI
 
         private void Ok_Click(object sender, EventArgs e)
         {
-	        // Without all palettes, nothing is saved and the dialog stays open.
-	        if (this.ListColors.Count < 8) return;
 	        using (StreamWriter stream = new StreamWriter(this.FilePath, false, Encoding.Default))
 	        {
 		        // Writes the same 64-line layout that FillListColors reads.
@@ -213,8 +211,6 @@ namespace SYREDOR.NShape.WinFormsUI
 
 		private void _defaultButton_Click(object sender, EventArgs e)
 		{
-			if (this.ListColors.Count < 8) return;
-
 			int index = this._baseComboBox.SelectedIndex;
 			int cur = 0;
 			switch (index)
