@@ -236,8 +236,7 @@ namespace SYREDOR.Devices
             XmlDocument doc = new XmlDocument();
 
 
-            // Any failure while reading the cache is swallowed, leaving some hashes loaded and the
-            // rest as they were.
+            // A cache that cannot be read onto the current types is replaced by a fresh scan.
             try
             {
                 doc.Load("cache.xml");
@@ -266,7 +265,8 @@ namespace SYREDOR.Devices
             }
             catch (Exception)
             {
-
+                GetDataFromDll();
+                SaveCache();
             }
         }
 
@@ -275,6 +275,12 @@ namespace SYREDOR.Devices
         /// </summary>
         public static void SaveCache()
         {
+            // The cache is matched to the types by position, so it is written only when every type
+            // was cached; otherwise the next start scans the DLLs again.
+            if (_nodeNamesHash.Count != NodeTypes.Count || _deviceImagesHash.Count != DeviceTypes.Count || _formForceShowHash.Count != FormTypes.Count)
+            {
+                return;
+            }
             XmlDocument doc = new XmlDocument();
             doc.AppendChild(doc.CreateElement("Cache"));
 

@@ -315,12 +315,13 @@ namespace SYREDOR.Forms.BinFileGraphics
                         counter += (ushort)(numStr.Length);
                         i++;
 
-                        // Everything after the number is taken as the units string; an empty
-                        // string is possible and is still added to UnitsMeasurement.
+                        // Everything after the number is taken as the units string; no units
+                        // become one blank, so they still take a place on the display and in the file.
                         for (int j = i; j < txt.Text.Length; j++)
                         {
                             unitsStr += txt.Text[j];
                         }
+                        unitsStr = unitsStr.Length == 0 ? " " : unitsStr;
 
                         this.TextCompositeWithoutListAndNumber[qty].Item4 = unitsStr;
    
@@ -534,7 +535,7 @@ namespace SYREDOR.Forms.BinFileGraphics
                         {
                             bskip = (ushort)bPad;
                             bMask -= bPad;
-                            bPad = 14;
+                            bPad = 16 - ellement.BitCount;
 
                             // Unlike the 2-bit loops, cBit is reset to 0 and then advanced by
                             // BitCount, so the shifted mask starts at bit 0 of the new word.

@@ -193,9 +193,8 @@ namespace SYREDOR.Forms.TreeViews
         {
             if (e.Button != MouseButtons.Right) return;
             string text = e.Node.Text;
-            // A node is taken as a root when its text starts with "I" or equals "Блокировка"; a
-            // signal whose text starts with "I" falls into this branch too.
-            if (text.StartsWith("I") || text == "Блокировка")
+            // A root (a tab) has no parent node; a signal is the child of its tab's root.
+            if (e.Node.Parent == null)
             {
                 DialogResult dialogResult = MessageBox.Show($@"Удалить узел {text}?", @"Подтверждение действия", MessageBoxButtons.YesNo);
                 if (dialogResult != DialogResult.Yes) return;

@@ -410,15 +410,8 @@ namespace SYREDOR.MBServer
 				answer = null;
 				throw new Exception(ERR_MSG_INVALID_LENGTH);
 			}
+			// The frame keeps the CRC it arrived with, so CheckError tests it.
 			answer = data.ToArray();
-
-			// The CRC is computed over the received payload and written into the last two bytes,
-			// replacing whatever arrived there. After this, CheckError sees a self-consistent
-			// frame.
-			ushort crc = CRC16.CalcCrcFast(answer, answer.Length - 2);
-
-			answer[answer.Length - 2] = (byte)Common.HIBYTE(crc);
-			answer[answer.Length - 1] = (byte)Common.LOBYTE(crc);
 			if (Logging)
 			{
 				Logger.GetQuery(data.ToArray(), query.name, query.deviceObj, "Ответ", true);
@@ -651,18 +644,22 @@ namespace SYREDOR.MBServer
 		{
 			int i;
 			bool isInserted = false;
-			for (i = 0; i < _queryArray.Count; i++)
+			// The worker runs through the same list, so changes to it are made under its lock.
+			lock (_queryArray)
 			{
-				if (query.priority > _queryArray[i].priority)
+				for (i = 0; i < _queryArray.Count; i++)
 				{
-					_queryArray.Insert(i, query);
-					isInserted = true;
-					break;
+					if (query.priority > _queryArray[i].priority)
+					{
+						_queryArray.Insert(i, query);
+						isInserted = true;
+						break;
+					}
 				}
-			}
-			if (!isInserted)
-			{
-				_queryArray.Add(query);
+				if (!isInserted)
+				{
+					_queryArray.Add(query);
+				}
 			}
 		}
 		#endregion
@@ -743,7 +740,15 @@ namespace SYREDOR.MBServer
 						    }
 						    else
 						    {
-						        CompleteExchange?.Invoke(this, query);
+						        // A handler that throws must not end the worker with queries still queued.
+						        try
+						        {
+						            CompleteExchange?.Invoke(this, query);
+						        }
+						        catch (Exception ex)
+						        {
+						            Debug.Write(ex.Message);
+						        }
 						        QueryAsync queryAsync = query as QueryAsync;
 						        if (queryAsync != null)
 						        {
@@ -811,16 +816,21 @@ namespace SYREDOR.MBServer
 		/// <param name="i">текущий индекс в массиве запросов</param>
 		protected void OnCycle(Query query, int i)
 		{
-			if (query.bCycle)
+			lock (_queryArray)
 			{
-				Query q = _queryArray[i].Clone();
-				this.SuspendCycle(q);
-				_queryArray[i] = q;
-			}
-			else
-			{
-				query.bDelete = true;
-				_queryArray[i] = query;
+				// A query added while this one ran may have moved it, so its place is found again.
+				i = _queryArray.IndexOf(query);
+				if (query.bCycle)
+				{
+					Query q = _queryArray[i].Clone();
+					this.SuspendCycle(q);
+					_queryArray[i] = q;
+				}
+				else
+				{
+					query.bDelete = true;
+					_queryArray[i] = query;
+				}
 			}
 		}
 
@@ -897,12 +907,15 @@ namespace SYREDOR.MBServer
 		{
 			// The return value reflects whether the list was empty before cleaning, not after.
 			bool returnVal = _queryArray.Count == 0;
-			for (int i = 0; i < _queryArray.Count; i++)
+			lock (_queryArray)
 			{
-				if (_queryArray[i].bDelete)
+				for (int i = 0; i < _queryArray.Count; i++)
 				{
-					_queryArray.RemoveAt(i);
-					i--;
+					if (_queryArray[i].bDelete)
+					{
+						_queryArray.RemoveAt(i);
+						i--;
+					}
 				}
 			}
 			return returnVal;

@@ -202,8 +202,7 @@ namespace SYREDOR.MRUNIVERSAL.Emulation
 
 
             // A device reporting 8 currents gets 4 current channels here, and one reporting 8
-            // voltages gets 5; any other count is used as reported. InitAnalogControls indexes a
-            // five-entry prefix table, so each resulting count must stay at or below 5.
+            // voltages gets 5; any other count is used as reported.
             var currentCount = _device.Info.CurrentsCount == 8 ? 4 : _device.Info.CurrentsCount;
             var voltageCount = _device.Info.VoltagesCount == 8 ? 5 : _device.Info.VoltagesCount;
             var countD = _device.Info.DiskretsCount;
@@ -1040,7 +1039,8 @@ namespace SYREDOR.MRUNIVERSAL.Emulation
 
             for (int i = 0; i < countI; i++)
             {
-                var data = new AnalogCtrI("I" + prefixs[i], "fi" + (i + 1), "Fi" + (i + 1));
+                // Channels past the prefix table (plants of 20 or 24 currents) are named by number.
+                var data = new AnalogCtrI("I" + (i < prefixs.Length ? prefixs[i] : (i + 1).ToString()), "fi" + (i + 1), "Fi" + (i + 1));
                 this._listTextBoxesControls.AddRange(data.TextBoxes);
                 foreach (var textBox in data.TextBoxes)
                 {
@@ -1153,8 +1153,7 @@ namespace SYREDOR.MRUNIVERSAL.Emulation
         /// <summary>
         /// Steps the box tied to this button. Phase boxes (name contains "faza") step by 1, or by 0
         /// when the box is disabled. All other boxes step by the step numeric, which moves in 0.01.
-        /// Text is parsed with ',' as the decimal separator and '.' as the group separator, then
-        /// written back in the current culture.
+        /// Text is parsed and written back in the current culture, as the form reads its boxes.
         /// </summary>
         private void Up_Click(object sender, EventArgs e)
         {
@@ -1184,7 +1183,7 @@ namespace SYREDOR.MRUNIVERSAL.Emulation
             }
             if (maskedText != null)
             {
-                double currentValue = Convert.ToDouble(maskedText.Text, format);
+                double currentValue = Convert.ToDouble(maskedText.Text, CultureInfo.CurrentCulture);
                 maskedText.Text = (currentValue + this._incriment).ToString();
             }
 
@@ -1257,7 +1256,7 @@ namespace SYREDOR.MRUNIVERSAL.Emulation
             }
             if (maskedText != null)
             {
-                double currentValue = Convert.ToDouble(maskedText.Text, format);
+                double currentValue = Convert.ToDouble(maskedText.Text, CultureInfo.CurrentCulture);
                 maskedText.Text = (currentValue - this._incriment).ToString();
             }
 

@@ -479,6 +479,13 @@ namespace SYREDOR.Framework.BusinessLogic
         /// <param name="sender">Устройство</param>
         public static void OnDeviceVersionLoadFail(object sender)
         {
+            // Runs on the tree's thread, so a link thread never holds the lock while it waits for
+            // that thread (which may itself be waiting for the lock).
+            if (Tree.InvokeRequired)
+            {
+                Tree.Invoke(new Action<object>(OnDeviceVersionLoadFail), sender);
+                return;
+            }
             // Uses the same lock as the success handler, so a dialog opened here blocks other
             // version callbacks until it closes.
             lock (_synsObj)
@@ -639,6 +646,12 @@ namespace SYREDOR.Framework.BusinessLogic
         /// <param name="sender">Устройство</param>
         public static void OnDeviceVersionLoadOk(object sender)
         {
+            // Runs on the tree's thread, as the failure handler does.
+            if (Tree.InvokeRequired)
+            {
+                Tree.Invoke(new Action<object>(OnDeviceVersionLoadOk), sender);
+                return;
+            }
 
                     lock (_synsObj)
                     {

@@ -5,6 +5,8 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Reflection;
+using System.Threading;
+using System.Xml;
 using DeviceStandIn;
 using Microsoft.CSharp;
 using SYREDOR.Devices;
@@ -217,6 +219,42 @@ namespace FrameworkTestPlugin {
             slave.Dispose();
 
             Assert.EndsWith("ver.3.03 (TCP))", TreeManager.GetDeviceNode(device).Text);
+        }
+
+        [Fact]
+        public void VersionReadOnALinkThreadLeavesTheTreeLockFreeWhileItWaitsForTheTree()
+        {
+            Device device = AddDevice(8);
+            Assert.NotEqual(IntPtr.Zero, TreeManager.Tree.Handle);
+            object treeLock = typeof(TreeManager).GetField("_synsObj", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+
+            // As the exchange thread raises it; this (the tree's) thread pumps no messages meanwhile.
+            Thread link = new Thread(() => TreeManager.OnDeviceVersionLoadOk(device));
+            link.Start();
+            Thread.Sleep(500);
+            // A device added now on the tree's thread (a CS answers its version there) takes the lock.
+            bool free = Monitor.TryEnter(treeLock);
+            if (free) Monitor.Exit(treeLock);
+            StandInLink.Pump(() => !link.IsAlive);
+
+            Assert.True(free);
+        }
+
+        [Fact]
+        public void CacheThatNoLongerFitsTheTypesIsScannedAgain()
+        {
+            // One name more than the types, as after a DLL replaced under the same file name.
+            XmlDocument doc = new XmlDocument();
+            doc.Load("cache.xml");
+            XmlNode names = doc.SelectSingleNode("/Cache/Nodes/Names");
+            names.AppendChild(names.FirstChild.CloneNode(true));
+            doc.Save("cache.xml");
+
+            DllLoader.LoadCache();
+
+            doc.Load("cache.xml");
+            Assert.Equal(DllLoader.NodeTypes.Count, doc.SelectSingleNode("/Cache/Nodes/Names").ChildNodes.Count);
+            Assert.Equal("Тестовое устройство", DllLoader.DeviceNameHash[DeviceType]);
         }
 
         [Fact]

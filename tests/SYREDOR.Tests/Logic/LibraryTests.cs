@@ -126,6 +126,8 @@ namespace SYREDOR.Tests.Logic
             Assert.Equal(512, offered.Count);
             Assert.Equal("7", desc.userData["inOutType"]);
             Assert.EndsWith("[ 7]", desc.name);
+            // MR761 3.00 is of the third generation: it offers the V3 signals.
+            Assert.Equal(PropFormsStrings.MR761BitsV3(3.0), SchemeEditorSystem.ResourceLibs.PropForms.InOutProps.InitInList("MR761", 0, 3.0));
         }
 
         [Fact]

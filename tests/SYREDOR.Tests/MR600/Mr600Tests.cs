@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DeviceStandIn;
@@ -165,6 +166,21 @@ namespace SYREDOR.Tests.MR600
                 Assert.Equal(list.Voltage[i], loaded.Voltage[i].Select(v => Math.Round(v, 6)).ToArray(), new ToleranceComparer());
             }
             Assert.Equal(list.Discrets.Select(d => d.ToArray()).ToArray(), loaded.Discrets);
+        }
+
+        [Fact]
+        public void OscillogramThatCannotBeReadIsReportedOnItsPage()
+        {
+            // A second МР600 on the link, which nothing answers.
+            SYREDOR.MR600.MR600 silent = new SYREDOR.MR600.MR600(this._mb) { DeviceNumber = 2, IsConnect = true };
+            using (Mr600OscilloscopeFormV2 form = new Mr600OscilloscopeFormV2(silent))
+            {
+                form.Show();
+                typeof(Mr600OscilloscopeFormV2).GetMethod("LoadOscillogram", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { 0, new OscJournalStruct { Len = 4, SizeReference = 5 } });
+
+                StandInLink.Pump(() => Status(form) == "Невозможно прочитать осциллограмму");
+            }
         }
 
         private class ToleranceComparer : System.Collections.Generic.IEqualityComparer<double>

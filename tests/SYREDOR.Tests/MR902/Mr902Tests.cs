@@ -205,6 +205,10 @@ namespace SYREDOR.Tests.MR902
                 CountingListBig loaded = new CountingListBig("T16N0D64R43").Load(path);
                 Assert.Equal(24, loaded.CurrentsCount);
                 Assert.True(loaded.IsLoad);
+                // Saved again after a 16-current list is made: the list keeps its own 24 names.
+                new CountingListBig("T16N0D64R43");
+                list.Save(path, new OscilloscopeSettingsBigStruct());
+                Assert.StartsWith("24,Ic Пр.8,", File.ReadAllLines(path, System.Text.Encoding.GetEncoding(1251))[25]);
             }
             finally
             {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -90,6 +91,27 @@ namespace SYREDOR.Tests.MRUniversalDevice
                 discrets.Clear();
                 page.GetMethod("InitCheckBoxDiskrets", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { 42 });
                 Assert.Equal(new[] { "ДОК1", "Неис.ДОК1" }, discrets.Take(2).Select(c => c.Text));
+            }
+        }
+
+        [Fact]
+        public void EmulationPageOfTwentyFourCurrentsStepsAValueInTheCultureItShows()
+        {
+            this._device.DeviceDlgInfo.IsConnectionMode = true;
+            this._device.Info.Plant = "T24N0D40R35";
+            using (SYREDOR.MRUNIVERSAL.Emulation.EmulationForm form = new SYREDOR.MRUNIVERSAL.Emulation.EmulationForm(this._device))
+            {
+                form.Show();
+                Type page = typeof(SYREDOR.MRUNIVERSAL.Emulation.EmulationForm);
+                List<MaskedTextBox> boxes = (List<MaskedTextBox>)page.GetField("_listTextBoxesControls", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                List<Button> buttons = (List<Button>)page.GetField("_listButtons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                Assert.Equal(24 * 3, boxes.Count);
+
+                ((NumericUpDown)page.GetField("_stepNumeric", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Value = 0.01m;
+                boxes[0].Text = 1.5.ToString(CultureInfo.CurrentCulture);
+                buttons[0].PerformClick();
+
+                Assert.Equal(1.51.ToString(CultureInfo.CurrentCulture), boxes[0].Text);
             }
         }
 

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
+using System.Threading.Tasks;
 using DeviceStandIn;
 using SYREDOR.MBServer;
 using Unicon.Common.Connection;
@@ -112,6 +115,47 @@ namespace SYREDOR.Tests.ModbusExchange
             Assert.Equal(1, query.fail);
             Assert.NotEmpty(errors);
             Assert.Empty(query.readBuffer);
+        }
+
+        [Fact]
+        public void RtuOverTcpReplyWithABadCrcFails()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            // A device whose reply is damaged on the way: the two CRC bytes arrive as zeros.
+            Task device = Task.Run(() =>
+            {
+                using (Socket socket = listener.AcceptSocket())
+                {
+                    socket.Receive(new byte[256]);
+                    socket.Send(new byte[] { UNIT, 4, 2, 0x12, 0x34, 0, 0 });
+                    Thread.Sleep(1000);
+                }
+            });
+            TcpConnection tcp = new TcpConnection("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, 300);
+            tcp.SocketConnection();
+            MBServer.Modbus mb = new MBServer.Modbus();
+            mb.SetNetworkConnection(tcp.Socket, ModbusType.ModbusOnTcp);
+            this._opened.Add(mb);
+
+            Query query = Exchange(mb, 4, 0, new ushort[1]);
+            device.Wait(5000);
+            listener.Stop();
+
+            Assert.True(query.error);
+        }
+
+        [Fact]
+        public void QueueRunsOnAfterAHandlerThrows()
+        {
+            MBServer.Modbus mb = this.Connect(ModbusType.ModbusTcp);
+            mb.CompleteExchange += (sender, q) =>
+            {
+                if (q.name == "throws") throw new InvalidOperationException();
+            };
+            mb.AddQuery(new Query { name = "throws", device = UNIT, func = 4, priority = 10, dataStart = 0x500, writeBuffer = new ushort[1], globalSize = 1 });
+
+            Assert.Equal(0, Exchange(mb, 4, 0x500, new ushort[1]).fail);
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using SYREDOR.Devices;
@@ -43,6 +44,34 @@ namespace SYREDOR.Tests.NShape
                 Assert.Equal("Откл Вкл Авария ", list.ListString);
                 Assert.Equal(new[] { 4, 6, 2 }, new[] { (int)file.Info.DataList[0].countEleme, file.Info.DataList[0].masEndLength, file.Info.DataList[0].bitsCount });
             }
+        }
+
+        private class Shapes : List<Shape>, IShapeCollection
+        {
+        }
+
+        private static ListBase List(int number, int entries, byte bits) => new ListBase(null, new Template("Список"))
+        {
+            Number = number, ListCount = (byte)entries, BitCount = bits, MaxLength = 3,
+            OurList = Enumerable.Range(1, entries).Select(i => "С" + i).ToList()
+        };
+
+        [Fact]
+        public void MenuGivesEachElementItsOwnPlaceAndBits()
+        {
+            // A composite text with no units after its number, followed by another element.
+            Shapes shapes = new Shapes { new TextCompositeBase(null, new Template("Составной текст")) { Number = 1, Text = "P=_00000" } };
+            // Nine lists: four 4-bit ones fill word 0, the fifth starts word 1 and three more fill it,
+            // so the last 2-bit list starts word 2.
+            shapes.AddRange(Enumerable.Range(2, 8).Select(n => List(n, 16, 4)));
+            shapes.Add(List(10, 4, 2));
+            BinFileStruct file = new BinFileStruct();
+
+            // Throws when two elements get the same place.
+            file.GetValues(new Device(), shapes);
+
+            var last = file.Info.DataList.Last();
+            Assert.Equal(new[] { 3, 2 }, new[] { (int)last.maska, last.address });
         }
     }
 }

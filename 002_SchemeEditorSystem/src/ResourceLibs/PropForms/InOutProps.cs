@@ -667,13 +667,13 @@ namespace SchemeEditorSystem.ResourceLibs.PropForms
                 case "MR761":
                     switch ((baseNum, deviceVersion))
                     {
-                        // (0, > 3.08) must stay above (0, > 3); otherwise 3.09 and later would get
+                        // (0, > 3.08) must stay above (0, >= 3); otherwise 3.09 and later would get
                         // the V3 bit list.
                         case (0, > 3.08):
                             if (PropFormsStrings.MRUniversalSignals != null)
                                 return PropFormsStrings.MRUniversalSignals.Values.ToList();
                             return PropFormsStrings.MRUniversalSignalsDefault().Values.ToList();
-                        case (0, > 3):
+                        case (0, >= 3):
                             return PropFormsStrings.MR761BitsV3(deviceVersion);
                         case (0, >= 2.04 and < 3):
                             return PropFormsStrings.MR761BitsV204;

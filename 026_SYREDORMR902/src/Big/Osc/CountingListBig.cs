@@ -134,10 +134,9 @@ namespace SYREDOR.MR902.Big.Osc
 
         #region [Ctor's]
         /// <summary>
-        /// The list is static, so every instance uses the names set by the most recently
-        /// constructed one.
+        /// Names of the current channels of this instance's plant.
         /// </summary>
-        private static List<string> _currentsNames;
+        private List<string> _currentsNames;
 
         public CountingListBig(string devicePlant)
         {
@@ -367,7 +366,7 @@ namespace SYREDOR.MR902.Big.Osc
                     // raw signed values, and Load multiplies them by this field to recover the
                     // currents.
                     cfgWriter.WriteLine("{0},{1},,,A,{2},0,0,-32768,32767,1,1,P"
-                        , pages, CountingListBig._currentsNames[index], koef.ToString(nfi));
+                        , pages, this._currentsNames[index], koef.ToString(nfi));
                     pages++;
                 }
 

@@ -33,6 +33,7 @@ namespace SYREDOR.MR600.New.Forms
                 this._countingList = this._pageLoader.CountingList;
                 this.OnOscillogramLoaded();
             });
+            this._pageLoader.OscReadStopped += HandlerHelper.CreateActionHandler(this, this.OnOscillogramFail);
             this.FormClosed += (s, e) => this._pageLoader.StopRead();
         }
 

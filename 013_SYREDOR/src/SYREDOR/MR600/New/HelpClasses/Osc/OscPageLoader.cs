@@ -52,6 +52,9 @@ namespace SYREDOR.MR600.New.HelpClasses.Osc
             this._setStartPage.AllWriteOk += HandlerHelper.CreateReadArrayHandler(this._oscPage.LoadStruct);
 
             this._oscPage.AllReadOk += HandlerHelper.CreateReadArrayHandler(this.PageReadOk);
+            // A page that cannot be read, or its number written, ends the read.
+            this._setStartPage.AllWriteFail += HandlerHelper.CreateReadArrayHandler(this.OnRaiseOscReadStopped);
+            this._oscPage.AllReadFail += HandlerHelper.CreateReadArrayHandler(this.OnRaiseOscReadStopped);
         }
 
         public void StartRead(OscJournalStruct journalStruct, RomMeasuringStruct oscOptions)
