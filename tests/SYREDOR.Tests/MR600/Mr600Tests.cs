@@ -132,7 +132,8 @@ namespace SYREDOR.Tests.MR600
             {
                 form.Show();
                 form.ReadConfiguration();
-                StandInLink.Pump(() => Status(form) == "Уставки прочитаны" && this._device.TN == 100);
+                // Each part read shows the status, so the wait is for the parts asserted below.
+                StandInLink.Pump(() => Status(form) == "Уставки прочитаны" && this._device.TN == 100 && this._device.OutputDispepairTime == 1000UL);
                 Assert.Equal("Д1", this._device.ConstraintGroup);
                 Assert.Equal(1000UL, this._device.OutputDispepairTime);
 
