@@ -736,7 +736,7 @@ namespace SYREDOR.MBServer
                             }                           
 						    if (query.bSuspendByCycle)
 						    {
-						        OnCycle(query, i);
+						        OnCycle(query);
 						    }
 						    else
 						    {
@@ -754,7 +754,7 @@ namespace SYREDOR.MBServer
 						        {
 						            queryAsync.SetResult(!query.error);
 						        }
-						        OnCycle(query, i);
+						        OnCycle(query);
 						        if (!this.NetworkEnabled && (this._rtuConnection.Opened || this._rtuConnection.Invalid) && query.error)
 						        {
 						            this.ReconnectComPort();
@@ -813,13 +813,12 @@ namespace SYREDOR.MBServer
 		/// Обрабатывает цикличность запроса, если запрос циклический, то добавляет его в коней очереди, в противном случает пометка к удалению
 		/// </summary>
 		/// <param name="query">текущий запрос</param>
-		/// <param name="i">текущий индекс в массиве запросов</param>
-		protected void OnCycle(Query query, int i)
+		protected void OnCycle(Query query)
 		{
 			lock (_queryArray)
 			{
 				// A query added while this one ran may have moved it, so its place is found again.
-				i = _queryArray.IndexOf(query);
+				int i = _queryArray.IndexOf(query);
 				if (query.bCycle)
 				{
 					Query q = _queryArray[i].Clone();

@@ -1157,9 +1157,6 @@ namespace SYREDOR.MRUNIVERSAL.Emulation
         /// </summary>
         private void Up_Click(object sender, EventArgs e)
         {
-            var format = new NumberFormatInfo();
-            format.NumberDecimalSeparator = ",";
-            format.NumberGroupSeparator = ".";
             Button senderButton = sender as Button;
             MaskedTextBox maskedText = senderButton?.Tag as MaskedTextBox;
 
@@ -1183,7 +1180,7 @@ namespace SYREDOR.MRUNIVERSAL.Emulation
             }
             if (maskedText != null)
             {
-                double currentValue = Convert.ToDouble(maskedText.Text, CultureInfo.CurrentCulture);
+                double currentValue = Convert.ToDouble(maskedText.Text);
                 maskedText.Text = (currentValue + this._incriment).ToString();
             }
 
@@ -1236,9 +1233,6 @@ namespace SYREDOR.MRUNIVERSAL.Emulation
         /// </summary>
         private void Down_Click(object sender, EventArgs e)
         {
-            var format = new NumberFormatInfo();
-            format.NumberDecimalSeparator = ",";
-            format.NumberGroupSeparator = ".";
             Button senderButton = sender as Button;
             MaskedTextBox maskedText = senderButton?.Tag as MaskedTextBox;
 
@@ -1256,7 +1250,7 @@ namespace SYREDOR.MRUNIVERSAL.Emulation
             }
             if (maskedText != null)
             {
-                double currentValue = Convert.ToDouble(maskedText.Text, CultureInfo.CurrentCulture);
+                double currentValue = Convert.ToDouble(maskedText.Text);
                 maskedText.Text = (currentValue - this._incriment).ToString();
             }
 
