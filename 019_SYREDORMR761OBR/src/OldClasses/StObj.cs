@@ -138,6 +138,7 @@ namespace SYREDOR.MR761Obr.OldClasses
                 {
                     if (AllWriteFail != null) AllWriteFail();
                 }
+                status = RW.NONE;
             }
         }
 

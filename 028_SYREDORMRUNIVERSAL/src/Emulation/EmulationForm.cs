@@ -2126,6 +2126,8 @@ namespace SYREDOR.MRUNIVERSAL.Emulation
         /// </summary>
         private void EmulationForm_FormClosed(object sender, FormClosedEventArgs e)
         {
+            // Scene playback ends with the page.
+            this._timer.Dispose();
             // On close, if connected or in connection mode, StopTime is sent and the cyclic status
             // read is stopped. Only TimeSignal is rebuilt; the analog, discrete and relay parts go
             // as last built.

@@ -251,9 +251,12 @@ namespace SYREDOR.Framework.BusinessLogic
                     return;
                 }
 
-                // A null device ends the add without raising DeviceAddEnd, so a DeviceAddBegin
-                // listener gets no matching end event.
-                if (device == null) return;
+                // A null device (the connection dialog cancelled) ends the add as failed.
+                if (device == null)
+                {
+                    DeviceAddEnd?.Invoke(new DeviceAddEventArgs(null, tempMenu.Text, false));
+                    return;
+                }
 
                 TreeManager.AddDeviceNode(device, node, true);
                 Framework.Log.AddDevice(device);

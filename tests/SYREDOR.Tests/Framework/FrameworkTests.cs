@@ -166,6 +166,25 @@ namespace FrameworkTestPlugin {
         }
 
         [Fact]
+        public void AddCancelledInTheConnectionDialogEndsAsNotAdded()
+        {
+            DeviceAddEventArgs end = null;
+            DeviceAddHandler onEnd = e => end = e;
+            MenuManager.DeviceAddEnd += onEnd;
+            // The connection dialog is cancelled as soon as it shows.
+            System.Windows.Forms.Timer cancel = new System.Windows.Forms.Timer { Interval = 100 };
+            cancel.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => f.Close());
+            cancel.Start();
+
+            MenuManager.OnAddDeviceItemClick(new ToolStripMenuItem("Тестовое устройство") { Tag = DeviceType }, EventArgs.Empty);
+            cancel.Dispose();
+            MenuManager.DeviceAddEnd -= onEnd;
+
+            Assert.NotNull(end);
+            Assert.False(end.Success);
+        }
+
+        [Fact]
         public void PageOpensOnceUnlessMultishowAndRestoresSavedBounds()
         {
             // A page of a main window that is not shown does not close through FormClosed, so it opens on its own.

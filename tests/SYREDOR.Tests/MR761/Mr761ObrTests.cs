@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using DeviceStandIn;
 using SYREDOR.Devices;
+using SYREDOR.Devices.StructHelperClasses.Interfaces;
 using SYREDOR.Devices.Structures;
 using SYREDOR.Interfaces;
 using SYREDOR.MR761Obr;
@@ -162,6 +163,16 @@ namespace SYREDOR.Tests.MR761
             Raise(obj, "StObj_WriteOk");
             Raise(obj, "StObj_WriteOk");
             Assert.Equal((1, 1), (ok, fail));
+
+            // A written group leaves the object out of writing: a later read of its slot (a cyclic load's) is no write.
+            typeof(StObj).GetField("_slotNames", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(obj, new List<string> { "test_0", "test_1" });
+            typeof(StObj).GetField("status", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(obj, RW.Write);
+            Raise(obj, "StObj_WriteOk");
+            Raise(obj, "StObj_WriteOk");
+            MethodInfo complete = typeof(StObj).GetMethod("_mb_CompleteExchange", BindingFlags.NonPublic | BindingFlags.Instance);
+            complete.Invoke(obj, new object[] { null, new Unicon.Common.Connection.Queries.Query { name = "test_0" } });
+            complete.Invoke(obj, new object[] { null, new Unicon.Common.Connection.Queries.Query { name = "test_1" } });
+            Assert.Equal((2, 1), (ok, fail));
         }
     }
 }

@@ -116,6 +116,27 @@ namespace SYREDOR.Tests.MRUniversalDevice
         }
 
         [Fact]
+        public void ScenePlaybackEndsWithItsPage()
+        {
+            this._device.DeviceDlgInfo.IsConnectionMode = true;
+            EmulationForm form = new EmulationForm(this._device);
+            form.Show();
+            Func<string, object> field = name => typeof(EmulationForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            Action settle = () => { Stopwatch watch = Stopwatch.StartNew(); StandInLink.Pump(() => watch.ElapsedMilliseconds > 1000); };
+            int boxes = ((List<MaskedTextBox>)field("_listTextBoxesControls")).Count, discrets = ((List<CheckBox>)field("_listDiscretsControls")).Count;
+            ((List<EmulScene>)field("_emulationScene")).Add(new EmulScene("1", 50, new double[boxes].ToList(), new CheckState[discrets].ToList()));
+            typeof(EmulationForm).GetMethod("_startSceneButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+            settle();
+
+            form.Close();
+            settle();
+            this._slave.Memory.Words[0x5800] = 0xAAAA;
+            settle();
+
+            Assert.Equal(0xAAAA, this._slave.Memory.Words[0x5800]);
+        }
+
+        [Fact]
         public void EachPageOfTheFormsListOpensWithTheDevice()
         {
             // As DllLoader does: every node type of the plug-in is made without the device for its name and image.
